@@ -205,13 +205,13 @@ public class CanopyManager : Singleton<CanopyManager>
                     // counts as the same line, so no change stat or sound fires.
                     if(!(ropeDistanceX < 1 && ropeDistanceY < 0.1f))
                     {
-                        GameStats.addValue(Stats.CANOPY_ROPE_CHANGED);
+                        GameStats.addValue(Stats.CANOPY_ROPE_CHANGED, 1);
 						FastSoundsManager.Instance.playFastSound(FastSoundsManager.FastSounds.SnakeHitVine);
                     }                    
                 }   
                 else
                 {
-                    GameStats.addValue(Stats.CANOPY_ROPE_CHANGED);
+                    GameStats.addValue(Stats.CANOPY_ROPE_CHANGED, 1);
 					FastSoundsManager.Instance.playFastSound(FastSoundsManager.FastSounds.SnakeHitVine);
                 }
                 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Holoville.HOTween;
 
 
 /// Available actions for this GUI.

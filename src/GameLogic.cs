@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Rewards;
 
 public class GameLogic : Singleton<GameLogic>
 {

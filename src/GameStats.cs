@@ -201,7 +201,7 @@ public class GameStats : MonoBehaviour
 			Parachute parachute = Singleton<ShopManager>.Instance._parachutes[i];
 			
 			// The NONE parachute entry is excluded from the count even if it reports being bought.
-			achieved += (parachute.parachuteIndex != ParachuteManager.PARACHUTES.NONE && parachute.isBought() ) ? 1 : 0;
+			achieved += (parachute.parachuteIndex != Parachutes.BasicParachute && parachute.isBought() ) ? 1 : 0;
 		}
 		return achieved;
 	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using BKUnity;
 
 /// <summary>
 /// Missions screen. After a run it walks a fixed sequence each frame: cumulative tabs slide in,
@@ -703,7 +702,7 @@ public class GuiMissions : GuiMenuBase {
 		if( isAnimating() || animating )
 			return;
 
-		GuiController.MenuType type = (Singleton<GameLogic>.Instance.isOnMainMenu())?(GuiController.MenuType.Main):(GuiController.MenuType.ScoreScreen);
+		GuiController.MenuType type = (Singleton<GameLogic>.Instance.isOnMainMenu())?(GuiController.MenuType.MainMenu):(GuiController.MenuType.ScoreScreen);
 		playTweens( UITweener.MenuTweenType.End , goToNextMenu , type );
 	}
 

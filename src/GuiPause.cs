@@ -1,5 +1,4 @@
 using UnityEngine;
-using RubyMetrics;
 
 /// <summary>
 /// Pause screen: lists the current missions, opens one total tab per cumulative mission in turn,

@@ -76,10 +76,8 @@ public class PowerupManager : Singleton<PowerupManager>
     _tackleProgressBarValue = 0f;
   }
 
-  private void onStartPlaying(bool fullreset = true)
+  private void onStartPlaying()
   {
-    if (!fullreset)
-      return;
     checkStartPowerUps();
   }
 
