@@ -7,6 +7,7 @@ using UnityEngine;
 /// friends' best distances as markers during a run.
 /// </summary>
 public class BKSocialManager : Singleton<BKSocialManager> {
+  public const string DISTANCE_LEADERBOARD = "leaderboard_bananakong_distance";
   private BKSocialInterface activeSocialManager;
   private int scoreTabCurrentIndex = 0;
   public FriendTabElement[] friendScorePool;
@@ -159,7 +160,7 @@ public class BKSocialManager : Singleton<BKSocialManager> {
       {
         // Keeps polling every FRIEND_SCORE_WAIT seconds of real time until the cache returns a
         // list.
-        currentScores = activeSocialManager.getFriendScores("leaderboard_bananakong_distance");
+        currentScores = activeSocialManager.getFriendScores(DISTANCE_LEADERBOARD);
         currentWait = FRIEND_SCORE_WAIT;
       }else
       {

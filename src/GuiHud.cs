@@ -131,9 +131,7 @@ public class GuiHud : GuiMenuBase
             _lastMeters              = 0;
             _lastScore               = 0;
             metersCounter.text       = _lastMeters + "m";
-            // The score label reads "0m" only until the first score change. After that onUpdate
-            // writes the bare number with no suffix.
-            scoreLabel.text          = _lastScore + "m";
+            scoreLabel.text          = _lastScore.ToString();
 
             multiplierLabel.text     = "x" + Singleton<RewardManager>.Instance.getMultiplier();
 

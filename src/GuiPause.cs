@@ -111,7 +111,7 @@ public class GuiPause : GuiMenuBase
 	/// </summary>
 	private void updateTabs(){
 
-		if(currentCumulativeTabs < totalCumulativeTabs && MissionManager.getCurrentMissions(true)[_currentAnimationIndex] is CumulativeMission){
+		if(currentCumulativeTabs < totalCumulativeTabs && MissionManager.getCurrentMissions(false)[_currentAnimationIndex] is CumulativeMission){
 
 			// The first tab waits the 0.5 s set in initPauseScene, and each later one waits
 			// TIME_BETWEEN_TABS.
@@ -127,7 +127,7 @@ public class GuiPause : GuiMenuBase
 
 			}
 
-		}else if(_currentAnimationIndex == MissionManager.getCurrentMissions(true).Length - 1){
+		}else if(_currentAnimationIndex == MissionManager.getCurrentMissions(false).Length - 1){
 				
 			_tabsOpened = true;
 
@@ -283,9 +283,9 @@ public class GuiPause : GuiMenuBase
 
 		// Counts the cumulative missions and fills each one's "+value" label. Mission slots 0..2
 		// map to tabs 1..3.
-		for(int i=0; i<MissionManager.getCurrentMissions(true).Length; i++){
+		for(int i=0; i<MissionManager.getCurrentMissions(false).Length; i++){
 
-			CumulativeMission mission = MissionManager.getCurrentMissions(true)[i] as CumulativeMission;
+			CumulativeMission mission = MissionManager.getCurrentMissions(false)[i] as CumulativeMission;
 
 			if(mission != null){
 

@@ -244,7 +244,7 @@ public class ProfileManager : Singleton<ProfileManager>
 	
 	/// <summary>
 	/// Replaces every value in memory with its saved value, or with the default if none is saved.
-	/// Dirty flags are not changed here.
+	/// Dirty flags are set only for the migration flag and what an old save migrated.
 	/// </summary>
 	public static void loadData()
 	{
@@ -265,9 +265,10 @@ public class ProfileManager : Singleton<ProfileManager>
 			if( oldData._loadingState == LoadOldData.LoadedDataResult.LDS_DataLoadedOK )
 			{
 				copyAllDataToNewData( oldData );
+				for( int i=0; i<(int)ProfileData.PROFILE_DATA_MAX; i++ )
+					_profileDataChanged[(ProfileData)i] = true;
 			}
-			// The flag is written to PlayerPrefs only when saveData writes this key.
-			_profileData[ProfileData.readDataFromOldFileOnlyOnce] = 1; //only the first time I run this profile version, try to load data from an old profile version
+			setData( ProfileData.readDataFromOldFileOnlyOnce, 1, false ); //only the first time I run this profile version, try to load data from an old profile version
 		}
 
 		// Runs after the migration so missions pick up the statuses that copyAllDataToNewData
@@ -606,6 +607,6 @@ public class ProfileManager : Singleton<ProfileManager>
         PlayerPrefs.SetInt( "Hit3OrLessEnemiesRidingTurtle", oldData._missionInfo[(int)OldDataIndex.MISSION_HIT3ORLESSENEMIESRIDINGTURTLE] );
         PlayerPrefs.SetInt( "DontHitEnemy500mUnderwater", oldData._missionInfo[(int)OldDataIndex.MISSION_DONTHITENEMY500MUNDERWATER] );
         PlayerPrefs.SetInt( "DontHitEnemy1000mUnderwater", oldData._missionInfo[(int)OldDataIndex.MISSION_DONTHITENEMY1000MUNDERWATER] );
-        PlayerPrefs.SetInt( "ObstaclesBananaDash600", oldData._missionInfo[(int)OldDataIndex.MISSION_OBSTACLESBANANADASH] );
+        PlayerPrefs.SetInt( "ObstaclesBananaDash60", oldData._missionInfo[(int)OldDataIndex.MISSION_OBSTACLESBANANADASH] );
 	}
 }

@@ -50,7 +50,7 @@ public class Tutorial : Singleton<Tutorial>
 		foreach (Transform t in normalSceneList) {
 			
 			BKScene scene = t.gameObject.GetComponent<BKScene> ();
-			if (scene.category == SceneCategory.TUTORIAL) {
+			if (scene.category == BKSceneCategory.TUTORIAL) {
 				// A later tutorial scene with the same difficulty replaces the earlier one.
 				_tutorialScenes [scene.difficulty] = scene.gameObject;
 			}

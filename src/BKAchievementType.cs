@@ -1,0 +1,5 @@
+public enum BKAchievementType
+{
+	UNLOCKABLE,
+	INCREMENTABLE
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Explosion kinds for ParticleManager.Explosion.
+/// </summary>
+public enum BKType
+{
+	PIG_ROCK,
+	MINE_TRAIL
+}

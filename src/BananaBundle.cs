@@ -1,0 +1,12 @@
+/// <summary>
+/// Bananas for real money.
+/// </summary>
+public class BananaBundle : IAP
+{
+	public int amount;
+
+	protected override void grant()
+	{
+		ShopManager.Instance.addBananas(amount);
+	}
+}

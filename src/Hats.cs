@@ -1,0 +1,45 @@
+/// <summary>
+/// One per hat1..hat38 profile slot: value N-1 pairs with hatN in the shop catalogue. Rewards box
+/// a Hats and RewardManager unboxes it through (int), so the underlying type stays int.
+/// </summary>
+public enum Hats
+{
+	KongaColada,
+	DivingGoggles,
+	SonGokong,
+	MiningHelmet,
+	Arr,
+	Irresistable,
+	KingKong,
+	Hat8,
+	Hat9,
+	Hat10,
+	Hat11,
+	Hat12,
+	Hat13,
+	Hat14,
+	Hat15,
+	Hat16,
+	Hat17,
+	Hat18,
+	Hat19,
+	Hat20,
+	Hat21,
+	Hat22,
+	Hat23,
+	Hat24,
+	Hat25,
+	Hat26,
+	Hat27,
+	Hat28,
+	Hat29,
+	Hat30,
+	Hat31,
+	Hat32,
+	Hat33,
+	Hat34,
+	Hat35,
+	Hat36,
+	Hat37,
+	Hat38
+}

@@ -1,0 +1,5 @@
+public interface Unlockable
+{
+	void unlock();
+	bool isLocked();
+}

@@ -1,0 +1,21 @@
+// Stand-in for the Heyzap ads plug-in: rewarded videos, always watched to the end.
+namespace Heyzap
+{
+	public static class HZIncentivizedAd
+	{
+		public delegate void AdDisplayListener(string adState, string adTag);
+
+		public static void fetch(string tag) => AdUnit.get("incentivized").fetch(tag);
+
+		public static void show(string tag) => AdUnit.get("incentivized").show(tag, true);
+
+		public static void ShowWithOptions(HZIncentivizedShowOptions options) => show(options.Tag);
+
+		public static void setDisplayListener(AdDisplayListener listener) => AdUnit.get("incentivized").listener = (state, tag) => listener(state, tag);
+	}
+
+	public class HZIncentivizedShowOptions
+	{
+		public string Tag { get; set; }
+	}
+}

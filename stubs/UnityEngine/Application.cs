@@ -1,0 +1,55 @@
+// Stand-in for Unity's Application, SystemInfo, Screen, SleepTimeout and QualitySettings (UnityEngine): device facts the host sets and reads.
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
+
+	public static class Application
+	{
+		public static string persistentDataPath { get; private set; } = Path.Combine(Directory.GetCurrentDirectory(), "save");
+		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static bool quitRequested { get; private set; }
+		public static readonly List<string> openedURLs = new List<string>();
+
+		public static void SetPersistentDataPath(string path)
+		{
+			persistentDataPath = path;
+			PlayerPrefs.Drop();
+		}
+
+		public static void Quit() { quitRequested = true; }
+		public static void OpenURL(string url) { openedURLs.Add(url); }
+
+		internal static void Reset()
+		{
+			quitRequested = false;
+			openedURLs.Clear();
+		}
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceUniqueIdentifier { get { return "0123456789abcdef0123456789abcdef"; } }
+	}
+
+	public static class Screen
+	{
+		public static int width { get; private set; } = 480;
+		public static int height { get; private set; } = 320;
+		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public static class QualitySettings
+	{
+		public static int vSyncCount { get; set; } = 1;
+	}
+}
