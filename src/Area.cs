@@ -18,6 +18,11 @@ public class Area : MonoBehaviour
 	[HideInInspector]
 	public int areaTerciaryLevel;
 
+	void Awake()
+	{
+		setAreaActive(false);
+	}
+
 	public virtual void setAreaActive(bool active)
 	{
 		foreach (Transform child in transform)

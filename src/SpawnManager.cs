@@ -38,8 +38,10 @@ public class SpawnManager : Singleton<SpawnManager>
 	private void updateObjects()
 	{
 		float cameraLeft = Singleton<BKCamera>.Instance.cameraLeft;
-		// Updates can store other objects, so the index is checked against the shrinking list.
-		for (int i = activeList.Count - 1; i >= 0; i--)
+		GameLogic logic = Singleton<GameLogic>.Instance;
+		// Updates can store other objects, so the index is checked against the shrinking list; a
+		// death ends the updates of the frame.
+		for (int i = activeList.Count - 1; i >= 0 && logic.isGameRunning(); i--)
 		{
 			if (i >= activeList.Count)
 				continue;

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The game's scene, built in code: one object per manager, the character, the areas, the prefabs
+	/// the scripts load, and the GUI menus and parts. Everything is built under inactive roots and
+	/// then switched on, so Awake runs once the fields are filled, as when Unity loads a scene.
+	/// </summary>
+	public partial class Scene
+	{
+		public readonly List<GameObject> Roots = new List<GameObject>();
+		public GameObject Gui;
+		public GuiPartPopup Popup;
+
+		private static readonly (GuiController.MenuType type, Type cls, bool back, bool green, bool info)[] Menus =
+		{
+			(GuiController.MenuType.MainMenu, typeof(GuiMainMenu), false, false, true),
+			(GuiController.MenuType.Hud, typeof(GuiHud), false, false, false),
+			(GuiController.MenuType.Pause, typeof(GuiPause), false, false, false),
+			(GuiController.MenuType.Revive, typeof(GuiRevive), false, false, true),
+			(GuiController.MenuType.Missions, typeof(GuiMissions), true, true, true),
+			(GuiController.MenuType.ScoreScreen, typeof(GuiScoreScreen), false, true, true),
+			(GuiController.MenuType.Stats, typeof(GuiMenuStats), true, true, false),
+			(GuiController.MenuType.Options, typeof(GuiOptions), true, true, false),
+			(GuiController.MenuType.Credits, typeof(GuiCredits), true, true, false),
+			(GuiController.MenuType.ShopItems, typeof(GuiShopItem), true, true, true),
+			(GuiController.MenuType.NoGoldenHearts, typeof(GuiMoreHeartsPopup), true, true, true),
+		};
+
+		private static readonly (GuiController.MenuPartType type, Type cls)[] Parts =
+		{
+			(GuiController.MenuPartType.BackButton, typeof(GuiMenuPartBase)),
+			(GuiController.MenuPartType.InfoBar, typeof(GuiPartInfoBar)),
+			(GuiController.MenuPartType.GreenBackground, typeof(GuiPartGreenScreen)),
+			(GuiController.MenuPartType.MissionPopup, typeof(GuiPartMissionPopup)),
+			(GuiController.MenuPartType.Fps, typeof(GuiPartFps)),
+			(GuiController.MenuPartType.BlackBackground, typeof(GuiPartBlackScreen)),
+			(GuiController.MenuPartType.Popup, typeof(GuiPartPopup)),
+			(GuiController.MenuPartType.BlockInputBackground, typeof(GuiMenuPartBase)),
+		};
+
+		/// <summary>Buttons that are widget fields of their menu: (field, handler).</summary>
+		private static readonly Dictionary<Type, string[][]> FieldButtons = new Dictionary<Type, string[][]>
+		{
+			{ typeof(GuiPartPopup), new[] { new[] { "YesButton", "onClickYes" }, new[] { "TextYesButton", "onClickYes" }, new[] { "NoButton", "onClickNo" }, new[] { "TextNoButton", "onClickNo" }, new[] { "ContinueButton", "onClickContinue" } } },
+			{ typeof(GuiHud), new[] { new[] { "pauseButton", "onClickPause" }, new[] { "buttonHeart", "onClickHeart" }, new[] { "buttonCheetah1", "onClickSimpleCheeta" }, new[] { "buttonCheetah2", "onClickDoubleCheeta" } } },
+			{ typeof(GuiPartInfoBar), new[] { new[] { "_bananaButton", "onClickMoreBananas" }, new[] { "_heartButton", "onClickMoreHearts" } } },
+			{ typeof(GuiMissions), new[] { new[] { "skipButton1", "onPressSkipButton1" }, new[] { "skipButton2", "onPressSkipButton2" }, new[] { "skipButton3", "onPressSkipButton3" }, new[] { "continueButton", "continueToScore" } } },
+		};
+
+		/// <summary>Rows of the stats screen: a lifetime total, or a best and a total.</summary>
+		private static readonly (string key, ProfileData value)[] StatRows =
+		{
+			("statDistanceTotal", ProfileData.distanceTotal),
+			("statBananaTotal", ProfileData.bananaTotal),
+			("statTimesPlayed", ProfileData.timesPlayed),
+			("statObjectives", ProfileData.completedObjectivesCount),
+			("statHatsBought", ProfileData.hatsBought),
+			("statCapesBought", ProfileData.capesBought),
+			("statReviveUsed", ProfileData.reviveUsedTotal),
+			("statPowerDashUsed", ProfileData.powerDashUsedTotal),
+		};
+
+		public static Scene Build(string dataDir)
+		{
+			Engine.Reset();
+			Directory.CreateDirectory(dataDir);
+			Application.SetPersistentDataPath(dataDir);
+			Scene scene = new Scene();
+			GameObject managers = scene.Root("Managers");
+			GameObject world = scene.Root("World");
+			scene.Gui = scene.Root("Gui");
+			scene.BuildManagers(managers.transform, world.transform);
+			scene.BuildGui(scene.Gui.transform);
+			foreach (GameObject root in scene.Roots)
+				root.SetActive(true);
+			return scene;
+		}
+
+		private GameObject Root(string name)
+		{
+			GameObject root = new GameObject(name);
+			root.SetActive(false);
+			Roots.Add(root);
+			return root;
+		}
+
+		private static GameObject Menu(string name, Type cls, Transform parent)
+		{
+			GameObject go = Builder.Obj(name, parent, cls);
+			go.SetActive(false);
+			MonoBehaviour menu = (MonoBehaviour)go.GetComponent(cls);
+			string[][] fieldButtons;
+			List<string> wired = new List<string>();
+			if (FieldButtons.TryGetValue(cls, out fieldButtons))
+			{
+				foreach (string[] fb in fieldButtons)
+				{
+					wired.Add(fb[1]);
+					GameObject target = Builder.Obj(fb[0], go.transform);
+					Builder.Wire(target.AddComponent<UIButton>(), menu, fb[1]);
+					Component field = null;
+					System.Reflection.FieldInfo f = cls.GetField(fb[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+					if (f.FieldType == typeof(GameObject))
+						f.SetValue(menu, target);
+					else
+					{
+						field = target.GetComponent(f.FieldType) ?? target.AddComponent(f.FieldType);
+						f.SetValue(menu, field);
+					}
+				}
+			}
+			Builder.Fill(menu);
+			Builder.Buttons(menu, wired);
+			return go;
+		}
+
+		private void BuildGui(Transform gui)
+		{
+			GuiController controller = Builder.Add<GuiController>("GuiController", gui);
+			List<GuiMenuBase> menus = new List<GuiMenuBase>();
+			foreach (var m in Menus)
+			{
+				GuiMenuBase menu = (GuiMenuBase)Menu(m.type.ToString(), m.cls, gui).GetComponent(m.cls);
+				menu.menuType = m.type;
+				menu.hasBackButton = m.back;
+				menu.hasGreenBackground = m.green;
+				menu.hasInfobar = m.info;
+				menus.Add(menu);
+			}
+			List<GuiMenuPartBase> parts = new List<GuiMenuPartBase>();
+			foreach (var p in Parts)
+			{
+				GuiMenuPartBase part = (GuiMenuPartBase)Menu(p.type.ToString(), p.cls, gui).GetComponent(p.cls);
+				part.menuPartType = p.type;
+				parts.Add(part);
+			}
+			controller.menus = menus.ToArray();
+			controller.menuParts = parts.ToArray();
+			Builder.Fill(controller);
+			Popup = gui.Find("Popup").GetComponent<GuiPartPopup>();
+			Popup.TextYesLabel.transform.SetParent(Popup.TextYesButton.transform);
+			Popup.TextNoLabel.transform.SetParent(Popup.TextNoButton.transform);
+
+			GuiMissions missions = gui.Find("Missions").GetComponent<GuiMissions>();
+			missions.skipPopup = Menu("SkipPopup", typeof(GuiSkipPopup), gui).GetComponent<GuiSkipPopup>();
+			Get<RewardManager>().rewardPopup = Menu("RewardPopup", typeof(GuiRewardPopup), gui).GetComponent<GuiRewardPopup>();
+
+			GameObject promotion = gui.Find("ScoreScreen").GetComponent<GuiScoreScreen>().promotion;
+			foreach (GameObject promo in Get<BKAdManager>().promos)
+				promo.transform.SetParent(promotion.transform);
+
+			GuiMenuStats stats = gui.Find("Stats").GetComponent<GuiMenuStats>();
+			foreach (var row in StatRows)
+			{
+				GuiStat stat = Builder.Add<GuiStat>(row.key, stats.statsParent.transform);
+				stat.title = row.key;
+				stat.value = row.value;
+				Builder.Fill(stat);
+			}
+		}
+	}
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// A started game, built with the host's own scene code in a fresh data folder and driven with the
+	/// host's commands. The game keeps some state in statics that a new process would start without;
+	/// they are cleared before each build.
+	/// </summary>
+	public class TestGame
+	{
+		public readonly string DataDir;
+		public Scene Scene;
+		public Device Device;
+
+		public TestGame(string dataDir = null)
+		{
+			DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			Start();
+		}
+
+		/// <summary>Builds the scene anew on the same data folder, as the next start of the program.</summary>
+		public void Start()
+		{
+			ClearStatics();
+			Scene = Scene.Build(DataDir);
+			Device = new Device(Scene);
+			Device.Run("wait 0");
+		}
+
+		public string Run(params string[] commands)
+		{
+			foreach (string c in commands)
+				Assert.True(Device.Run(c), "command failed: " + c);
+			return Device.PrintScreen();
+		}
+
+		public string Screen
+		{
+			get { return Device.PrintScreen(); }
+		}
+
+		public GuiController.MenuType Menu
+		{
+			get { return GuiController.Instance.getCurrentMenuType(); }
+		}
+
+		private static void ClearStatics()
+		{
+			MissionManager._missionList.Clear();
+			MissionManager._cumulativeMissions.Clear();
+			MissionManager._currentMissions = new Mission[3];
+			ProfileManager.resetEvents();
+			foreach (string name in new[] { "_values", "_events" })
+				((IDictionary)typeof(GameStats).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+		}
+	}
+}
