@@ -76,10 +76,18 @@ namespace Host
 			scene.Gui = scene.Root("Gui");
 			scene.BuildManagers(managers.transform, world.transform);
 			scene.BuildGui(scene.Gui.transform);
+			scene.BuildShopGui(scene.Gui.transform);
+			scene.BuildTutorialGui(scene.Gui.transform);
 			foreach (GameObject root in scene.Roots)
 				root.SetActive(true);
 			return scene;
 		}
+
+		/// <summary>The shop screen's parts (host/SceneShop.cs).</summary>
+		partial void BuildShopGui(Transform gui);
+
+		/// <summary>The tutorial's prompts (host/SceneTutorial.cs).</summary>
+		partial void BuildTutorialGui(Transform gui);
 
 		private GameObject Root(string name)
 		{
