@@ -115,12 +115,13 @@ namespace Host
 			}
 		}
 
-		/// <summary>One UIButton child per public button handler of the menu or part, named after it.</summary>
+		/// <summary>One UIButton child per public button handler of the menu or part, named after it
+		/// (not the overrides, such as onPressBackButton, which the controller calls).</summary>
 		public static void Buttons(MonoBehaviour menu, ICollection<string> wired)
 		{
 			foreach (MethodInfo m in menu.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
 			{
-				if (m.DeclaringType != menu.GetType() || m.GetParameters().Length != 0 || m.ReturnType != typeof(void))
+				if (m.DeclaringType != menu.GetType() || m.GetBaseDefinition() != m || m.GetParameters().Length != 0 || m.ReturnType != typeof(void))
 					continue;
 				if (!m.Name.StartsWith("onClick") && !m.Name.StartsWith("onPress") && !Handlers.Contains(m.Name))
 					continue;

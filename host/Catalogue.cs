@@ -77,6 +77,7 @@ namespace Host
 				if (item is IAP iap && c[8] != "-")
 					iap.iapKey = c[8];
 				BarItem bar = go.AddComponent<BarItem>();
+				go.AddComponent<RowTouch>();
 				bar.item = item;
 				item.barItem = bar;
 				Builder.Fill(bar);

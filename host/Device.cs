@@ -66,8 +66,9 @@ namespace Host
 				case "key":
 					if (arg != "escape")
 						return false;
+					// Down for one frame, then released: a press lasts 0.1 s, as a tap does.
 					Input.PressKey(KeyCode.Escape);
-					Frames(1);
+					Wait(0.1f);
 					return true;
 				case "focus":
 					if (arg != "on" && arg != "off")

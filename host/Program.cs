@@ -18,7 +18,7 @@ namespace Host
 					data = args[i + 1];
 			}
 			Device device = new Device(Scene.Build(Path.GetFullPath(data)));
-			device.Run("wait 0");
+			device.Frames(1);
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{

@@ -21,7 +21,7 @@ namespace Host
 			(GuiController.MenuType.MainMenu, typeof(GuiMainMenu), false, false, true),
 			(GuiController.MenuType.Hud, typeof(GuiHud), false, false, false),
 			(GuiController.MenuType.Pause, typeof(GuiPause), false, false, false),
-			(GuiController.MenuType.Revive, typeof(GuiRevive), false, false, true),
+			(GuiController.MenuType.Revive, typeof(GuiRevive), true, false, true),
 			(GuiController.MenuType.Missions, typeof(GuiMissions), true, true, true),
 			(GuiController.MenuType.ScoreScreen, typeof(GuiScoreScreen), false, true, true),
 			(GuiController.MenuType.Stats, typeof(GuiMenuStats), true, true, false),
@@ -49,14 +49,32 @@ namespace Host
 			{ typeof(GuiPartPopup), new[] { new[] { "YesButton", "onClickYes" }, new[] { "TextYesButton", "onClickYes" }, new[] { "NoButton", "onClickNo" }, new[] { "TextNoButton", "onClickNo" }, new[] { "ContinueButton", "onClickContinue" } } },
 			{ typeof(GuiHud), new[] { new[] { "pauseButton", "onClickPause" }, new[] { "buttonHeart", "onClickHeart" }, new[] { "buttonCheetah1", "onClickSimpleCheeta" }, new[] { "buttonCheetah2", "onClickDoubleCheeta" } } },
 			{ typeof(GuiPartInfoBar), new[] { new[] { "_bananaButton", "onClickMoreBananas" }, new[] { "_heartButton", "onClickMoreHearts" } } },
+			{ typeof(GuiOptions), new[] { new[] { "_toggleMusic", "onClickMusic" }, new[] { "_toggleSound", "onClickSound" }, new[] { "_toggleCloud", "onClickCloud" }, new[] { "_toggleTutorial", "onClickTutorial" } } },
+			{ typeof(GuiRewardPopup), new[] { new[] { "equipNowButton", "equipAndClose" } } },
 			{ typeof(GuiMissions), new[] { new[] { "skipButton1", "onPressSkipButton1" }, new[] { "skipButton2", "onPressSkipButton2" }, new[] { "skipButton3", "onPressSkipButton3" }, new[] { "continueButton", "continueToScore" } } },
 		};
 
-		/// <summary>Rows of the stats screen: a lifetime total, or a best and a total.</summary>
+		/// <summary>Widgets that sit inside another widget of their menu: (menu, child, parent).</summary>
+		private static readonly (string menu, string child, string parent)[] Nested =
+		{
+			("Hud", "heartNumber", "buttonHeart"), ("Hud", "cheetah1Number", "buttonCheetah1"), ("Hud", "cheetah2Number", "buttonCheetah2"),
+			("Pause", "missionCumulativeText1", "missionCumulative1"), ("Pause", "missionCumulativeText2", "missionCumulative2"), ("Pause", "missionCumulativeText3", "missionCumulative3"),
+			("Pause", "currentAmountTabText1", "currentAmountTab1"), ("Pause", "currentAmountTabText2", "currentAmountTab2"), ("Pause", "currentAmountTabText3", "currentAmountTab3"),
+			("Popup", "TextYesLabel", "TextYesButton"), ("Popup", "TextNoLabel", "TextNoButton"), ("ScoreScreen", "onClickPromo", "promotion"),
+		};
+
+		/// <summary>Length of the pause menu's resume tween: the countdown's three steps of 0.65 s.</summary>
+		public const float ResumeCountdown = 1.95f;
+
+		/// <summary>Rows of the stats screen: a best and a total, then lifetime totals.</summary>
+		private static readonly (string key, ProfileData best, ProfileData total)[] BestTotalRows =
+		{
+			("statDistance", ProfileData.bestDistance, ProfileData.distanceTotal),
+			("statBananas", ProfileData.bananaBest, ProfileData.bananaTotal),
+		};
+
 		private static readonly (string key, ProfileData value)[] StatRows =
 		{
-			("statDistanceTotal", ProfileData.distanceTotal),
-			("statBananaTotal", ProfileData.bananaTotal),
 			("statTimesPlayed", ProfileData.timesPlayed),
 			("statObjectives", ProfileData.completedObjectivesCount),
 			("statHatsBought", ProfileData.hatsBought),
@@ -78,6 +96,8 @@ namespace Host
 			scene.BuildGui(scene.Gui.transform);
 			scene.BuildShopGui(scene.Gui.transform);
 			scene.BuildTutorialGui(scene.Gui.transform);
+			scene.BuildMissionsGui(scene.Gui.transform);
+			scene.BuildServicesGui(scene.Gui.transform);
 			foreach (GameObject root in scene.Roots)
 				root.SetActive(true);
 			return scene;
@@ -88,6 +108,12 @@ namespace Host
 
 		/// <summary>The tutorial's prompts (host/SceneTutorial.cs).</summary>
 		partial void BuildTutorialGui(Transform gui);
+
+		/// <summary>The missions screen's slots and the reward and mission popups (host/SceneMissions.cs).</summary>
+		partial void BuildMissionsGui(Transform gui);
+
+		/// <summary>The friend markers and the score screen's promos (host/SceneServices.cs).</summary>
+		partial void BuildServicesGui(Transform gui);
 
 		private GameObject Root(string name)
 		{
@@ -151,8 +177,16 @@ namespace Host
 			controller.menuParts = parts.ToArray();
 			Builder.Fill(controller);
 			Popup = gui.Find("Popup").GetComponent<GuiPartPopup>();
-			Popup.TextYesLabel.transform.SetParent(Popup.TextYesButton.transform);
-			Popup.TextNoLabel.transform.SetParent(Popup.TextNoButton.transform);
+			foreach (var n in Nested)
+				gui.Find(n.menu + "/" + n.child).SetParent(gui.Find(n.menu + "/" + n.parent));
+
+			GuiPause pause = gui.Find("Pause").GetComponent<GuiPause>();
+			foreach (GameObject tab in new[] { pause.currentAmountTab1, pause.currentAmountTab2, pause.currentAmountTab3 })
+				tab.AddComponent<AnimatedAlpha>();
+			TweenAlpha countdown = Builder.Add<TweenAlpha>("ResumeCountdown", pause.transform);
+			countdown.tweenType = UITweener.MenuTweenType.EndSpecial;
+			countdown.duration = ResumeCountdown;
+			pause.tweenObjects = new[] { countdown.gameObject };
 
 			GuiMissions missions = gui.Find("Missions").GetComponent<GuiMissions>();
 			missions.skipPopup = Menu("SkipPopup", typeof(GuiSkipPopup), gui).GetComponent<GuiSkipPopup>();
@@ -163,6 +197,16 @@ namespace Host
 				promo.transform.SetParent(promotion.transform);
 
 			GuiMenuStats stats = gui.Find("Stats").GetComponent<GuiMenuStats>();
+			foreach (var row in BestTotalRows)
+			{
+				GuiStatBestTotal stat = Builder.Add<GuiStatBestTotal>(row.key, stats.statsParent.transform);
+				stat.titleString = row.key;
+				stat.bestString = "statBest";
+				stat.totalString = "statTotal";
+				stat.bestValue = row.best;
+				stat.totalValue = row.total;
+				Builder.Fill(stat);
+			}
 			foreach (var row in StatRows)
 			{
 				GuiStat stat = Builder.Add<GuiStat>(row.key, stats.statsParent.transform);

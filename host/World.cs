@@ -4,17 +4,23 @@ using UnityEngine;
 namespace Host
 {
 	/// <summary>
-	/// The world: the character, the five areas, the level chunks (plain floors with bananas, a pit,
-	/// an obstacle, a power-up slot, an area entrance, no art) and the prefabs the pools load.
+	/// The world: the character, the five areas, the level chunks and the prefabs the pools load, as
+	/// plain placeholders. A chunk is a floor 10 wide with bananas (over the pit, if any); by difficulty it holds a power-up
+	/// slot (0), a balloon or an area entrance (1), a pit and a rocket (2), a treasure chest and a rock
+	/// or crab (3), a pit and a rock (4). Treetop chunks string canopy ropes above the floor.
 	/// </summary>
 	public partial class Scene
 	{
 		private static readonly eArea[] AllAreas = { eArea.JUNGLE, eArea.CAVE, eArea.UNDERWATER, eArea.TREE_TOP, eArea.BEACH };
-		/// <summary>Where a difficulty-1 chunk of an area leads.</summary>
-		private static readonly Dictionary<eArea, eArea> EntranceTo = new Dictionary<eArea, eArea>
+		/// <summary>Where the exits of each area lead; the jungle's cave and pipe lead to the cave and underwater.</summary>
+		private static readonly Dictionary<eArea, eArea> ExitTo = new Dictionary<eArea, eArea>
 		{
-			{ eArea.JUNGLE, eArea.CAVE }, { eArea.CAVE, eArea.UNDERWATER }, { eArea.UNDERWATER, eArea.TREE_TOP },
-			{ eArea.TREE_TOP, eArea.BEACH }, { eArea.BEACH, eArea.JUNGLE },
+			{ eArea.CAVE, eArea.TREE_TOP }, { eArea.UNDERWATER, eArea.JUNGLE }, { eArea.TREE_TOP, eArea.JUNGLE },
+		};
+		private static readonly Dictionary<eArea, Stats> RockStat = new Dictionary<eArea, Stats>
+		{
+			{ eArea.JUNGLE, Stats.NONE }, { eArea.CAVE, Stats.COLLISION_WITH_STALACTITAS }, { eArea.UNDERWATER, Stats.COLLISION_WITH_UNDERWATER_OBSTACLE },
+			{ eArea.TREE_TOP, Stats.COLLISION_WITH_CANOPY_PLANT }, { eArea.BEACH, Stats.COLLISION_WITH_CRABS },
 		};
 		private const float Floor = -0.4f;
 		private const float ChunkWidth = 10f;
@@ -22,43 +28,61 @@ namespace Host
 		private GameObject _prefabs;
 		private int _chunkIndex;
 
-		private GameObject Chunk(Transform parent, string name, eArea area, int difficulty, int category, int bananas)
+		private BKScene Plain(Transform parent, string name, eArea area, int difficulty, int category, int bananas)
 		{
-			GameObject go = Builder.Obj(name, parent);
-			BKScene s = go.AddComponent<BKScene>();
+			BKScene s = Builder.Add<BKScene>(name, parent);
 			s.area = area;
 			s.difficulty = difficulty;
 			s.category = category;
 			s.index = _chunkIndex++;
 			s.maxX = ChunkWidth;
-			bool normal = category == BKSceneCategory.TERCIARY;
-			if (normal && difficulty == 2)
-			{
-				Platform(go.transform, 0, ChunkWidth * 0.5f - 1f, area);
-				Platform(go.transform, ChunkWidth * 0.5f + 1f, ChunkWidth * 0.5f - 1f, area);
-			}
-			else
-				Platform(go.transform, 0, ChunkWidth, area);
+			bool pit = category != BKSceneCategory.TUTORIAL && (difficulty == 2 || difficulty == 4);
+			Platform(s.transform, 0, pit ? 4f : ChunkWidth, area);
+			if (pit)
+				Platform(s.transform, 6f, 4f, area);
 			for (int i = 0; i < bananas; i++)
-				Place<Banana>("banana", go.transform, BKId.BANANA_SPAWN, 2f + i * 0.6f, 0.5f);
-			if (normal && difficulty == 4)
-				Place<Obstacle>("rock", go.transform, BKId.PLATFORM_BREAKABLE, ChunkWidth - 2f, 0f);
-			if (normal && difficulty == 0)
-			{
-				PowerupPickup p = Place<PowerupPickup>("powerup", go.transform, BKId.BANANA_SPAWN, 5f, 0.5f);
-				p.magnet = Builder.Obj("magnet", p.transform);
-				p.rainbowBanana = Builder.Obj("rainbow", p.transform);
-			}
-			if (normal && difficulty == 1)
-			{
-				AreaEntrance e = Place<AreaEntrance>("entrance", go.transform, BKId.BANANA_SPAWN, ChunkWidth - 1f, 0.5f);
-				e.area = EntranceTo[area];
-				e.radius = 1.5f;
-				s.entrance = area == eArea.JUNGLE ? BKScene.eEntrance.CAVE : BKScene.eEntrance.NONE;
-			}
-			if (area == eArea.TREE_TOP)
+				Place<Banana>("banana", s.transform, BKId.BANANA_SPAWN, (pit ? 4f : 1f) + i * 0.6f, pit ? 1.2f : 0.5f);
+			return s;
+		}
+
+		/// <summary>A chunk of a run; exit is the area its entrance leads to, if any.</summary>
+		private BKScene Chunk(Transform parent, eArea area, int difficulty, int category, eArea? exit = null)
+		{
+			BKScene s = Plain(parent, area + "_" + category + "_" + difficulty + (exit == null ? "" : "_to_" + exit), area, difficulty, category, 4);
+			Transform t = s.transform;
+			if (category == BKSceneCategory.TREETOP)
 				s.ropeHeight = 2f;
-			return go;
+			if (exit != null)
+			{
+				AreaEntrance e = Place<AreaEntrance>("entrance", t, BKId.BANANA_SPAWN, 9f, 0.5f);
+				e.area = exit.Value;
+				e.radius = 1.5f;
+				s.entrance = area != eArea.JUNGLE ? BKScene.eEntrance.NONE : exit == eArea.CAVE ? BKScene.eEntrance.CAVE : BKScene.eEntrance.PIPE;
+			}
+			else if (difficulty == 0)
+			{
+				PowerupPickup p = Place<PowerupPickup>("powerup", t, BKId.BANANA_SPAWN, 7f, 0.5f);
+				p.magnet = Builder.Obj("magnet", p.transform);
+				p.rainbowBanana = Builder.Obj("rainbowBanana", p.transform);
+			}
+			else if (difficulty == 1)
+			{
+				Balloon b = Place<Balloon>("balloon", t, BKId.BANANA_SPAWN, 7f, 0.5f);
+				b.amplitude = 0.2f;
+				b.frequencyRange = new Vector2(1f, 2f);
+			}
+			else if (difficulty == 2 && (area == eArea.JUNGLE || area == eArea.BEACH))
+				RocketObject(t, 1.5f);
+			else if (difficulty == 3)
+			{
+				TreasureChest chest = Place<TreasureChest>("treasure", t, BKId.BANANA_SPAWN, 2f, 0.3f);
+				Builder.Fill(chest);
+				Obstacle o = area == eArea.BEACH ? Crab(t) : Place<Obstacle>("rock", t, BKId.PLATFORM_BREAKABLE, 7f, 0f);
+				o.hitStat = RockStat[area];
+			}
+			if (difficulty == 4)
+				Place<Obstacle>("rock", t, BKId.PLATFORM_BREAKABLE, 8.5f, 0f).hitStat = RockStat[area];
+			return s;
 		}
 
 		private static T Place<T>(string name, Transform parent, BKId id, float x, float y) where T : BKObject
@@ -76,13 +100,47 @@ namespace Host
 			p.width = width;
 		}
 
+		private static CrabJump Crab(Transform parent)
+		{
+			CrabJump crab = Place<CrabJump>("crab", parent, BKId.BEACH_FROG, 7f, 0f);
+			crab.gameObject.AddComponent<BoxCollider2D>();
+			Builder.Fill(crab);
+			crab.sandSpriteAnimator.clips = new[] { new SpriteAnimator.Clip { frames = new[] { new Sprite("sand") } } };
+			return crab;
+		}
+
+		/// <summary>A rocket; its lift-off clip raises rocketTransform.</summary>
+		private static Rocket RocketObject(Transform parent, float x)
+		{
+			Rocket r = Place<Rocket>("rocket", parent, BKId.BEACH_ROCKET, x, 0.3f);
+			r.rocketTransform = Builder.Obj("rocketTransform", r.transform).transform;
+			r._animator = r.gameObject.AddComponent<Animator>();
+			Clip(r._animator, "Action", r.rocketTransform, new Vector3(0, 4f, 0));
+			Builder.Fill(r);
+			return r;
+		}
+
+		/// <summary>Stands in for an animation clip that moves target when trigger is set.</summary>
+		private static void Clip(Animator animator, string trigger, Transform target, Vector3 velocity)
+		{
+			MoveClip clip = animator.gameObject.AddComponent<MoveClip>();
+			clip.target = target;
+			clip.velocity = velocity;
+			animator.AddAnimationEvent(trigger, "play");
+		}
+
 		private T Prefab<T>(PoolManager pools, string path, BKId id) where T : BKObject
 		{
 			T o = Builder.Add<T>(path, _prefabs.transform);
 			o.bkId = id;
-			Resources.Register(path, o.gameObject);
-			pools.Pools.Add(new PoolManager.GOPool { id = id, resourcesPath = path });
+			Register(pools, path, o);
 			return o;
+		}
+
+		private static void Register(PoolManager pools, string path, BKObject o)
+		{
+			Resources.Register(path, o.gameObject);
+			pools.Pools.Add(new PoolManager.GOPool { id = o.bkId, resourcesPath = path });
 		}
 
 		private void BuildWorld(GameLogic logic, Transform world)
@@ -96,6 +154,8 @@ namespace Host
 			MainCharacter character = player.GetComponent<MainCharacter>();
 			character.normalGorilla = Builder.Obj("normalGorilla", player.transform);
 			character.playerCollider = Builder.Add<BoxCollider2D>("collider", player.transform);
+			((BoxCollider2D)character.playerCollider).size = new Vector2(0.5f, MainCharacter.HEIGHT);
+			character.playerCollider.offset = new Vector2(0, MainCharacter.HEIGHT / 2);
 			logic.mainChar = character;
 			logic.startingArea = eArea.JUNGLE;
 			logic.introMainChar = Builder.Obj("introMainChar", world, typeof(Animator));
@@ -108,7 +168,7 @@ namespace Host
 				area.type = a;
 				area.yOffset = Floor;
 				area.cameraOffset = 1.6f;
-				area.restScene = area.switchRestScene = Chunk(rest.transform, "rest" + a, a, 0, BKSceneCategory.TERCIARY, 0);
+				area.restScene = area.switchRestScene = Plain(rest.transform, "rest" + a, a, 0, BKSceneCategory.TERCIARY, 4).gameObject;
 				area.animal = a == eArea.BEACH ? BKId.SNAKE : BKId.HOG;
 				area.animalCategory = a == eArea.BEACH ? BKSceneCategory.CANOPY : BKSceneCategory.TERCIARY;
 				area.animalAppearDistance = a == eArea.JUNGLE || a == eArea.BEACH ? 150f : 1e9f;
@@ -123,23 +183,37 @@ namespace Host
 			}
 
 			SceneManager scenes = Manager<SceneManager>(world);
-			scenes.scenesPrefab = Builder.Obj("scenesPrefab", world);
+			Transform chunks = (scenes.scenesPrefab = Builder.Obj("scenesPrefab", world)).transform;
 			foreach (eArea a in AllAreas)
 			{
-				for (int d = 0; d < 5; d++)
+				foreach (int category in new[] { BKSceneCategory.TERCIARY, BKSceneCategory.TREETOP, BKSceneCategory.CANOPY })
 				{
-					Chunk(scenes.scenesPrefab.transform, a + "_" + d, a, d, BKSceneCategory.TERCIARY, 4);
-					Chunk(scenes.scenesPrefab.transform, a + "_treetop" + d, a, d, BKSceneCategory.TREETOP, 2);
-					Chunk(scenes.scenesPrefab.transform, a + "_canopy" + d, a, d, BKSceneCategory.CANOPY, 2);
+					for (int d = 0; d < 5; d++)
+						Chunk(chunks, a, d, category);
 				}
 			}
+			Chunk(chunks, eArea.JUNGLE, 1, BKSceneCategory.TERCIARY, eArea.CAVE);
+			Chunk(chunks, eArea.JUNGLE, 1, BKSceneCategory.TERCIARY, eArea.UNDERWATER);
+			foreach (KeyValuePair<eArea, eArea> exit in ExitTo)
+				Chunk(chunks, exit.Key, 1, exit.Key == eArea.TREE_TOP ? BKSceneCategory.TREETOP : BKSceneCategory.TERCIARY, exit.Value);
 			for (int d = 0; d <= 12; d++)
-				Chunk(scenes.scenesPrefab.transform, "tutorial" + d, eArea.JUNGLE, d, BKSceneCategory.TUTORIAL, 5);
-			scenes.startBarrel1 = Builder.Obj("startBarrel1", world, typeof(Obstacle));
-			scenes.startBarrel2 = Builder.Obj("startBarrel2", world, typeof(Obstacle));
+			{
+				BKScene t = Plain(chunks, "tutorial" + d, eArea.JUNGLE, d, BKSceneCategory.TUTORIAL, d == 11 ? 14 : d == 12 ? 0 : 4);
+				if (d == 12)
+					Place<Obstacle>("rock", t.transform, BKId.PLATFORM_BREAKABLE, 4.5f, 0f);
+			}
+			scenes.startObjects = Builder.Obj("startObjects", world);
+			scenes.startBarrel1 = Builder.Obj("startBarrel1", scenes.startObjects.transform, typeof(Obstacle));
+			scenes.startBarrel2 = Builder.Obj("startBarrel2", scenes.startObjects.transform, typeof(Obstacle));
+			scenes.startObjects.transform.position = new Vector3(-3f, Floor, 0);
 			Manager<Tutorial>(world).scenesPrefab = scenes.scenesPrefab;
 
-			Manager<ObjectManager>(world);
+			ObjectManager objects = Manager<ObjectManager>(world);
+			objects.glow = Builder.Obj("glow", objects.transform, typeof(Animator));
+			objects.rocketFall = Builder.Add<RocketFall>("rocketFall", objects.transform);
+			objects.rocketFall._animator = objects.rocketFall.gameObject.AddComponent<Animator>();
+			objects.rocketFall._animator.AddAnimationEvent("Action", "playCrashSound");
+			Builder.Fill(objects.rocketFall);
 			PoolManager pools = Manager<PoolManager>(world);
 			pools.Pools = new List<PoolManager.GOPool>();
 			Prefab<scoreBanana>(pools, "Pools/ScoreBanana", BKId.BANANA_SCORE);
@@ -147,6 +221,7 @@ namespace Host
 			Prefab<CanopyRope>(pools, "Pools/CanopyRope", BKId.CANOPY_ROPE);
 			Prefab<BKObject>(pools, "Pools/CanopyPole", BKId.CANOPY_POLE_VISUAL);
 			Prefab<Obstacle>(pools, "Pools/PiranhaToucan", BKId.PIRANHA_TOUCAN);
+			Register(pools, "Pools/Rocket", RocketObject(_prefabs.transform, 0f));
 			Animal hog = Prefab<Animal>(pools, "Pools/Hog", BKId.HOG);
 			hog.rideState = MainCharacter.PlayerState.Hog;
 			hog.grabStat = Stats.GRABBED_HOGS;
@@ -175,7 +250,45 @@ namespace Host
 			Rebirth rebirth = Manager<Rebirth>(world);
 			rebirth.reviveMonkey = Builder.Obj("reviveMonkey", rebirth.transform, typeof(Animator));
 			rebirth.glow = Builder.Obj("glow", rebirth.transform, typeof(Animator));
-			rebirth.angel = Builder.Obj("angel", rebirth.transform);
+			rebirth.angel = Builder.Obj("angel", rebirth.reviveMonkey.transform);
+			rebirth.angel.transform.localPosition = new Vector3(0, 2f, 0);
+			Clip(rebirth.reviveMonkey.GetComponent<Animator>(), "Action", rebirth.angel.transform, new Vector3(0, -4f, 0));
+		}
+	}
+
+	/// <summary>
+	/// Stands in for an animation clip that moves one child: the clip's animation event starts it, and
+	/// the object's next enabling puts the child back.
+	/// </summary>
+	public class MoveClip : MonoBehaviour
+	{
+		public Transform target;
+		public Vector3 velocity;
+
+		private Vector3 _start;
+		private bool _playing;
+
+		void Awake()
+		{
+			_start = target.localPosition;
+		}
+
+		void OnEnable()
+		{
+			target.localPosition = _start;
+			_playing = false;
+		}
+
+		void play()
+		{
+			target.localPosition = _start;
+			_playing = true;
+		}
+
+		void Update()
+		{
+			if (_playing)
+				target.localPosition += velocity * Time.deltaTime;
 		}
 	}
 }

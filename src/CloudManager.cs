@@ -92,6 +92,7 @@ public class CloudManager : Singleton<CloudManager>
                     mergeLocalDataWithCloud();
                     Singleton<ShopManager>.Instance.updateEquipment();
                     Singleton<GuiController>.Instance.setDirtyInfoBar();
+                    ProfileManager.saveData(false);
                 },
                 delegate
                 {

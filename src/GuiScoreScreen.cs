@@ -4,7 +4,7 @@ using UnityEngine;
 /// End-of-run screen: the run's score, distance and bananas kept by GuiController.commitStats,
 /// beside the bests. On its first showing after a run it records the run (best score, runs
 /// played, save), publishes the distance and shows the game-over ad; it offers BKAdManager's
-/// current promo.
+/// current promo, and gives back the info bar's shop buttons that the missions screen hid.
 /// </summary>
 public class GuiScoreScreen : GuiMenuBase
 {
@@ -41,6 +41,7 @@ public class GuiScoreScreen : GuiMenuBase
 		bestDistanceLabel.text = ProfileManager.getData(ProfileData.bestDistance) + "m";
 		bestBananasLabel.text = ProfileManager.getData(ProfileData.bananaBest).ToString();
 
+		gui.showButtonsInfoBar(true);
 		setPromotionActive(BKAdManager.Instance.showPromos());
 		playTweens(UITweener.MenuTweenType.Begin);
 		AnalyticsManager.instance.RegisterScreen("Score");

@@ -69,43 +69,6 @@ public class GuiShopItem : GuiMenuBase
 		_list = null;
 	}
 
-	private void showCategory(GuiController.ShopType type)
-	{
-		if (isAnimating())
-		{
-			return;
-		}
-		FastSoundsManager.Instance.playFastSound(FastSoundsManager.FastSounds.HitButton);
-		GuiController.Instance.setNextShopType(type);
-		hideList();
-		showList();
-	}
-
-	public void onClickPowers()
-	{
-		showCategory(GuiController.ShopType.Powers);
-	}
-
-	public void onClickUtilities()
-	{
-		showCategory(GuiController.ShopType.Utilities);
-	}
-
-	public void onClickHats()
-	{
-		showCategory(GuiController.ShopType.Hats);
-	}
-
-	public void onClickParachutes()
-	{
-		showCategory(GuiController.ShopType.Parachutes);
-	}
-
-	public void onClickSuperPowers()
-	{
-		showCategory(GuiController.ShopType.SuperPowers);
-	}
-
 	/// <summary>
 	/// Goes back to the menu the shop was opened from.
 	/// </summary>

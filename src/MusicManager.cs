@@ -73,6 +73,8 @@ public class MusicManager : Singleton<MusicManager>
 
 	private void playLoop(AudioSource loop)
 	{
+		startSound.Stop();
+		deathSound.Stop();
 		_currentLoop = loop;
 		if(!_mutedMusic)
 			loop.Play();

@@ -354,13 +354,13 @@ public class SceneManager : Singleton<SceneManager>
 		else
 		{
 			List<BKScene> prefabPool = scenesPool[scenePrefab.index];
-			// The loop does not break, so the last free pooled instance is the one taken.
 			for (int i = 0; i < prefabPool.Count; i++)
 			{
 				if (!prefabPool[i].inUse)
 				{
 					instantiatedScene = prefabPool[i];
 					instantiatedScene.inUse = true;
+					break;
 				}
 			}
 		}

@@ -258,9 +258,9 @@ public class Tutorial : Singleton<Tutorial>
 				advanceTutorial();
 				GameLogic.onGameUpdate += updateSwipeDownLogo;
 			}
-		}else{
-			// No jumps are counted in this step. Any frame with height above -0.1 starts a 1.6 s
-			// countdown to the next step.
+		}else if(guiJump2.activeSelf){
+			// No jumps are counted in this step. Once its hint shows, any frame with height above
+			// -0.1 starts a 1.6 s countdown to the next step.
 			if(Singleton<GameLogic>.Instance.mainCharTransform.position.y>-0.1f){
 				_moveToNextTutorial = 1.6f;	
 			}

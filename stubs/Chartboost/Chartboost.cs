@@ -1,4 +1,4 @@
-// Stand-in for the Chartboost ads plug-in: the "more apps" page shows and is dismissed on the following frames.
+// Stand-in for the Chartboost ads plug-in: the "more apps" page shows on the next frame and is closed a few frames later.
 using System;
 using StandIns;
 
@@ -14,7 +14,7 @@ namespace ChartboostSDK
 			ServiceRunner.later(() =>
 			{
 				didDisplayMoreApps?.Invoke(location);
-				ServiceRunner.later(() => didDismissMoreApps?.Invoke(location));
+				ServiceRunner.later(() => didDismissMoreApps?.Invoke(location), ServiceRunner.ShowFrames);
 			});
 		}
 	}

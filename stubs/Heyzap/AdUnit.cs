@@ -1,4 +1,4 @@
-// Stand-in for the Heyzap ads plug-in: one ad kind; a fetched ad is available, and showing it reports its states on the following frames.
+// Stand-in for the Heyzap ads plug-in: one ad kind; a fetched ad is available; a shown one reports "show" on the next frame and its further states a few frames apart.
 using System;
 using StandIns;
 
@@ -8,6 +8,7 @@ namespace Heyzap
 	{
 		bool _available;
 		public bool showing;
+		public bool skipNext;
 		public Action<string, string> listener;
 
 		public static AdUnit get(string kind) => ServiceRunner.state<AdUnit>("heyzap." + kind);
@@ -27,7 +28,9 @@ namespace Heyzap
 			}
 			_available = false;
 			showing = true;
-			report(rewarded ? new[] { "show", "incentivized_result_complete", "hide" } : new[] { "show", "hide" }, 0, tag);
+			string result = skipNext ? "incentivized_result_incomplete" : "incentivized_result_complete";
+			skipNext = false;
+			report(rewarded ? new[] { "show", result, "hide" } : new[] { "show", "hide" }, 0, tag);
 		}
 
 		void report(string[] states, int index, string tag)
@@ -39,7 +42,7 @@ namespace Heyzap
 				listener?.Invoke(states[index], tag);
 				if (index + 1 < states.Length)
 					report(states, index + 1, tag);
-			});
+			}, index == 0 ? 1 : ServiceRunner.ShowFrames);
 		}
 	}
 }

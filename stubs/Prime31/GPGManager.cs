@@ -19,6 +19,8 @@ namespace Prime31
 
 		internal static void signedIn(string playerId) => authenticationSucceededEvent?.Invoke(playerId);
 
+		internal static void signInFailed(string reason) => authenticationFailedEvent?.Invoke(reason);
+
 		internal static void dataReloaded(string key) => reloadDataForKeySucceededEvent?.Invoke(key);
 
 		internal static void scoresLoaded(List<GPGScore> scores) => loadScoresSucceededEvent?.Invoke(scores);

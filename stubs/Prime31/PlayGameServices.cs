@@ -21,8 +21,18 @@ namespace Prime31
 
 		public static void attemptSilentAuthentication() => signIn();
 
+		/// <summary>Test only: the player cancels the next sign-in.</summary>
+		public static void CancelNextSignInForTest() => ServiceRunner.state<List<string>>("gpg.cancel").Add("Canceled");
+
 		static void signIn()
 		{
+			List<string> cancel = ServiceRunner.state<List<string>>("gpg.cancel");
+			if (cancel.Count > 0)
+			{
+				cancel.Clear();
+				ServiceRunner.later(() => GPGManager.signInFailed("Canceled"));
+				return;
+			}
 			ServiceRunner.later(() =>
 			{
 				GPGManager.signedIn(PlayerName);
@@ -33,6 +43,9 @@ namespace Prime31
 				});
 			});
 		}
+
+		/// <summary>The achievement progress the game reported in this scene ("increment ID STEPS", "unlock ID").</summary>
+		public static List<string> reported => ServiceRunner.state<List<string>>("gpg.reported");
 
 		public static GPGPlayerInfo getLocalPlayerInfo() => new GPGPlayerInfo { name = PlayerName };
 
@@ -86,9 +99,17 @@ namespace Prime31
 			return list;
 		}
 
-		public static void incrementAchievement(string achievementId, int numSteps) => setProgress(achievementId, numSteps);
+		public static void incrementAchievement(string achievementId, int numSteps)
+		{
+			reported.Add("increment " + achievementId + " " + numSteps);
+			setProgress(achievementId, numSteps);
+		}
 
-		public static void unlockAchievement(string achievementId, bool showsCompletionNotification) => setProgress(achievementId, int.MaxValue);
+		public static void unlockAchievement(string achievementId, bool showsCompletionNotification)
+		{
+			reported.Add("unlock " + achievementId);
+			setProgress(achievementId, int.MaxValue);
+		}
 
 		static void setProgress(string achievementId, int addedSteps)
 		{

@@ -22,10 +22,13 @@ namespace StandIns
 			}
 		}
 
-		/// <summary>Runs the action on the next frame.</summary>
-		public static void later(Action action)
+		/// <summary>Frames an ad or a service page stays up before the player closes it.</summary>
+		public const int ShowFrames = 5;
+
+		/// <summary>Runs the action on the next frame, or that many frames later.</summary>
+		public static void later(Action action, int frames = 1)
 		{
-			current._queue.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
+			current._queue.Add(new KeyValuePair<int, Action>(Time.frameCount + frames - 1, action));
 		}
 
 		public static T state<T>(string key) where T : new()
