@@ -4,16 +4,17 @@ namespace Host
 {
 	/// <summary>
 	/// The tutorial's prompts: one label each (its text stands for the prompt's picture), fading in and
-	/// out, with the ticks on the jump and glide prompts, all in a container under the Gui root.
+	/// out, with the ticks on the jump and glide prompts, all in its container under the Gui root. They
+	/// are the blanks the inspector filling made for the Tutorial's fields, moved there.
 	/// </summary>
 	public partial class Scene
 	{
 		partial void BuildTutorialGui(Transform gui)
 		{
 			Tutorial tutorial = Get<Tutorial>();
-			GameObject box = Builder.Obj("Tutorial", gui);
+			GameObject box = tutorial.guiTutorialContainer;
+			box.transform.SetParent(gui);
 			box.SetActive(false);
-			tutorial.guiTutorialContainer = box;
 			Prompt(box, tutorial.guiJump1, "Tap to jump");
 			Prompt(box, tutorial.guiJump2, "Tap to jump again");
 			Prompt(box, tutorial.guiSwipeDown, "Swipe down to drop");
@@ -26,7 +27,6 @@ namespace Host
 			Ticks(tutorial.guiHold, tutorial.guiGlideTick);
 		}
 
-		/// <summary>Moves the blank the inspector filling made into the container and makes it a fading label.</summary>
 		private static void Prompt(GameObject box, GameObject prompt, string text)
 		{
 			prompt.transform.SetParent(box.transform);

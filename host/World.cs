@@ -5,9 +5,10 @@ namespace Host
 {
 	/// <summary>
 	/// The world: the character, the five areas, the level chunks and the prefabs the pools load, as
-	/// plain placeholders. A chunk is a floor 10 wide with bananas (over the pit, if any); by difficulty it holds a power-up
-	/// slot (0), a balloon or an area entrance (1), a pit and a rocket (2), a treasure chest and a rock
-	/// or crab (3), a pit and a rock (4). Treetop chunks string canopy ropes above the floor.
+	/// plain placeholders. A chunk is a floor 10 wide with bananas (over its pit, if any); by
+	/// difficulty it holds a power-up slot (0), a balloon or an area entrance (1), a pit and a rocket
+	/// (2), a treasure chest and an obstacle (3), a pit and an obstacle (4). The obstacles are rocks,
+	/// crabs on the beach. Treetop chunks string canopy ropes above the floor.
 	/// </summary>
 	public partial class Scene
 	{
@@ -17,7 +18,7 @@ namespace Host
 		{
 			{ eArea.CAVE, eArea.TREE_TOP }, { eArea.UNDERWATER, eArea.JUNGLE }, { eArea.TREE_TOP, eArea.JUNGLE },
 		};
-		private static readonly Dictionary<eArea, Stats> RockStat = new Dictionary<eArea, Stats>
+		private static readonly Dictionary<eArea, Stats> Hit = new Dictionary<eArea, Stats>
 		{
 			{ eArea.JUNGLE, Stats.NONE }, { eArea.CAVE, Stats.COLLISION_WITH_STALACTITAS }, { eArea.UNDERWATER, Stats.COLLISION_WITH_UNDERWATER_OBSTACLE },
 			{ eArea.TREE_TOP, Stats.COLLISION_WITH_CANOPY_PLANT }, { eArea.BEACH, Stats.COLLISION_WITH_CRABS },
@@ -75,14 +76,24 @@ namespace Host
 				RocketObject(t, 1.5f);
 			else if (difficulty == 3)
 			{
-				TreasureChest chest = Place<TreasureChest>("treasure", t, BKId.BANANA_SPAWN, 2f, 0.3f);
-				Builder.Fill(chest);
-				Obstacle o = area == eArea.BEACH ? Crab(t) : Place<Obstacle>("rock", t, BKId.PLATFORM_BREAKABLE, 7f, 0f);
-				o.hitStat = RockStat[area];
+				Builder.Fill(Place<TreasureChest>("treasure", t, BKId.BANANA_SPAWN, 2f, 0.3f));
+				Hazard(t, area, 7f);
 			}
 			if (difficulty == 4)
-				Place<Obstacle>("rock", t, BKId.PLATFORM_BREAKABLE, 8.5f, 0f).hitStat = RockStat[area];
+				Hazard(t, area, 8.5f);
 			return s;
+		}
+
+		private static void Hazard(Transform parent, eArea area, float x)
+		{
+			Obstacle o = area == eArea.BEACH ? Place<CrabJump>("crab", parent, BKId.PLATFORM_BREAKABLE, x, 0f) : Place<Obstacle>("rock", parent, BKId.PLATFORM_BREAKABLE, x, 0f);
+			o.hitStat = Hit[area];
+			if (o is CrabJump crab)
+			{
+				crab.gameObject.AddComponent<BoxCollider2D>();
+				Builder.Fill(crab);
+				crab.sandSpriteAnimator.clips = new[] { new SpriteAnimator.Clip { frames = new[] { new Sprite("sand") } } };
+			}
 		}
 
 		private static T Place<T>(string name, Transform parent, BKId id, float x, float y) where T : BKObject
@@ -98,15 +109,6 @@ namespace Host
 			Platform p = Place<Platform>("floor", parent, BKId.PLATFORM_BREAKABLE_FLOOR, x, 0f);
 			p.area = area;
 			p.width = width;
-		}
-
-		private static CrabJump Crab(Transform parent)
-		{
-			CrabJump crab = Place<CrabJump>("crab", parent, BKId.BEACH_FROG, 7f, 0f);
-			crab.gameObject.AddComponent<BoxCollider2D>();
-			Builder.Fill(crab);
-			crab.sandSpriteAnimator.clips = new[] { new SpriteAnimator.Clip { frames = new[] { new Sprite("sand") } } };
-			return crab;
 		}
 
 		/// <summary>A rocket; its lift-off clip raises rocketTransform.</summary>

@@ -11,6 +11,7 @@ namespace ChartboostSDK
 
 		public static void showMoreApps(CBLocation location)
 		{
+			UnityEngine.Debug.Log("Chartboost shows more apps");
 			ServiceRunner.later(() =>
 			{
 				didDisplayMoreApps?.Invoke(location);

@@ -28,6 +28,7 @@ namespace Heyzap
 			}
 			_available = false;
 			showing = true;
+			UnityEngine.Debug.Log("Heyzap shows " + (rewarded ? "a video" : "an ad") + " for " + tag);
 			string result = skipNext ? "incentivized_result_incomplete" : "incentivized_result_complete";
 			skipNext = false;
 			report(rewarded ? new[] { "show", result, "hide" } : new[] { "show", "hide" }, 0, tag);

@@ -49,11 +49,17 @@ namespace Prime31
 
 		public static GPGPlayerInfo getLocalPlayerInfo() => new GPGPlayerInfo { name = PlayerName };
 
-		public static void showLeaderboards() => shown.Add("leaderboards");
+		public static void showLeaderboards() => show("leaderboards");
 
-		public static void showLeaderboard(string leaderboardId) => shown.Add("leaderboard:" + leaderboardId);
+		public static void showLeaderboard(string leaderboardId) => show("leaderboard:" + leaderboardId);
 
-		public static void showAchievements() => shown.Add("achievements");
+		public static void showAchievements() => show("achievements");
+
+		static void show(string screen)
+		{
+			shown.Add(screen);
+			Debug.Log("Play Games shows " + screen);
+		}
 
 		/// <summary>Keeps the player's best score; the file's lines are "leaderboard|player|score".</summary>
 		public static void submitScore(string leaderboardId, long score, string tag)

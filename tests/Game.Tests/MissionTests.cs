@@ -9,29 +9,12 @@ namespace Game.Tests
 	public class MissionTests
 	{
 		/// <summary>
-		/// A new start of the program: the statics that scenes of earlier tests leave set (static
-		/// event handlers, the stats switch a tutorial turns off, the missions screen's lock) start
-		/// clean, as in a new process.
-		/// </summary>
-		internal static TestGame Fresh(string dataDir = null)
-		{
-			foreach (FieldInfo f in typeof(GameLogic).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-			{
-				if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-					f.SetValue(null, null);
-			}
-			GameStats.updateStats = true;
-			GuiMissions.animating = false;
-			return new TestGame(dataDir);
-		}
-
-		/// <summary>
 		/// A player past the tutorial whose open missions start with the given ones: every
 		/// one-run mission listed before the last of them is finished already.
 		/// </summary>
 		internal static TestGame Player(params Missions[] shown)
 		{
-			TestGame game = Fresh();
+			TestGame game = new TestGame();
 			game.Run("wait 2", "click NoButton");
 			ProfileManager.setData(ProfileData.tutorialEnabled, 1);
 			int last = shown.Length == 0 ? -1 : Array.ConvertAll(shown, m => MissionManager._missionList.IndexOf(Find(m))).Max();

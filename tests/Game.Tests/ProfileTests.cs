@@ -27,7 +27,7 @@ namespace Game.Tests
 		[Fact]
 		public void EveryProfileValueAndMissionStatusIsReadBackAsSaved()
 		{
-			TestGame game = MissionTests.Fresh();
+			TestGame game = new TestGame();
 			game.Run("wait 1");
 			// Distinct values, within the ranges the start keeps them in.
 			for (int i = 0; i < (int)ProfileData.PROFILE_DATA_MAX; i++)
@@ -62,7 +62,7 @@ namespace Game.Tests
 				"playerConfig=s:{\"pc_" + (int)OldDataIndex.CONFIG_TUTORIAL_DISABLED + "\":-1}",
 				"achievements=s:{\"mi_" + (int)OldDataIndex.MISSION_COLLECT_BANANAS_A + "\":2}",
 			});
-			TestGame game = MissionTests.Fresh(dir);
+			TestGame game = new TestGame(dir);
 			string screen = game.Run("wait 1", "click onClickStats");
 			Assert.Contains("label valueTotalText: 4200\n", screen);
 			Assert.Contains("label valueTotalText: 950\n", screen);

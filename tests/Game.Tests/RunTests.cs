@@ -8,35 +8,8 @@ using Menu = GuiController.MenuType;
 namespace Game.Tests
 {
 	/// <summary>The run from start to game over (issue 6): one test a job, then the rules they rest on.</summary>
-	public class RunTests : IDisposable
+	public class RunTests
 	{
-		public RunTests()
-		{
-			ResetStatics();
-		}
-
-		public void Dispose()
-		{
-			ResetStatics();
-		}
-
-		/// <summary>
-		/// Drops the handlers a finished game left on the game's static events (a tutorial or a rocket
-		/// stopped midway) and turns the stats back on, as a new process would start.
-		/// </summary>
-		internal static void ResetStatics()
-		{
-			foreach (Type t in new[] { typeof(GameLogic), typeof(MoveController), typeof(BKCamera), typeof(SceneManager) })
-			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				{
-					if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-						f.SetValue(null, null);
-				}
-			}
-			GameStats.updateStats = true;
-		}
-
 		/// <summary>A started game past the notification question and the tutorial, holding the given items.</summary>
 		internal static TestGame Started(params (ProfileData item, int count)[] items)
 		{

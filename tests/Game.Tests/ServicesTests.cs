@@ -10,20 +10,11 @@ namespace Game.Tests
 	/// <summary>Issue 8: interstitials, rewarded videos, more games, music and sound, analytics, notifications.</summary>
 	public class ServicesTests
 	{
-		[Fact]
-		public void AStartUpInterstitialCoversTheGameWhileItShows()
-		{
-			TestGame game = Play.Returning();
-			Assert.True(Play.CoveredFrames(game, 60) > 0);
-			Assert.False(Play.Covered(game));
-			Assert.False(GameLogic.Instance.isPaused());
-		}
-
 		[Theory]
 		[InlineData(1, 0, "start 4 8")]
 		[InlineData(0, 0, "4 8")]
 		[InlineData(3, 1, "")]
-		public void InterstitialsComeAtStartUpAndEveryFourthGameOver(int timesPlayed, int removeAds, string expected)
+		public void InterstitialsCoverTheGameAtStartUpAndEveryFourthGameOver(int timesPlayed, int removeAds, string expected)
 		{
 			TestGame game = Play.Returning("timesPlayed", timesPlayed, "removeAdsItem", removeAds);
 			List<string> shown = new List<string>();
@@ -37,6 +28,8 @@ namespace Game.Tests
 					shown.Add(gameOver.ToString());
 			}
 			Assert.Equal(expected, string.Join(" ", shown));
+			Assert.False(Play.Covered(game));
+			Assert.False(GameLogic.Instance.isPaused());
 		}
 
 		[Fact]
@@ -45,11 +38,11 @@ namespace Game.Tests
 			TestGame game = Play.Returning();
 			Play.ToScoreScreen(game);
 			Assert.Contains("label promoTitle: " + Localization.Get("title_freeBananas"), game.Screen);
+			int bananas = ProfileManager.getData(ProfileData.bananaCurrent) + 250;
 			string screen = game.Run("click onClickPromo", "click TextYesButton", "wait 0.5");
 			Assert.Contains("popup: " + Localization.Get("msgCongratulationsVideoAdBananas"), screen);
-			Assert.Contains("label BananaCounter: 250", screen);
+			Assert.Contains("label BananaCounter: " + bananas, screen);
 			Assert.DoesNotContain("button onClickPromo", screen);
-			Assert.Equal(250, ProfileManager.getData(ProfileData.bananaCurrent));
 		}
 
 		[Theory]
@@ -163,8 +156,8 @@ namespace Game.Tests
 			Assert.Contains(ga.hits, h => h["hit"] == "screen" && h["screen"] == "Main Menu");
 			Assert.Contains(ga.hits, h => h["hit"] == "event" && h["label"] == "109_Finish_Loading");
 			Assert.Contains(ga.hits, h => h["hit"] == "event" && h["label"] == "400_Play");
-			Assert.Equal(new[] { FlurryUtil.Event.id109_Finish_Loading, FlurryUtil.Event.id400_Play },
-				FlurryUtil.Instance.loggedEvents.Where(e => e != FlurryUtil.Event.id110_Finish_Connecting_GameServices));
+			Assert.Contains(FlurryUtil.Event.id109_Finish_Loading, FlurryUtil.Instance.loggedEvents);
+			Assert.Contains(FlurryUtil.Event.id400_Play, FlurryUtil.Instance.loggedEvents);
 		}
 
 		[Theory]

@@ -7,16 +7,10 @@ namespace Game.Tests
 	public class ShopTests
 	{
 		/// <summary>
-		/// A game on the main menu, its profile loaded and the notification question answered. The
-		/// billing plug-in's events are static: the shop items of earlier tests are dropped from them.
+		/// A game on the main menu, its profile loaded and the notification question answered.
 		/// </summary>
 		private static TestGame Started()
 		{
-			foreach (FieldInfo f in typeof(Unibiller).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-			{
-				if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-					f.SetValue(null, null);
-			}
 			TestGame game = new TestGame();
 			game.Run("wait 0.1", "click NoButton");
 			return game;

@@ -53,6 +53,10 @@ namespace Game.Tests
 			get { return GuiController.Instance.getCurrentMenuType(); }
 		}
 
+		/// <summary>
+		/// What a new process starts without: the missions and stat listeners, the handlers left on
+		/// static events (game and plug-ins), and the run's switches.
+		/// </summary>
 		private static void ClearStatics()
 		{
 			MissionManager._missionList.Clear();
@@ -61,6 +65,19 @@ namespace Game.Tests
 			ProfileManager.resetEvents();
 			foreach (string name in new[] { "_values", "_events" })
 				((IDictionary)typeof(GameStats).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+			foreach (Assembly a in new[] { typeof(GameLogic).Assembly, typeof(Engine).Assembly })
+			{
+				foreach (Type t in a.GetTypes())
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					{
+						if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsLiteral && !f.IsInitOnly && !t.ContainsGenericParameters)
+							f.SetValue(null, null);
+					}
+				}
+			}
+			GameStats.updateStats = true;
+			GuiMissions.animating = false;
 		}
 	}
 }

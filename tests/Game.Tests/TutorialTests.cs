@@ -5,18 +5,8 @@ using static Game.Tests.RunTests;
 namespace Game.Tests
 {
 	/// <summary>The first-run tutorial (issue 10): one test a job, then the step rules.</summary>
-	public class TutorialTests : System.IDisposable
+	public class TutorialTests
 	{
-		public TutorialTests()
-		{
-			ResetStatics();
-		}
-
-		public void Dispose()
-		{
-			ResetStatics();
-		}
-
 		private static readonly string[] Prompts = { "guiJump1", "guiJump2", "guiSwipeDown", "guiHold", "guiCollect", "guiSwipeRight", "guiPowerDash", "guiGoodLuck" };
 
 		private static TestGame FirstRun()

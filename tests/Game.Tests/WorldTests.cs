@@ -8,18 +8,8 @@ using static Game.Tests.RunTests;
 namespace Game.Tests
 {
 	/// <summary>The world (issue 5): one test a job, then the rules they rest on.</summary>
-	public class WorldTests : System.IDisposable
+	public class WorldTests
 	{
-		public WorldTests()
-		{
-			ResetStatics();
-		}
-
-		public void Dispose()
-		{
-			ResetStatics();
-		}
-
 		/// <summary>A run on a hog for the given time: pits cannot swallow the runner meanwhile.</summary>
 		private static TestGame Riding(float seconds, params (ProfileData item, int count)[] items)
 		{
@@ -83,9 +73,9 @@ namespace Game.Tests
 		[Fact]
 		public void DifficultyRisesAfterACycleOncePastItsDistance()
 		{
+			TestGame game = Riding(60f);
 			List<int> added = new List<int>();
 			SceneManager.onNewScene = s => added.Add(s.difficulty);
-			TestGame game = Riding(60f);
 			game.Run("wait 7");
 			Assert.Equal(2, added.Max());
 			GameStats.setValue(Stats.DISTANCE, 300);
