@@ -49,8 +49,7 @@ namespace Host
 				case "screen":
 					return true;
 				case "click":
-					Click(arg);
-					return true;
+					return Click(arg);
 				case "tap":
 					Touch(0.1f, Vector2.zero);
 					return true;

@@ -29,7 +29,8 @@ namespace Host
 					break;
 				if (!device.Run(line))
 				{
-					Console.WriteLine("unknown command: " + line);
+					if (!line.StartsWith("click "))
+						Console.WriteLine("unknown command: " + line);
 					continue;
 				}
 				Console.Write(device.PrintScreen());

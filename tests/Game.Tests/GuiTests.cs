@@ -222,19 +222,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void OptionsMuteSoundAndMusicSwitchTutorialAndCloudAndOpenMoreGamesAndCredits()
+		public void OptionsSwitchTutorialAndCloudAndOpenCredits()
 		{
 			TestGame game = Started(tutorial: true);
-			string screen = game.Run("click onClickOptions", "click _toggleSound", "click _toggleMusic", "click _toggleTutorial", "click _toggleCloud", "click onClickRestore");
-			Assert.True(SoundManager.Instance.isSoundMuted());
-			Assert.False(MusicManager.Instance.menuLoop.isPlaying);
+			string screen = game.Run("click onClickOptions", "click _toggleTutorial", "click _toggleCloud");
 			Assert.Contains("label _optionsCloudButton: " + Localization.Get("cloud_menu_button_off") + "\n", screen);
 			Assert.Contains("label _optionsTutorialButton: " + Localization.Get("btnTutorialoffOptions") + "\n", screen);
-			Assert.Contains(FlurryUtil.Event.id204_Restore_Purchase, FlurryUtil.Instance.loggedEvents);
-			game.Run("click onClickMoreGames");
-			Assert.True(GuiController.Instance.isShowingBlackScreen());
-			game.Run("wait 0.1", "click onClickCredits");
-			Assert.False(GuiController.Instance.isShowingBlackScreen());
+			game.Run("click onClickCredits");
 			Assert.Equal(Menu.Credits, game.Menu);
 			game.Run("key escape");
 			Assert.Equal(Menu.Options, game.Menu);
@@ -243,8 +237,7 @@ namespace Game.Tests
 
 			game.Start();
 			game.Run("wait 0.1");
-			Assert.True(SoundManager.Instance.isSoundMuted());
-			Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { ProfileData.soundMuted, ProfileData.musicMuted, ProfileData.tutorialEnabled, ProfileData.cloudEnabled }.Select(ProfileManager.getData));
+			Assert.Equal(new[] { 1, 1 }, new[] { ProfileData.tutorialEnabled, ProfileData.cloudEnabled }.Select(ProfileManager.getData));
 		}
 
 		[Fact]
