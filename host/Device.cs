@@ -177,7 +177,7 @@ namespace Host
 			{
 				float dx = o.transform.position.x - p.x;
 				if (dx > -2f && dx < 8f && near.Count < 12)
-					near.Add(string.Format(CultureInfo.InvariantCulture, "{0}@{1:0.0},{2:0.0}", o.bkId, o.transform.position.x, o.transform.position.y));
+					near.Add(string.Format(CultureInfo.InvariantCulture, "{0}@{1:0.0},{2:0.0}", o.name.Replace("(Clone)", ""), o.transform.position.x, o.transform.position.y));
 			}
 			if (near.Count > 0)
 				sb.Append(" near=").Append(string.Join(" ", near));
