@@ -145,6 +145,18 @@ namespace Host
 			pools.Pools.Add(new PoolManager.GOPool { id = o.bkId, resourcesPath = path });
 		}
 
+		/// <summary>A particle effect's pooled prefab; the returned template names its id, as ParticleManager's do.</summary>
+		private GameObject Particle(ParticlePoolManager pool, string name, BKParticleId id)
+		{
+			GameObject prefab = Builder.Obj(name, _prefabs.transform, typeof(BKParticle));
+			prefab.GetComponent<BKParticle>().bkParticleId = id;
+			Resources.Register("Particles/" + name, prefab);
+			pool.Pools.Add(new ParticlePoolManager.GOPool { id = id, resourcesPath = "Particles/" + name });
+			GameObject template = Builder.Obj(name, _prefabs.transform, typeof(BKParticle));
+			template.GetComponent<BKParticle>().bkParticleId = id;
+			return template;
+		}
+
 		private void BuildWorld(GameLogic logic, Transform world)
 		{
 			_prefabs = Builder.Obj("Prefabs", null);
@@ -241,9 +253,15 @@ namespace Host
 
 			ParticlePoolManager particles = Manager<ParticlePoolManager>(world);
 			particles.root = Builder.Obj("ParticlePool", world);
-			Resources.Register("Particles/BananaSkin", Builder.Obj("BananaSkin", _prefabs.transform, typeof(BKParticle)));
-			particles.Pools = new List<ParticlePoolManager.GOPool> { new ParticlePoolManager.GOPool { id = BKParticleId.BananaSkinParticleNormal, resourcesPath = "Particles/BananaSkin" } };
-			Manager<ParticleManager>(world);
+			particles.Pools = new List<ParticlePoolManager.GOPool>();
+			Particle(particles, "BananaSkinParticleNormal", BKParticleId.BananaSkinParticleNormal);
+			ParticleManager templates = Manager<ParticleManager>(world);
+			foreach (System.Reflection.FieldInfo f in typeof(ParticleManager).GetFields())
+			{
+				BKParticleId id = f.Name == "normalBubbles" ? BKParticleId.Bubbles : f.Name == "fastFallBubbles" ? BKParticleId.Bubbles2
+					: (BKParticleId)System.Enum.Parse(typeof(BKParticleId), f.Name, true);
+				f.SetValue(templates, Particle(particles, f.Name, id));
+			}
 			Manager<CanopyManager>(world);
 			Manager<SpawnManager>(world);
 			Manager<BKCamera>(world).gameObject.AddComponent<Camera>().orthographicSize = 3.2f;

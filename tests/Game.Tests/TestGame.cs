@@ -55,7 +55,7 @@ namespace Game.Tests
 
 		/// <summary>
 		/// What a new process starts without: the missions and stat listeners, the handlers left on
-		/// static events (game and plug-ins), and the run's switches.
+		/// static events (game and plug-ins), and the run's switches; and a fixed seed for the shuffles.
 		/// </summary>
 		private static void ClearStatics()
 		{
@@ -78,6 +78,9 @@ namespace Game.Tests
 			}
 			GameStats.updateStats = true;
 			GuiMissions.animating = false;
+			// The chunk shuffles draw from a generator seeded by the clock: a test's run is laid out
+			// the same way each time.
+			typeof(ThreadSafeRandom).GetField("Local", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Random(1));
 		}
 	}
 }
