@@ -157,7 +157,7 @@ namespace Host
 				return;
 			UILabel label = t.GetComponent<UILabel>();
 			if (label != null && label.enabled)
-				lines.Add("label " + t.name + ": " + label.text);
+				lines.Add("label " + t.name + ": " + label.text.Replace("\n", "\\n"));
 			UIButton button = t.GetComponent<UIButton>();
 			if (button != null && button.enabled)
 				lines.Add("button " + t.name);

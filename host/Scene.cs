@@ -196,6 +196,8 @@ namespace Host
 			foreach (GameObject promo in Get<BKAdManager>().promos)
 				promo.transform.SetParent(promotion.transform);
 
+			gui.Find("Hud").GetComponent<GuiHud>().bananaCounter.text = "0";
+
 			GuiMenuStats stats = gui.Find("Stats").GetComponent<GuiMenuStats>();
 			foreach (var row in BestTotalRows)
 			{

@@ -25,6 +25,8 @@ namespace Host
 		};
 		private const float Floor = -0.4f;
 		private const float ChunkWidth = 10f;
+		/// <summary>The categories SceneManager names by number: the treetop's chunks and the canopy ride's.</summary>
+		private const int Treetop = 12, Canopy = 21;
 
 		private GameObject _prefabs;
 		private int _chunkIndex;
@@ -51,7 +53,7 @@ namespace Host
 		{
 			BKScene s = Plain(parent, area + "_" + category + "_" + difficulty + (exit == null ? "" : "_to_" + exit), area, difficulty, category, 4);
 			Transform t = s.transform;
-			if (category == BKSceneCategory.TREETOP)
+			if (category == Treetop)
 				s.ropeHeight = 2f;
 			if (exit != null)
 			{
@@ -184,7 +186,7 @@ namespace Host
 				area.cameraOffset = 1.6f;
 				area.restScene = area.switchRestScene = Plain(rest.transform, "rest" + a, a, 0, BKSceneCategory.TERCIARY, 4).gameObject;
 				area.animal = a == eArea.BEACH ? BKId.SNAKE : BKId.HOG;
-				area.animalCategory = a == eArea.BEACH ? BKSceneCategory.CANOPY : BKSceneCategory.TERCIARY;
+				area.animalCategory = a == eArea.BEACH ? Canopy : BKSceneCategory.TERCIARY;
 				area.animalAppearDistance = a == eArea.JUNGLE || a == eArea.BEACH ? 150f : 1e9f;
 				area.animalHeight = 0.5f;
 				if (a == eArea.UNDERWATER)
@@ -200,7 +202,7 @@ namespace Host
 			Transform chunks = (scenes.scenesPrefab = Builder.Obj("scenesPrefab", world)).transform;
 			foreach (eArea a in AllAreas)
 			{
-				foreach (int category in new[] { BKSceneCategory.TERCIARY, BKSceneCategory.TREETOP, BKSceneCategory.CANOPY })
+				foreach (int category in new[] { BKSceneCategory.TERCIARY, Treetop, Canopy })
 				{
 					for (int d = 0; d < 5; d++)
 						Chunk(chunks, a, d, category);
@@ -209,7 +211,7 @@ namespace Host
 			Chunk(chunks, eArea.JUNGLE, 1, BKSceneCategory.TERCIARY, eArea.CAVE);
 			Chunk(chunks, eArea.JUNGLE, 1, BKSceneCategory.TERCIARY, eArea.UNDERWATER);
 			foreach (KeyValuePair<eArea, eArea> exit in ExitTo)
-				Chunk(chunks, exit.Key, 1, exit.Key == eArea.TREE_TOP ? BKSceneCategory.TREETOP : BKSceneCategory.TERCIARY, exit.Value);
+				Chunk(chunks, exit.Key, 1, exit.Key == eArea.TREE_TOP ? Treetop : BKSceneCategory.TERCIARY, exit.Value);
 			for (int d = 0; d <= 12; d++)
 			{
 				BKScene t = Plain(chunks, "tutorial" + d, eArea.JUNGLE, d, BKSceneCategory.TUTORIAL, d == 11 ? 14 : d == 12 ? 0 : 4);

@@ -2,14 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// A ridable animal: touching it puts the character on it (rideState) for rideTime seconds, with
-/// the ground held rideHeight above the area floor; SceneManager switches to the area's animal scenes.
+/// the ground held at the area floor; SceneManager switches to the area's animal scenes.
 /// </summary>
 public class Animal : Pickup
 {
 	public MainCharacter.PlayerState rideState;
 	public Stats grabStat;
 	public float rideTime = 8f;
-	public float rideHeight;
 	public Vector2 velocity;
 
 	protected Vector2 _velocity;
@@ -36,7 +35,7 @@ public class Animal : Pickup
 
 	protected override void onPick()
 	{
-		_pickAnimalSuccess = _mainChar.rideAnimal(rideState, rideTime, rideHeight);
+		_pickAnimalSuccess = _mainChar.rideAnimal(rideState, rideTime);
 		if (!_pickAnimalSuccess)
 			return;
 

@@ -1,12 +1,9 @@
 /// <summary>
-/// Values of BKScene.category. TERCIARY is the normal run; SceneManager also uses 10 (toucan ride),
-/// 12 (treetop) and 21 (canopy ride) as literals.
+/// Values of BKScene.category: TERCIARY is the normal run, TUTORIAL the tutorial's own chunks.
+/// SceneManager also uses 10 (toucan ride), 12 (treetop) and 21 (canopy ride) as literals.
 /// </summary>
 public static class BKSceneCategory
 {
 	public const int TERCIARY = 0;
-	public const int TOUCAN = 10;
-	public const int TREETOP = 12;
-	public const int CANOPY = 21;
 	public const int TUTORIAL = 30;
 }

@@ -1,8 +1,7 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The game's Flurry analytics wrapper: every event goes to the log and is kept for the session.
+/// The game's Flurry analytics wrapper: every event goes to the log.
 /// </summary>
 public class FlurryUtil : Singleton<FlurryUtil>
 {
@@ -42,11 +41,6 @@ public class FlurryUtil : Singleton<FlurryUtil>
 		Missions_Resolution
 	}
 
-	/// <summary>
-	/// Events logged so far, oldest first.
-	/// </summary>
-	public readonly List<Event> loggedEvents = new List<Event>();
-
 	public void initFlurry()
 	{
 		Debug.Log("Flurry: session started");
@@ -54,7 +48,6 @@ public class FlurryUtil : Singleton<FlurryUtil>
 
 	public void logEvent(Event evt)
 	{
-		loggedEvents.Add(evt);
 		Debug.Log("Flurry: " + evt);
 	}
 }

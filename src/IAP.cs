@@ -10,12 +10,6 @@ public class IAP : Item
 
 	private Action _onPaid;
 
-	public override bool buy()
-	{
-		buy(null);
-		return false;
-	}
-
 	/// <summary>
 	/// Starts the store purchase; onPaid runs after the grant, and only for a paid purchase.
 	/// </summary>

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Turns the touch into the run's gestures: a tap jumps, a hold jumps and glides, a swipe down
-/// fast-falls, a swipe right power-dashes and a swipe up jumps. A swipe is a move of SWIPE_DISTANCE
-/// (a share of the screen height) before HOLD_TIME has passed.
+/// fast-falls and a swipe right power-dashes. A swipe is a move of SWIPE_DISTANCE (a share of the
+/// screen height) before HOLD_TIME has passed.
 /// </summary>
 public class InputManager : Singleton<InputManager>
 {
@@ -51,10 +51,6 @@ public class InputManager : Singleton<InputManager>
 			else if (delta.y < 0)
 			{
 				move.fastFall();
-			}
-			else
-			{
-				move.jump();
 			}
 		}
 		else if (!_gestureDone && !_holding && _touchTime >= HOLD_TIME && !released)

@@ -17,7 +17,7 @@ public class LoadOldData
 	}
 
 	/// <summary>
-	/// By OldDataIndex BOOST number; CloudManager names the last four, and 0 is the golden hearts.
+	/// By OldDataIndex BOOST number; CloudManager names four of them, and 0 is the golden hearts.
 	/// </summary>
 	private static readonly string[] _megaBoostKeys = { "GoldenHearts", "RemoveAds", "MegaSale", "LuckyCharm", "GoldenBanana", "GoldenHeartsMissionGiftNovember", "IAPs_Total" };
 

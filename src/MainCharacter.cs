@@ -39,7 +39,6 @@ public class MainCharacter : MonoBehaviour
 	private bool _waterBounced;
 	private bool _hidden;
 	private float _rideTimer;
-	private float _rideHeight;
 	private float _cheetaTimer;
 	private float _rainbowTimer;
 
@@ -212,24 +211,21 @@ public class MainCharacter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The lowest the character can go: the ridden animal's height, or the area floor while safe.
+	/// The lowest the character can go: the area floor while riding or safe, else no limit.
 	/// </summary>
 	public float getSafeFloor()
 	{
-		if (isOnAnimal())
-			return Singleton<GameLogic>.Instance.currentYoffset + _rideHeight;
-		if (_hidden || _move.isSafe())
+		if (isOnAnimal() || _hidden || _move.isSafe())
 			return Singleton<GameLogic>.Instance.currentYoffset;
 		return float.MinValue;
 	}
 
-	public bool rideAnimal(PlayerState state, float time, float height)
+	public bool rideAnimal(PlayerState state, float time)
 	{
 		if (!isAlive() || _hidden || isOnAnimal())
 			return false;
 		_playerState = state;
 		_rideTimer = time;
-		_rideHeight = height;
 		return true;
 	}
 

@@ -12,8 +12,6 @@ public class Mission
 	public string _imageURL;
 	public int _valueToCompare;
 	public Stats _linkedStat;
-	public int _rewardValue;
-	public bool _isHeart;
 	public MissionStatus _status = MissionStatus.NotActive;
 	public bool statusChanged;
 
@@ -25,8 +23,6 @@ public class Mission
 		_imageURL = image;
 		_valueToCompare = valueToCompare;
 		_linkedStat = linkedStat;
-		_rewardValue = rewardValue;
-		_isHeart = isHeart;
 	}
 
 	private void linkedValueChanged(Stats stat, int totalValue, int increaseOrSetValue)
@@ -52,15 +48,10 @@ public class Mission
 	}
 
 	/// <summary>
-	/// The run's value, capped at the goal. A won or finished mission counts as full, since the
-	/// run's stats are cleared after the run.
+	/// The run's value, capped at the goal.
 	/// </summary>
 	public virtual int getCurrentValue()
 	{
-		if (_status != MissionStatus.NotActive)
-		{
-			return _valueToCompare;
-		}
 		return Math.Min(GameStats.getValue(_linkedStat), _valueToCompare);
 	}
 

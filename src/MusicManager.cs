@@ -65,7 +65,8 @@ public class MusicManager : Singleton<MusicManager>
 			mainLoop.Stop();
 			startSound.Stop();
 			deathSound.Stop();
-		}else if(_currentLoop != null)
+		}
+		else if(_currentLoop != null)
 		{
 			_currentLoop.Play();
 		}

@@ -10,11 +10,8 @@ public static class AndroidNativeAudio
 	/// <summary>The ids played, in order.</summary>
 	public static List<int> plays => ServiceRunner.state<List<int>>("audio.plays");
 
-	public static int poolSize { get; private set; }
-
 	public static void makePool(int maxStreams)
 	{
-		poolSize = maxStreams;
 		loaded.Clear();
 		plays.Clear();
 	}
@@ -27,5 +24,7 @@ public static class AndroidNativeAudio
 
 	public static void play(int fileId, float leftVolume, float rightVolume, int priority, int loop, float rate) => plays.Add(fileId);
 
-	public static void releasePool() => poolSize = 0;
+	public static void releasePool()
+	{
+	}
 }

@@ -7,7 +7,6 @@ public class GoogleAnalyticsV4 : MonoBehaviour
 	/// <summary>Each hit's fields by name; "hit" is event, transaction or screen.</summary>
 	public readonly List<Dictionary<string, string>> hits = new List<Dictionary<string, string>>();
 	public bool sessionStarted;
-	public int dispatchedHits;
 
 	public void StartSession() => sessionStarted = true;
 
@@ -17,5 +16,7 @@ public class GoogleAnalyticsV4 : MonoBehaviour
 
 	public void LogScreen(AppViewHitBuilder builder) => hits.Add(builder.fields);
 
-	public void DispatchHits() => dispatchedHits = hits.Count;
+	public void DispatchHits()
+	{
+	}
 }

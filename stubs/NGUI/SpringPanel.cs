@@ -4,12 +4,12 @@ using UnityEngine;
 public class SpringPanel : MonoBehaviour
 {
 	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
+	const float Strength = 10f;
 
 	void Update()
 	{
 		Vector3 before = transform.localPosition;
-		Vector3 after = before + (target - before) * (1f - (float)System.Math.Exp(-strength * Time.unscaledDeltaTime));
+		Vector3 after = before + (target - before) * (1f - (float)System.Math.Exp(-Strength * Time.unscaledDeltaTime));
 		Vector3 left = target - after;
 		if (Mathf.Abs(left.x) + Mathf.Abs(left.y) + Mathf.Abs(left.z) < 0.01f)
 		{

@@ -1,13 +1,7 @@
-// Stand-in for NGUI's TweenRotation: turns the local rotation from the Euler angles `from` to `to`.
-using UnityEngine;
-
+// Stand-in for NGUI's TweenRotation: turns a widget; with nothing drawn only its timing is kept.
 public class TweenRotation : UITweener
 {
-	public Vector3 from;
-	public Vector3 to;
-
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		transform.localRotation = Quaternion.Euler(from + (to - from) * factor);
 	}
 }

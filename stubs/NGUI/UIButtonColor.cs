@@ -1,5 +1,4 @@
-// Stand-in for NGUI's UIButtonColor: tracks the state (normal, hover, pressed, disabled) of a button's target widget.
-using UnityEngine;
+// Stand-in for NGUI's UIButtonColor: tracks the state (normal, hover, pressed, disabled) of the widget on a button's object.
 
 public class UIButtonColor : UIWidgetContainer
 {
@@ -11,8 +10,6 @@ public class UIButtonColor : UIWidgetContainer
 		Disabled,
 	}
 
-	public GameObject tweenTarget;
-
 	protected State mState = State.Normal;
 	protected UIWidget mWidget;
 	protected bool mInitDone = false;
@@ -20,14 +17,12 @@ public class UIButtonColor : UIWidgetContainer
 	public virtual bool isEnabled
 	{
 		get { return enabled; }
-		set { enabled = value; }
 	}
 
 	protected virtual void OnInit()
 	{
 		mInitDone = true;
-		if (tweenTarget == null) tweenTarget = gameObject;
-		mWidget = tweenTarget.GetComponent<UIWidget>();
+		mWidget = GetComponent<UIWidget>();
 	}
 
 	void Start()

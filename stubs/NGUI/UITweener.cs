@@ -59,7 +59,7 @@ public abstract class UITweener : MonoBehaviour
 		OnUpdate(mFactor, false);
 	}
 
-	public void Play(bool forward)
+	void Play(bool forward)
 	{
 		mDirection = forward ? 1f : -1f;
 		enabled = true;

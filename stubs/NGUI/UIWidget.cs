@@ -4,8 +4,8 @@ using UnityEngine;
 public class UIWidget : UIRect
 {
 	public Color color = Color.white;
-	public int width = 100;
-	public int height = 100;
+	private int mWidth = 100;
+	private int mHeight = 100;
 
 	public override float alpha
 	{
@@ -15,12 +15,12 @@ public class UIWidget : UIRect
 
 	public Vector2 localSize
 	{
-		get { return new Vector2(width, height); }
+		get { return new Vector2(mWidth, mHeight); }
 	}
 
 	public void SetDimensions(int w, int h)
 	{
-		width = w;
-		height = h;
+		mWidth = w;
+		mHeight = h;
 	}
 }

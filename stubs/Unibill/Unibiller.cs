@@ -21,11 +21,9 @@ public static class Unibiller
 	public static PurchasableItem GetPurchasableItemById(string id) => new PurchasableItem(id);
 
 	/// <summary>The purchase is never paid, so it never completes.</summary>
-	public static void initiatePurchase(PurchasableItem item)
+	public static void initiatePurchase(string productId)
 	{
 	}
-
-	public static void initiatePurchase(string productId) => initiatePurchase(GetPurchasableItemById(productId));
 
 	/// <summary>Nothing was ever bought, so the restore succeeds with no purchases.</summary>
 	public static void restoreTransactions()

@@ -15,10 +15,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<int, string> _names = new Dictionary<int, string>();
 		readonly Dictionary<string, List<string>> _animationEvents = new Dictionary<string, List<string>>();
-		readonly Dictionary<string, string> _states = new Dictionary<string, string>();
 		string _state = "";
-
-		public float speed { get; set; } = 1f;
 
 		public static int StringToHash(string name)
 		{
@@ -36,12 +33,10 @@ namespace UnityEngine
 			list.Add(methodName);
 		}
 
-		public void MapTriggerToState(string trigger, string state) { _states[trigger] = state; }
-
 		public void SetTrigger(int id) { SetTrigger(Name(id)); }
 		public void SetTrigger(string name)
 		{
-			_state = _states.TryGetValue(name, out var s) ? s : name;
+			_state = name;
 			if (!_animationEvents.TryGetValue(name, out var methods)) return;
 			foreach (var m in methods)
 				Engine._events.Add(new KeyValuePair<int, System.Action>(Engine.frameCount, () => { if (this) gameObject.SendMessage(m); }));

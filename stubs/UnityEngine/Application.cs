@@ -4,12 +4,12 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
+	public enum SystemLanguage { English }
 
 	public static class Application
 	{
 		public static string persistentDataPath { get; private set; } = Path.Combine(Directory.GetCurrentDirectory(), "save");
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
 		public static bool quitRequested { get; private set; }
 		public static readonly List<string> openedURLs = new List<string>();
 
@@ -36,16 +36,14 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; private set; } = 480;
-		public static int height { get; private set; } = 320;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+		public static int width { get; } = 480;
+		public static int height { get; } = 320;
+		public static int sleepTimeout { get; set; }
 	}
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class QualitySettings

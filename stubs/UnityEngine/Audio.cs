@@ -11,9 +11,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool isPlaying { get; private set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
-		public bool mute { get; set; }
-		public bool loop { get; set; }
 		bool _paused;
 
 		public void Play() { isPlaying = clip != null; _paused = false; }

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour (UnityEngine): forwarding to the GameObject, enabled, message state.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,19 +10,11 @@ namespace UnityEngine
 		public GameObject gameObject { get { return _go; } }
 		public Transform transform { get { return _go.transform; } }
 		public override string name { get { return _go.name; } set { _go.name = value; } }
-		public string tag { get { return _go.tag; } set { _go.tag = value; } }
-		public bool CompareTag(string t) { return _go.tag == t; }
 		public Renderer renderer { get { return _go.GetComponent<Renderer>(); } }
 
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _go.GetComponent(type); }
-		public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return _go.GetComponents(type); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return _go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { _go.GetComponentsInChildren(includeInactive, result); }
-		public void SendMessage(string methodName, SendMessageOptions options) { _go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component

@@ -112,8 +112,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return _inFixed ? fixedDeltaTime : _deltaTime; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float smoothDeltaTime { get; private set; }
-		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
@@ -124,14 +122,12 @@ namespace UnityEngine
 			unscaledDeltaTime = dt;
 			_deltaTime = dt * timeScale;
 			smoothDeltaTime = Engine.frameCount <= 1 ? _deltaTime : smoothDeltaTime + (_deltaTime - smoothDeltaTime) * 0.2f;
-			time += _deltaTime;
-			unscaledTime += dt;
 			realtimeSinceStartup += dt;
 		}
 
 		internal static void Reset()
 		{
-			_deltaTime = unscaledDeltaTime = smoothDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;
+			_deltaTime = unscaledDeltaTime = smoothDeltaTime = realtimeSinceStartup = 0;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
 			_inFixed = false;

@@ -26,8 +26,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
-		public bool CompareTag(string t) { return tag == t; }
 		public bool activeSelf { get { return _activeSelf; } }
 		public bool activeInHierarchy { get { return _activeSelf && (transform._parent != null ? transform._parent.gameObject.activeInHierarchy : _inScene); } }
 
@@ -83,8 +81,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var rt in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			if (c is MonoBehaviour mb && activeInHierarchy) mb.Wake();
@@ -112,7 +109,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { foreach (var c in _components) if (c is T x) return x; return default(T); }
 		public Component GetComponent(Type type) { return _components.FirstOrDefault(type.IsInstanceOfType); }
 		public T[] GetComponents<T>() { return _components.OfType<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return _components.Where(type.IsInstanceOfType).ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var r = new List<T>(); GetComponentsInChildren(includeInactive, r); return r.ToArray(); }
 		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
@@ -135,10 +131,9 @@ namespace UnityEngine
 
 		string Path() { return (transform._parent != null ? transform._parent.gameObject.Path() : "") + "/" + name; }
 
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
+		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			return Engine._objects.Where(go => go && go.activeInHierarchy && go.tag == tag).ToArray();
+			return Engine._objects.FirstOrDefault(go => go && go.activeInHierarchy && go.tag == tag);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }

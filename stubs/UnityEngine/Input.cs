@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
@@ -20,10 +20,8 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) { _pending.Add(key); }
 
 		public static Vector3 mousePosition { get; private set; }
-		public static int touchCount { get { return _down ? 1 : 0; } }
 		public static bool GetMouseButton(int button) { return button == 0 && _down; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _down && !_wasDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && !_down && _wasDown; }
 		public static bool GetKeyDown(KeyCode key) { return _keys.Contains(key); }
 
 		internal static void BeginFrame()

@@ -25,12 +25,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return !this ? "null" : name + " (" + GetType().FullName + ")"; }
 
-		public static Object Instantiate(Object original) { return Clone(original, null, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, null, null, parent); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, null, null, parent); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original); }
 
 		public static void Destroy(Object obj) { if (obj) Engine._toDestroy.Add(obj); }
 		public static void DestroyImmediate(Object obj)
@@ -44,8 +39,6 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(Type type) { return Found(type).FirstOrDefault(); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return Found(type).ToArray(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Found(typeof(T)).Cast<T>().ToArray(); }
 
 		static IEnumerable<Object> Found(Type type)
@@ -58,7 +51,7 @@ namespace UnityEngine
 			}
 		}
 
-		static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+		static Object Clone(Object original)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -74,17 +67,13 @@ namespace UnityEngine
 			root.name = src.name + "(Clone)";
 			foreach (var p in pairs) if (!(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
 			foreach (var p in pairs) p.Value.gameObject._inScene = true;
-			var t = root.transform;
-			if (parent != null) t.SetParent(parent, false);
-			if (position.HasValue) t.position = position.Value;
-			if (rotation.HasValue) t.rotation = rotation.Value;
 			if (root.activeInHierarchy) GameObject.Activate(root);
 			return (Object)map[original];
 		}
 
 		static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
-			var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer };
+			var go = new GameObject(src.name, false) { tag = src.tag };
 			go._activeSelf = src._activeSelf;
 			var st = src.transform;
 			var gt = go.transform;

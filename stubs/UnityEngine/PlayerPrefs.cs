@@ -25,7 +25,7 @@ namespace UnityEngine
 						if (eq < 0 || line.Length < eq + 3) continue;
 						string key = Unescape(line.Substring(0, eq)), v = Unescape(line.Substring(eq + 3));
 						char type = line[eq + 1];
-						_values[key] = type == 'i' ? int.Parse(v, CultureInfo.InvariantCulture) : type == 'f' ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+						_values[key] = type == 'i' ? int.Parse(v, CultureInfo.InvariantCulture) : (object)v;
 					}
 				return _values;
 			}
@@ -37,20 +37,15 @@ namespace UnityEngine
 		static T Get<T>(string key, T defaultValue) { return Values.TryGetValue(key, out var v) && v is T t ? t : defaultValue; }
 
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
-		public static void SetString(string key, string value) { Values[key] = value; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllLines(FilePath, Values.Select(e => Escape(e.Key) + "=" + (e.Value is int ? "i" : e.Value is float ? "f" : "s") + ":"
-				+ Escape(e.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : e.Value.ToString())));
+			File.WriteAllLines(FilePath, Values.Select(e => Escape(e.Key) + "=" + (e.Value is int ? "i" : "s") + ":" + Escape(e.Value.ToString())));
 		}
 
 		internal static void Drop() { _values = null; }

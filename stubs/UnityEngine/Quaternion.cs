@@ -1,4 +1,4 @@
-// Stand-in for Unity's Quaternion (UnityEngine): Euler angles (Unity's Z, X, Y order), product, inverse.
+// Stand-in for Unity's Quaternion (UnityEngine): Euler angles (Unity's Z, X, Y order) and product.
 using System;
 
 namespace UnityEngine
@@ -21,21 +21,6 @@ namespace UnityEngine
 			}
 			return Axis(y, 0, 1, 0) * Axis(x, 1, 0, 0) * Axis(z, 0, 0, 1);
 		}
-
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				double sx = 2 * (w * x - y * z);
-				double ex = Math.Abs(sx) >= 1 ? Math.PI / 2 * Math.Sign(sx) : Math.Asin(sx);
-				double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
-				double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
-				float D(double r) { return (float)((r * 180 / Math.PI + 360) % 360); }
-				return new Vector3(D(ex), D(ey), D(ez));
-			}
-		}
-
-		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{

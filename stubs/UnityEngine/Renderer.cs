@@ -23,7 +23,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite { get; set; }
-		public Color color { get; set; } = Color.white;
 
 		public override Bounds bounds
 		{
@@ -40,17 +39,5 @@ namespace UnityEngine
 	public class ParticleSystemRenderer : Renderer { }
 
 	[RequireComponent(typeof(ParticleSystemRenderer))]
-	public class ParticleSystem : Component
-	{
-		public bool isPlaying { get; private set; }
-
-		public void Play(bool withChildren = true) { Each(withChildren, p => p.isPlaying = true); }
-		public void Stop(bool withChildren = true) { Each(withChildren, p => p.isPlaying = false); }
-		public void Clear(bool withChildren = true) { }
-
-		void Each(bool withChildren, System.Action<ParticleSystem> a)
-		{
-			foreach (var p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }) a(p);
-		}
-	}
+	public class ParticleSystem : Component { }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 			_assets[path] = prefab;
 		}
 
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 		public static Object Load(string path)
 		{
 			if (_assets.TryGetValue(path, out var asset)) return asset;
@@ -39,12 +38,8 @@ namespace UnityEngine
 	{
 		readonly byte[] _bytes;
 
-		public TextAsset() : this("") { }
-		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
 		internal TextAsset(byte[] bytes) { _bytes = bytes; }
 
 		public string text { get { return new UTF8Encoding(false).GetString(_bytes).TrimStart('\uFEFF'); } }
-		public byte[] bytes { get { return _bytes; } }
-		public override string ToString() { return text; }
 	}
 }

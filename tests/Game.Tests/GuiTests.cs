@@ -160,10 +160,11 @@ namespace Game.Tests
 			Own(ShopManager.Items.OneUp, 1);
 			game.Run("click onClickPlay", "wait 3");
 			Die();
-			int meters = GameStats.getMeters(), score = GameStats.getScore();
+			int meters = GameStats.getMeters(), score = GameStats.getScore(), bananas = GameStats.getBananas();
 			Assert.Contains("button buttonHeart", game.Run("wait 3.9"));
 			string screen = game.Run("wait 0.2");
 			Assert.Equal(Menu.Revive, game.Menu);
+			Assert.Contains("label countdown: 5", screen);
 			Assert.Contains("label heartsNeeded: " + PowerupManager.Instance.getGolderHeartsNeeded() + "\n", screen);
 			game.Run("wait 4.8");
 			Assert.Equal(Menu.Revive, game.Menu);
@@ -174,6 +175,7 @@ namespace Game.Tests
 			screen = game.Run("click continueButton");
 			Assert.Equal(Menu.ScoreScreen, game.Menu);
 			Assert.Contains("label scoreLabel: " + score + "\nlabel distanceLabel: " + meters + "m\n", screen);
+			Assert.Contains("label bananasLabel: " + bananas, screen);
 			Assert.Contains("button _bananaButton", screen);
 			string scores = File.ReadAllText(Path.Combine(game.DataDir, "gpg_scores.txt"));
 			Assert.Contains(Constants.getRealServiceID(BKSocialManager.DISTANCE_LEADERBOARD) + "|" + PlayGameServices.getLocalPlayerInfo().name + "|" + meters, scores);
@@ -185,23 +187,7 @@ namespace Game.Tests
 			Assert.Equal(1, ProfileManager.getData(ProfileData.timesPlayed));
 			Assert.Equal(score, ProfileManager.getData(ProfileData.bestScore));
 			Assert.Equal(meters, ProfileManager.getData(ProfileData.bestDistance));
-		}
-
-		[Theory]
-		[InlineData(true, Menu.Hud)]
-		[InlineData(false, Menu.NoGoldenHearts)]
-		public void ReviveSpendsGoldenHeartsOrOffersMore(bool enoughHearts, Menu next)
-		{
-			TestGame game = Started();
-			int hearts = ShopManager.Instance.currentHearts(), price = PowerupManager.Instance.getGolderHeartsNeeded();
-			if (!enoughHearts)
-				ShopManager.Instance.substractHearts(hearts - price + 1);
-			game.Run("click onClickPlay", "wait 3");
-			Die();
-			game.Run("wait 0.1", "click onClickRevive", "wait 2");
-			Assert.Equal(next, game.Menu);
-			Assert.Equal(enoughHearts, GameLogic.Instance.mainChar.isAlive());
-			Assert.Equal(enoughHearts ? hearts - price : price - 1, ShopManager.Instance.currentHearts());
+			Assert.Equal(bananas, ProfileManager.getData(ProfileData.bananaTotal));
 		}
 
 		[Fact]

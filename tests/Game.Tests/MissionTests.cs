@@ -187,6 +187,7 @@ namespace Game.Tests
 			Assert.Same(Find(Missions.AccessCaveA), Slot(1));
 			Assert.Equal(1, ProfileManager.getData(ProfileData.completedMissionsSinceReward));
 			Assert.InRange(BKUtils.getSecondsSince2010() - ProfileManager.getData(ProfileData.missionSkipedDateSeconds), 0, 2);
+			Assert.False(Play.Covered(game));
 		}
 
 		/// <summary>One free skip a day; until the day is over the skip popup offers to pay.</summary>

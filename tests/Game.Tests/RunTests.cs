@@ -51,6 +51,7 @@ namespace Game.Tests
 		{
 			TestGame game = new TestGame();
 			game.Run("wait 2", "click NoButton");
+			Assert.Empty(LocalNotificationService.scheduled);
 			game.Start();
 			Assert.DoesNotContain("popup:", game.Run("wait 2"));
 			Assert.Equal(Menu.MainMenu, game.Menu);
@@ -121,26 +122,6 @@ namespace Game.Tests
 			game.Run("wait 6");
 			Assert.Equal(Menu.Missions, game.Menu);
 			Assert.Equal(1, ProfileManager.getData(total));
-		}
-
-		[Fact]
-		public void AFallEndsInTheReviveOfferThenMissionsThenTheScoreWithTheRunSaved()
-		{
-			TestGame game = Running();
-			WaitFor(game, () => !Runner.isAlive(), 20f);
-			int meters = GameStats.getMeters(), bananas = GameStats.getBananas();
-			Assert.Contains("label countdown: 5", game.Run("wait 0.1"));
-			game.Run("wait 6");
-			Assert.Equal(Menu.Missions, game.Menu);
-			WaitFor(game, () => game.Device.Find("continueButton") != null, 15f);
-			string score = game.Run("click continueButton");
-			Assert.Equal(Menu.ScoreScreen, game.Menu);
-			Assert.Contains("label distanceLabel: " + meters + "m", score);
-			Assert.Contains("label bananasLabel: " + bananas, score);
-			game.Start();
-			Assert.Equal(meters, ProfileManager.getData(ProfileData.bestDistance));
-			Assert.Equal(bananas, ProfileManager.getData(ProfileData.bananaTotal));
-			Assert.Equal(1, ProfileManager.getData(ProfileData.timesPlayed));
 		}
 
 		[Theory]

@@ -76,21 +76,17 @@ namespace Game.Tests
 			Assert.Equal(shown, BKAdManager.Instance.showPromos());
 		}
 
-		[Theory]
-		[InlineData(true)]
-		[InlineData(false)]
-		public void AMissionSkipNeedsTheVideoWatchedToTheEnd(bool watched)
+		[Fact]
+		public void AMissionSkipNeedsTheVideoWatchedToTheEnd()
 		{
 			TestGame game = Play.Returning();
 			game.Run("wait 1", "click onClickMissions", "wait 1");
 			string mission = MissionManager.getCurrentMissions(false)[0]._missionIndex.ToString();
-			if (!watched)
-				Heyzap.HZIncentivizedAd.SkipNextVideoForTest();
+			Heyzap.HZIncentivizedAd.SkipNextVideoForTest();
 			string screen = game.Run("click skipButton1", "click YesButton", "wait 1");
-			Assert.Equal(watched, mission != MissionManager.getCurrentMissions(false)[0]._missionIndex.ToString());
-			Assert.Equal(watched, ProfileManager.getData(ProfileData.missionSkipedDateSeconds) > 0);
-			if (!watched)
-				Assert.Contains("popup: " + Localization.Get("msgFailedToLoadVideoAd"), screen);
+			Assert.Equal(mission, MissionManager.getCurrentMissions(false)[0]._missionIndex.ToString());
+			Assert.False(ProfileManager.getData(ProfileData.missionSkipedDateSeconds) > 0);
+			Assert.Contains("popup: " + Localization.Get("msgFailedToLoadVideoAd"), screen);
 			Assert.False(Play.Covered(game));
 		}
 
@@ -149,30 +145,33 @@ namespace Game.Tests
 		[Fact]
 		public void ScreensAndEventsReachBothAnalytics()
 		{
-			TestGame game = Play.Returning();
-			game.Run("wait 1", "click onClickPlay", "wait 0.5");
+			StringWriter log = new StringWriter();
+			TextWriter stderr = Console.Error;
+			Console.SetError(log);
+			try
+			{
+				TestGame game = Play.Returning();
+				game.Run("wait 1", "click onClickPlay", "wait 0.5");
+			}
+			finally
+			{
+				Console.SetError(stderr);
+			}
 			GoogleAnalyticsV4 ga = AnalyticsManager.instance.googleAnalytics;
 			Assert.True(ga.sessionStarted);
 			Assert.Contains(ga.hits, h => h["hit"] == "screen" && h["screen"] == "Main Menu");
 			Assert.Contains(ga.hits, h => h["hit"] == "event" && h["label"] == "109_Finish_Loading");
 			Assert.Contains(ga.hits, h => h["hit"] == "event" && h["label"] == "400_Play");
-			Assert.Contains(FlurryUtil.Event.id109_Finish_Loading, FlurryUtil.Instance.loggedEvents);
-			Assert.Contains(FlurryUtil.Event.id400_Play, FlurryUtil.Instance.loggedEvents);
+			Assert.Contains("Flurry: " + FlurryUtil.Event.id109_Finish_Loading, log.ToString());
+			Assert.Contains("Flurry: " + FlurryUtil.Event.id400_Play, log.ToString());
 		}
 
-		[Theory]
-		[InlineData("YesButton")]
-		[InlineData("NoButton")]
-		public void AcceptingRemindersAtTheFirstStartSchedulesThree(string answer)
+		[Fact]
+		public void AcceptingRemindersAtTheFirstStartSchedulesThree()
 		{
 			TestGame game = new TestGame();
-			game.Run("wait 2", "click " + answer);
+			game.Run("wait 2", "click YesButton");
 			IList<ScheduledNotification> reminders = LocalNotificationService.scheduled;
-			if (answer == "NoButton")
-			{
-				Assert.Empty(reminders);
-				return;
-			}
 			Assert.Equal(new[] { 86400, 172800, 345600 }, reminders.OrderBy(n => n.id).Select(n => n.secondsFromNow));
 			Assert.Equal(new[] { "push_note_1", "push_note_2", "push_note_3" }.Select(Localization.Get).OrderBy(t => t), reminders.Select(n => n.text).OrderBy(t => t));
 		}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Text.RegularExpressions;
 using Prime31;
 using Xunit;
 
@@ -50,16 +49,6 @@ namespace Game.Tests
 			Assert.Empty(PlayGameServices.shown);
 			game.Run("wait 0.5", "click onClickGameCenter");
 			Assert.Equal(new[] { "leaderboards" }, PlayGameServices.shown);
-		}
-
-		[Fact]
-		public void TheScoreScreenPublishesTheRunsDistance()
-		{
-			TestGame game = Play.Returning();
-			Play.ToScoreScreen(game);
-			string distance = Regex.Match(game.Screen, @"label distanceLabel: (\d+)m").Groups[1].Value;
-			Assert.NotEqual("0", distance);
-			Assert.Contains(BKSocialManager.DISTANCE_LEADERBOARD + "|Player|" + distance, File.ReadAllLines(Path.Combine(game.DataDir, "gpg_scores.txt")));
 		}
 
 		[Fact]

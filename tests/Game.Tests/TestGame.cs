@@ -54,7 +54,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// What a new process starts without: the missions and stat listeners, the handlers left on
+		/// What a new process starts without: the missions, achievements and stat listeners, the handlers left on
 		/// static events (game and plug-ins), and the run's switches; and a fixed seed for the shuffles.
 		/// </summary>
 		private static void ClearStatics()
@@ -63,6 +63,7 @@ namespace Game.Tests
 			MissionManager._cumulativeMissions.Clear();
 			MissionManager._currentMissions = new Mission[3];
 			ProfileManager.resetEvents();
+			typeof(BKAchievementManager).GetField("_achievements", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			foreach (string name in new[] { "_values", "_events" })
 				((IDictionary)typeof(GameStats).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 			foreach (Assembly a in new[] { typeof(GameLogic).Assembly, typeof(Engine).Assembly })

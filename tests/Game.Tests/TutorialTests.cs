@@ -32,15 +32,31 @@ namespace Game.Tests
 		private static void ToTheGlideStep(TestGame game)
 		{
 			Step(game, "guiJump1", "tap", "wait 0.8", "tap", "wait 0.8", "tap");
+			AfterTheJumpStep(game);
+		}
+
+		private static void AfterTheJumpStep(TestGame game)
+		{
 			Step(game, "guiJump2", "tap");
 			Step(game, "guiSwipeDown", "wait 0.4", "swipe down");
 		}
 
+		/// <summary>Also: the jump step ticks three jumps and its prompt fades in and out.</summary>
 		[Fact]
 		public void TheFirstRunTeachesEachGestureInTurnThenRunsOnAndTheNextRunHasNone()
 		{
 			TestGame game = FirstRun();
-			ToTheGlideStep(game);
+			WaitFor(game, () => Shown(game, "guiJump1"), 6f);
+			UILabel prompt = game.Device.Find("guiJump1").GetComponent<UILabel>();
+			Assert.True(prompt.alpha < 1f);
+			Step(game, "guiJump1", "wait 0.5", "tap", "wait 0.8", "tap");
+			Assert.Equal(1f, prompt.alpha);
+			Assert.True(Shown(game, "guiJumpTick1") && !Shown(game, "guiJumpTick2"));
+			game.Run("wait 0.8", "tap", "wait 0.3");
+			Assert.True(Shown(game, "guiJumpTick2"));
+			WaitFor(game, () => !Shown(game, "guiJump1"), 1f);
+			Assert.False(Shown(game, "guiJump2"));
+			AfterTheJumpStep(game);
 			Step(game, "guiHold", "wait 0.3", "hold 2");
 			Step(game, "guiCollect");
 			Step(game, "guiSwipeRight");
@@ -72,22 +88,6 @@ namespace Game.Tests
 			game.Run("click onClickBack", "click onClickPlay");
 			WaitFor(game, () => Shown(game, "guiJump1"), 6f);
 			Assert.Equal(0, GameStats.getMeters());
-		}
-
-		[Fact]
-		public void TheJumpStepTicksThreeJumpsAndItsPromptFadesInAndOut()
-		{
-			TestGame game = FirstRun();
-			WaitFor(game, () => Shown(game, "guiJump1"), 6f);
-			UILabel prompt = game.Device.Find("guiJump1").GetComponent<UILabel>();
-			Assert.True(prompt.alpha < 1f);
-			game.Run("wait 0.5", "tap", "wait 0.8", "tap");
-			Assert.Equal(1f, prompt.alpha);
-			Assert.True(Shown(game, "guiJumpTick1") && !Shown(game, "guiJumpTick2"));
-			game.Run("wait 0.8", "tap", "wait 0.3");
-			Assert.True(Shown(game, "guiJumpTick2"));
-			WaitFor(game, () => !Shown(game, "guiJump1"), 1f);
-			Assert.False(Shown(game, "guiJump2"));
 		}
 
 		[Fact]

@@ -14,7 +14,7 @@ namespace Game.Tests
 		private static TestGame Riding(float seconds, params (ProfileData item, int count)[] items)
 		{
 			TestGame game = Running(items);
-			Runner.rideAnimal(MainCharacter.PlayerState.Hog, seconds, 0f);
+			Runner.rideAnimal(MainCharacter.PlayerState.Hog, seconds);
 			return game;
 		}
 
@@ -196,6 +196,18 @@ namespace Game.Tests
 			Assert.Equal(MainCharacter.DeathType.Crocodile, Runner.deathType);
 			Assert.Equal(1, Stat(Stats.CROCK_BITES));
 			Assert.True(GameLogic.Instance.IsOnGameOver());
+		}
+
+		[Fact]
+		public void AReviveAfterTheCrocodilesBiteStartsItBehindTheRunnerAgain()
+		{
+			TestGame game = Running((ProfileData.luckyCharmItem, 1));
+			GameLogic.Instance.switchArea(eArea.UNDERWATER);
+			game.Run("wait 1");
+			PoolManager.Instance.spawnObject(BKId.PIRANHA_TOUCAN, Runner.transform.position + new Vector3(1f, 0, 0));
+			WaitFor(game, () => !Runner.isAlive(), 10f);
+			game.Run("wait 0.5", "click onClickRevive", "wait 3");
+			Assert.True(Runner.isAlive() && GameLogic.Instance.isGameRunning());
 		}
 
 		[Fact]
