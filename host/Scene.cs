@@ -27,6 +27,7 @@ namespace Host
 			(GuiController.MenuType.Stats, typeof(GuiMenuStats), true, true, false),
 			(GuiController.MenuType.Options, typeof(GuiOptions), true, true, false),
 			(GuiController.MenuType.Credits, typeof(GuiCredits), true, true, false),
+			(GuiController.MenuType.Shop, typeof(GuiShop), true, true, true),
 			(GuiController.MenuType.ShopItems, typeof(GuiShopItem), true, true, true),
 			(GuiController.MenuType.NoGoldenHearts, typeof(GuiMoreHeartsPopup), true, true, true),
 		};

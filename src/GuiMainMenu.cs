@@ -79,7 +79,7 @@ public class GuiMainMenu : GuiMenuBase
         }
         
         Singleton<FastSoundsManager>.Instance.playFastSound(FastSoundsManager.FastSounds.HitButton);
-        playTweens(UITweener.MenuTweenType.EndSpecial, goToNextMenu, GuiController.MenuType.ShopItems);
+        playTweens(UITweener.MenuTweenType.EndSpecial, goToNextMenu, GuiController.MenuType.Shop);
     }
 
     public void onClickGameCenter()

@@ -74,7 +74,7 @@ namespace Game.Tests
 			Assert.True(ShopManager.Instance.getAllItemsAvailableCount() > before);
 			Assert.Contains("label _shopCounter: " + ShopManager.Instance.getAllItemsAvailableCount() + "\n", screen);
 
-			foreach (var (button, menu) in new[] { ("onClickShop", Menu.ShopItems), ("onClickMissions", Menu.Missions), ("onClickStats", Menu.Stats), ("onClickOptions", Menu.Options) })
+			foreach (var (button, menu) in new[] { ("onClickShop", Menu.Shop), ("onClickMissions", Menu.Missions), ("onClickStats", Menu.Stats), ("onClickOptions", Menu.Options) })
 			{
 				game.Run("click " + button);
 				Assert.Equal(menu, game.Menu);

@@ -16,12 +16,11 @@ namespace Game.Tests
 			return game;
 		}
 
-		/// <summary>The shop's category opened from the main menu, with the bananas given.</summary>
-		private static string Shop(TestGame game, GuiController.ShopType type, int bananas)
+		/// <summary>A list of the shop opened from the main menu by its button, with the bananas given.</summary>
+		private static string Shop(TestGame game, string list, int bananas)
 		{
 			ShopManager.Instance.addBananas(bananas);
-			GuiController.Instance.setNextShopType(type);
-			return game.Run("click onClickShop");
+			return game.Run("click onClickShop", "click " + list);
 		}
 
 		private static int Data(ProfileData slot)
@@ -33,7 +32,7 @@ namespace Game.Tests
 		public void ShopOpensFromTheMainMenuAndTheInfoBarSwitchesCategoryAndATappedRowShowsItsDetails()
 		{
 			TestGame game = Started();
-			string screen = game.Run("click onClickShop");
+			string screen = Shop(game, "onClickPowerUps", 0);
 			Assert.Equal(GuiController.MenuType.ShopItems, game.Menu);
 			Assert.Contains("label MenuTitle: " + Localization.Get("ctPowersPowerUps"), screen);
 			Assert.DoesNotContain("label Description:", screen);
@@ -48,18 +47,35 @@ namespace Game.Tests
 			Assert.Contains("label MenuTitle: " + Localization.Get("ctMoreHeartsPowerUps"), screen);
 			Assert.Contains("label Title: " + Localization.Get("title_heartbundle1"), screen);
 			game.Run("click onClickBack");
+			Assert.Equal(GuiController.MenuType.Shop, game.Menu);
+		}
+
+		[Fact]
+		public void TheShopMenuOpensEachListAndBackReturnsToItThenToTheMainMenu()
+		{
+			TestGame game = Started();
+			game.Run("click _bananaButton", "click onClickBack", "click onClickShop");
+			Assert.Equal(GuiController.MenuType.Shop, game.Menu);
+			foreach (var (button, list) in new[] { ("onClickPowerUps", "Powers"), ("onClickHats", "Hats"), ("onClickParachutes", "Parachutes"), ("onClickUtilities", "Utilities"), ("onClickSuperPowers", "SuperPowers") })
+			{
+				string screen = game.Run("click " + button);
+				Assert.Contains("label MenuTitle: " + Localization.Get("ct" + list + "PowerUps") + "\n", screen);
+				game.Run("key escape");
+				Assert.Equal(GuiController.MenuType.Shop, game.Menu);
+			}
+			game.Run("click onClickBack");
 			Assert.Equal(GuiController.MenuType.MainMenu, game.Menu);
 		}
 
 		[Theory]
-		[InlineData(GuiController.ShopType.Hats, "hat2", ProfileData.hat2, 1500, "label ButtonText: Equip")]
-		[InlineData(GuiController.ShopType.Parachutes, "parachute3", ProfileData.parachute3, 3000, "label ButtonText: Equip")]
-		[InlineData(GuiController.ShopType.Powers, "toucanPowerup", ProfileData.toucanPowerup, 500, "label Price: 1500")]
-		[InlineData(GuiController.ShopType.Utilities, "oneUpUtil", ProfileData.oneUpUtil, 1500, "label AmmountText: x1")]
-		public void BuyingWithBananasSpendsThemShowsTheItemBoughtAndSavesIt(GuiController.ShopType type, string row, ProfileData slot, int price, string bought)
+		[InlineData("onClickHats", "hat2", ProfileData.hat2, 1500, "label ButtonText: Equip")]
+		[InlineData("onClickParachutes", "parachute3", ProfileData.parachute3, 3000, "label ButtonText: Equip")]
+		[InlineData("onClickPowerUps", "toucanPowerup", ProfileData.toucanPowerup, 500, "label Price: 1500")]
+		[InlineData("onClickUtilities", "oneUpUtil", ProfileData.oneUpUtil, 1500, "label AmmountText: x1")]
+		public void BuyingWithBananasSpendsThemShowsTheItemBoughtAndSavesIt(string list, string row, ProfileData slot, int price, string bought)
 		{
 			TestGame game = Started();
-			Shop(game, type, 5000);
+			Shop(game, list, 5000);
 			game.Run("click " + row, "click " + row + "/Button");
 			Assert.Contains("popup: " + Localization.Get("ctBuyPowerUps"), game.Screen);
 			string screen = game.Run("click YesButton", "wait 0.1");
@@ -76,7 +92,7 @@ namespace Game.Tests
 		public void TooFewBananasShowTheNotEnoughBananasPopupAndBuyNothing()
 		{
 			TestGame game = Started();
-			Shop(game, GuiController.ShopType.Hats, 1499);
+			Shop(game, "onClickHats", 1499);
 			game.Run("click hat2", "click hat2/Button");
 			Assert.Contains("popup: " + Localization.Get("ctNobananasPowerUps"), game.Screen);
 			string screen = game.Run("click YesButton", "wait 0.1");
@@ -93,19 +109,16 @@ namespace Game.Tests
 			Assert.Null(HatManager.Instance.getCurrentHat());
 			ProfileManager.setData(ProfileData.hat5, 1);
 			ProfileManager.setData(ProfileData.parachute4, 1);
-			Shop(game, GuiController.ShopType.Hats, 0);
-			game.Run("click hat5", "click hat5/Button", "click onClickBack");
-			GuiController.Instance.setNextShopType(GuiController.ShopType.Parachutes);
-			game.Run("click onClickShop", "click parachute4", "click parachute4/Button");
+			Shop(game, "onClickHats", 0);
+			game.Run("click hat5", "click hat5/Button", "click onClickBack", "click onClickParachutes", "click parachute4", "click parachute4/Button");
 			game.Start();
 			game.Run("wait 0.1");
 			Assert.Equal(Hats.Arr, HatManager.Instance.getCurrentHat().hatIndex);
 			Assert.Equal(Parachutes.PirateFlag, ParachuteManager.Instance.getCurrentParachute().parachuteIndex);
-			Shop(game, GuiController.ShopType.Hats, 0);
+			Shop(game, "onClickHats", 0);
 			string screen = game.Run("click hat5", "click hat5/Button", "wait 0.1");
 			Assert.Contains("label ButtonText: " + Localization.Get("btnEquip"), screen);
-			GuiController.Instance.setNextShopType(GuiController.ShopType.Parachutes);
-			game.Run("click onClickBack", "click onClickShop", "click parachute4", "click parachute4/Button");
+			game.Run("click onClickBack", "click onClickParachutes", "click parachute4", "click parachute4/Button");
 			game.Start();
 			game.Run("wait 0.1");
 			Assert.Null(HatManager.Instance.getCurrentHat());
@@ -142,7 +155,7 @@ namespace Game.Tests
 		{
 			TestGame game = Started();
 			ProfileManager.setData(ProfileData.megaSaleItem, megaSale);
-			Shop(game, GuiController.ShopType.Hats, 2000);
+			Shop(game, "onClickHats", 2000);
 			string screen = game.Run("click hat1");
 			Assert.Equal(megaSale == 1, screen.Contains("label DiscountPrice: 1000"));
 			game.Run("click hat1/Button", "click YesButton");
@@ -167,13 +180,13 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(GuiController.ShopType.MoreHearts, "heartbundle1")]
-		[InlineData(GuiController.ShopType.MoreBananas, "title_bananas2500")]
-		[InlineData(GuiController.ShopType.SuperPowers, "megaSaleItem")]
-		public void RealMoneyItemsStartAPurchaseThatUnpaidGrantsNothing(GuiController.ShopType type, string row)
+		[InlineData("_heartButton", "heartbundle1")]
+		[InlineData("_bananaButton", "title_bananas2500")]
+		[InlineData("onClickSuperPowers", "megaSaleItem")]
+		public void RealMoneyItemsStartAPurchaseThatUnpaidGrantsNothing(string list, string row)
 		{
 			TestGame game = Started();
-			Shop(game, type, 0);
+			Shop(game, list, 0);
 			int hearts = ShopManager.Instance.currentHearts();
 			game.Run("click " + row, "click " + row + "/Button", "wait 0.5");
 			Assert.Equal(hearts, ShopManager.Instance.currentHearts());
