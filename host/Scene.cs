@@ -62,6 +62,7 @@ namespace Host
 			("Pause", "missionCumulativeText1", "missionCumulative1"), ("Pause", "missionCumulativeText2", "missionCumulative2"), ("Pause", "missionCumulativeText3", "missionCumulative3"),
 			("Pause", "currentAmountTabText1", "currentAmountTab1"), ("Pause", "currentAmountTabText2", "currentAmountTab2"), ("Pause", "currentAmountTabText3", "currentAmountTab3"),
 			("Popup", "TextYesLabel", "TextYesButton"), ("Popup", "TextNoLabel", "TextNoButton"), ("ScoreScreen", "onClickPromo", "promotion"),
+			("NoGoldenHearts", "onClickFreeHearts", "freeHearts"),
 		};
 
 		/// <summary>Length of the pause menu's resume tween: the countdown's three steps of 0.65 s.</summary>

@@ -219,7 +219,7 @@ public class GuiMoreHeartsPopup : GuiMenuBase {
 		ProfileManager.setData(ProfileData.usedVideoPromoHeart, 1, true);
 		
 		Singleton<GuiController>.Instance.moreHeartsPopUpShow(false);
-		Singleton<GuiController>.Instance.CheckForRebirth();
+		onPurchaseSucceeded();
 		// The handler is removed so a later ad completion cannot grant another heart.
 		Singleton<BKAdManager>.Instance.removeCompleteEvent();
 		

@@ -42,9 +42,25 @@ public class GuiScoreScreen : GuiMenuBase
 		bestBananasLabel.text = ProfileManager.getData(ProfileData.bananaBest).ToString();
 
 		gui.showButtonsInfoBar(true);
-		setPromotionActive(BKAdManager.Instance.showPromos());
+		setPromotionActive(canShowPromo());
 		playTweens(UITweener.MenuTweenType.Begin);
 		AnalyticsManager.instance.RegisterScreen("Score");
+	}
+
+	/// <summary>
+	/// BKAdManager's current promo when its cycle shows one; a video promo also waits until it can
+	/// pay again (the heart video only once).
+	/// </summary>
+	private bool canShowPromo()
+	{
+		BKAdManager ads = BKAdManager.Instance;
+		bool show = ads.showPromos();
+		switch (ads.getPromoType())
+		{
+			case BKAdManager.PromoType.BANANA_VIDEO: return show && ads.canShowBananaPromo();
+			case BKAdManager.PromoType.HEART_VIDEO: return show && ads.canShowHeartPromo();
+		}
+		return show;
 	}
 
 	public void setPromotionActive(bool active)

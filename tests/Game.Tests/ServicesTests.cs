@@ -91,7 +91,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheMoreHeartsScreenGivesAFreeHeartForAVideo()
+		public void TheMoreHeartsScreensVideoHeartRevivesTheRunOnceAndTheOfferIsGoneAfter()
 		{
 			TestGame game = Play.Returning("goldenHeartUsed", 5);
 			game.Run("wait 1", "click onClickPlay", "wait 3");
@@ -100,7 +100,24 @@ namespace Game.Tests
 			Assert.Equal(GuiController.MenuType.NoGoldenHearts, game.Menu);
 			string screen = game.Run("click onClickFreeHearts", "click TextYesButton", "wait 0.5");
 			Assert.Contains("popup: " + Localization.Get("msgCongratulationsVideoAdHearts"), screen);
-			Assert.Contains("label HeartCounter: 1", screen);
+			game.Run("click ContinueButton", "wait 3");
+			Assert.True(GameLogic.Instance.mainChar.isAlive());
+			Assert.Equal(GuiController.MenuType.Hud, game.Menu);
+			Assert.Equal(0, ShopManager.Instance.currentHearts());
+			GameLogic.Instance.mainChar.caughtByWave();
+			screen = game.Run("wait 0.5", "click onClickRevive", "wait 0.5");
+			Assert.Equal(GuiController.MenuType.NoGoldenHearts, game.Menu);
+			Assert.DoesNotContain("button onClickFreeHearts", screen);
+		}
+
+		[Theory]
+		[InlineData(BKAdManager.PromoType.BANANA_VIDEO, "videoPromoBananaLastDate")]
+		[InlineData(BKAdManager.PromoType.HEART_VIDEO, "usedVideoPromoHeart")]
+		public void TheScoreScreensVideoPromosWaitUntilTheyMayPayAgain(BKAdManager.PromoType promo, string paid)
+		{
+			TestGame game = Play.Returning("currentPromoIndex", (int)promo, "showVideoAdFirstTime", 1, paid, promo == BKAdManager.PromoType.HEART_VIDEO ? 1 : BKUtils.getHoursSince1601() - 1);
+			Play.ToScoreScreen(game);
+			Assert.DoesNotContain("button onClickPromo", game.Screen);
 		}
 
 		[Fact]
