@@ -7,8 +7,9 @@ namespace Host
 	/// The world: the character, the five areas, the level chunks and the prefabs the pools load, as
 	/// plain placeholders. A chunk is a floor 10 wide with bananas (over its pit, if any); by
 	/// difficulty it holds a power-up slot (0), a balloon or an area entrance (1), a pit and a rocket
-	/// (2), a treasure chest and an obstacle (3), a pit and an obstacle (4). The obstacles are rocks,
-	/// crabs on the beach. Treetop chunks string canopy ropes above the floor.
+	/// (2), a treasure chest and an obstacle (3), a pit and an obstacle (4). Each area's obstacles take
+	/// its kinds in turn; the cave's pits are lava pits. Treetop chunks string canopy ropes above the
+	/// floor; the toucan's chunks have no floor. Each area but the treetop has its rider.
 	/// </summary>
 	public partial class Scene
 	{
@@ -18,18 +19,31 @@ namespace Host
 		{
 			{ eArea.CAVE, eArea.TREE_TOP }, { eArea.UNDERWATER, eArea.JUNGLE }, { eArea.TREE_TOP, eArea.JUNGLE },
 		};
-		private static readonly Dictionary<eArea, Stats> Hit = new Dictionary<eArea, Stats>
+		/// <summary>The obstacles of each area and what a hit on each counts; the beach's crabs jump.</summary>
+		private static readonly Dictionary<eArea, (string name, Stats stat)[]> Kinds = new Dictionary<eArea, (string, Stats)[]>
 		{
-			{ eArea.JUNGLE, Stats.NONE }, { eArea.CAVE, Stats.COLLISION_WITH_STALACTITAS }, { eArea.UNDERWATER, Stats.COLLISION_WITH_UNDERWATER_OBSTACLE },
-			{ eArea.TREE_TOP, Stats.COLLISION_WITH_CANOPY_PLANT }, { eArea.BEACH, Stats.COLLISION_WITH_CRABS },
+			{ eArea.JUNGLE, new[] { ("rock", Stats.NONE) } },
+			{ eArea.CAVE, new[] { ("stalactite", Stats.COLLISION_WITH_STALACTITAS), ("boarBlock", Stats.COLLISION_WITH_HOG_ROCKS), ("bananaRock", Stats.COLLISION_WITH_BANANA_ROCKS),
+				("dinosaurSkull", Stats.COLLISION_WITH_DINOSAURS), ("barrel", Stats.COLLISION_WITH_SLOWBARREL), ("spiderWeb", Stats.COLLISION_WITH_WEBS), ("bat", Stats.COLLISION_WITH_BATS) } },
+			{ eArea.UNDERWATER, new[] { ("rock", Stats.COLLISION_WITH_UNDERWATER_OBSTACLE), ("eel", Stats.COLLISION_WITH_EEL), ("piranha", Stats.COLLISION_WITH_PIRANA),
+				("blowfish", Stats.COLLISION_WITH_BLOWFISH), ("squid", Stats.COLLISION_WITH_SQUID), ("jellyfish", Stats.COLLISION_WITH_JELLYFISH) } },
+			{ eArea.TREE_TOP, new[] { ("canopyPlant", Stats.COLLISION_WITH_CANOPY_PLANT) } },
+			{ eArea.BEACH, new[] { ("crab", Stats.COLLISION_WITH_CRABS), ("sandCastle", Stats.COLLISION_WITH_BEACH_CASTLE), ("bush", Stats.COLLISION_WITH_BEACH_BUSH), ("coconut", Stats.COLLISION_WITH_BEACH_COCONUT) } },
+		};
+		/// <summary>Each area's rider and the chunk category its ride runs on; the treetop has none.</summary>
+		private static readonly Dictionary<eArea, (BKId animal, int category)> Riders = new Dictionary<eArea, (BKId, int)>
+		{
+			{ eArea.JUNGLE, (BKId.TOUCAN, Toucan) }, { eArea.CAVE, (BKId.HOG, BKSceneCategory.TERCIARY) },
+			{ eArea.UNDERWATER, (BKId.TURTLE, BKSceneCategory.TERCIARY) }, { eArea.BEACH, (BKId.SNAKE, Canopy) },
 		};
 		private const float Floor = -0.4f;
 		private const float ChunkWidth = 10f;
-		/// <summary>The categories SceneManager names by number: the treetop's chunks and the canopy ride's.</summary>
-		private const int Treetop = 12, Canopy = 21;
+		/// <summary>The categories SceneManager names by number: the toucan ride's, the treetop's chunks and the canopy ride's.</summary>
+		private const int Toucan = 10, Treetop = 12, Canopy = 21;
 
 		private GameObject _prefabs;
 		private int _chunkIndex;
+		private readonly Dictionary<eArea, int> _nextKind = new Dictionary<eArea, int>();
 
 		private BKScene Plain(Transform parent, string name, eArea area, int difficulty, int category, int bananas)
 		{
@@ -40,9 +54,17 @@ namespace Host
 			s.index = _chunkIndex++;
 			s.maxX = ChunkWidth;
 			bool pit = category != BKSceneCategory.TUTORIAL && (difficulty == 2 || difficulty == 4);
-			Platform(s.transform, 0, pit ? 4f : ChunkWidth, area);
-			if (pit)
+			s.noPlatforms = category == Toucan;
+			if (!s.noPlatforms)
+				Platform(s.transform, 0, pit ? 4f : ChunkWidth, area);
+			if (pit && !s.noPlatforms)
 				Platform(s.transform, 6f, 4f, area);
+			if (pit && area == eArea.CAVE)
+			{
+				Obstacle lava = Place<Obstacle>("lavaPit", s.transform, BKId.PLATFORM_BREAKABLE, 5f, -1f);
+				lava.width = 2f;
+				lava.hitStat = Stats.COLLISION_WITH_LAVA;
+			}
 			for (int i = 0; i < bananas; i++)
 				Place<Banana>("banana", s.transform, BKId.BANANA_SPAWN, (pit ? 4f : 1f) + i * 0.6f, pit ? 1.2f : 0.5f);
 			return s;
@@ -86,10 +108,14 @@ namespace Host
 			return s;
 		}
 
-		private static void Hazard(Transform parent, eArea area, float x)
+		private void Hazard(Transform parent, eArea area, float x)
 		{
-			Obstacle o = area == eArea.BEACH ? Place<CrabJump>("crab", parent, BKId.PLATFORM_BREAKABLE, x, 0f) : Place<Obstacle>("rock", parent, BKId.PLATFORM_BREAKABLE, x, 0f);
-			o.hitStat = Hit[area];
+			int next;
+			_nextKind.TryGetValue(area, out next);
+			_nextKind[area] = next + 1;
+			var kind = Kinds[area][next % Kinds[area].Length];
+			Obstacle o = kind.stat == Stats.COLLISION_WITH_CRABS ? Place<CrabJump>(kind.name, parent, BKId.PLATFORM_BREAKABLE, x, 0f) : Place<Obstacle>(kind.name, parent, BKId.PLATFORM_BREAKABLE, x, 0f);
+			o.hitStat = kind.stat;
 			if (o is CrabJump crab)
 			{
 				crab.gameObject.AddComponent<BoxCollider2D>();
@@ -185,9 +211,12 @@ namespace Host
 				area.yOffset = Floor;
 				area.cameraOffset = 1.6f;
 				area.restScene = area.switchRestScene = Plain(rest.transform, "rest" + a, a, 0, BKSceneCategory.TERCIARY, 4).gameObject;
-				area.animal = a == eArea.BEACH ? BKId.SNAKE : BKId.HOG;
-				area.animalCategory = a == eArea.BEACH ? Canopy : BKSceneCategory.TERCIARY;
-				area.animalAppearDistance = a == eArea.JUNGLE || a == eArea.BEACH ? 150f : 1e9f;
+				if (Riders.ContainsKey(a))
+				{
+					area.animal = Riders[a].animal;
+					area.animalCategory = Riders[a].category;
+				}
+				area.animalAppearDistance = a != eArea.TREE_TOP ? 150f : 1e9f;
 				area.animalHeight = 0.5f;
 				if (a == eArea.UNDERWATER)
 				{
@@ -205,9 +234,15 @@ namespace Host
 				foreach (int category in new[] { BKSceneCategory.TERCIARY, Treetop, Canopy })
 				{
 					for (int d = 0; d < 5; d++)
-						Chunk(chunks, a, d, category);
+					{
+						// One normal chunk with an obstacle for each two of the area's kinds.
+						for (int v = category == BKSceneCategory.TERCIARY && d >= 3 ? (Kinds[a].Length + 1) / 2 : 1; v > 0; v--)
+							Chunk(chunks, a, d, category);
+					}
 				}
 			}
+			for (int d = 0; d < 5; d++)
+				Plain(chunks, "JUNGLE_" + Toucan + "_" + d, eArea.JUNGLE, d, Toucan, 4);
 			Chunk(chunks, eArea.JUNGLE, 1, BKSceneCategory.TERCIARY, eArea.CAVE);
 			Chunk(chunks, eArea.JUNGLE, 1, BKSceneCategory.TERCIARY, eArea.UNDERWATER);
 			foreach (KeyValuePair<eArea, eArea> exit in ExitTo)
@@ -236,13 +271,21 @@ namespace Host
 			Prefab<Banana>(pools, "Pools/Banana", BKId.BANANA_SPAWN);
 			Prefab<CanopyRope>(pools, "Pools/CanopyRope", BKId.CANOPY_ROPE);
 			Prefab<BKObject>(pools, "Pools/CanopyPole", BKId.CANOPY_POLE_VISUAL);
-			Prefab<Obstacle>(pools, "Pools/PiranhaToucan", BKId.PIRANHA_TOUCAN);
+			Prefab<Obstacle>(pools, "Pools/PiranhaToucan", BKId.PIRANHA_TOUCAN).hitStat = Stats.COLLISION_WITH_PIRANA;
 			Register(pools, "Pools/Rocket", RocketObject(_prefabs.transform, 0f));
 			Animal hog = Prefab<Animal>(pools, "Pools/Hog", BKId.HOG);
 			hog.rideState = MainCharacter.PlayerState.Hog;
 			hog.grabStat = Stats.GRABBED_HOGS;
 			hog.rideTime = 3f;
 			hog.radius = 0.5f;
+			Animal toucan = Prefab<Animal>(pools, "Pools/Toucan", BKId.TOUCAN);
+			toucan.rideState = MainCharacter.PlayerState.Toucan;
+			toucan.grabStat = Stats.GRABBED_BIRDS;
+			toucan.radius = 0.5f;
+			Animal turtle = Prefab<Animal>(pools, "Pools/Turtle", BKId.TURTLE);
+			turtle.rideState = MainCharacter.PlayerState.Turtle;
+			turtle.grabStat = Stats.GRABBED_TURTLES;
+			turtle.radius = 0.5f;
 			Snake snake = Prefab<Snake>(pools, "Pools/Snake", BKId.SNAKE);
 			snake.rideState = MainCharacter.PlayerState.Snake;
 			snake.grabStat = Stats.GRABBED_SNAKES;

@@ -34,7 +34,11 @@ public class Area : MonoBehaviour
 		logic.currentAreaType = type;
 		logic.currentYoffset = yOffset;
 		if (logic.isGameRunning())
+		{
 			GameStats.addValue(getAccessStat(), 1);
+			if (type == eArea.BEACH)
+				GameStats.addValue(Stats.VISIT_BEACH_TIMES, 1);
+		}
 	}
 
 	private Stats getAccessStat()

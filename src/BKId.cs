@@ -14,5 +14,7 @@ public enum BKId
 	PIRANHA_TOUCAN,
 	HOG,
 	SNAKE,
+	TOUCAN,
+	TURTLE,
 	BK_ID_SIZE
 }

@@ -298,6 +298,8 @@ public class MainCharacter : MonoBehaviour
 		GameStats.addValue(Stats.COLLISION_WITH_OBSTACLES, 1);
 		if (obstacle.hitStat != Stats.NONE)
 			GameStats.addValue(obstacle.hitStat, 1);
+		if (isOnTurtle())
+			GameStats.addValue(Stats.TURTLE_COLLISION_WITH_OBSTACLE, 1);
 
 		if (isTackling())
 		{

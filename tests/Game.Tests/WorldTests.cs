@@ -224,7 +224,9 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(eArea.JUNGLE, MainCharacter.PlayerState.Hog, Stats.GRABBED_HOGS)]
+		[InlineData(eArea.JUNGLE, MainCharacter.PlayerState.Toucan, Stats.GRABBED_BIRDS)]
+		[InlineData(eArea.CAVE, MainCharacter.PlayerState.Hog, Stats.GRABBED_HOGS)]
+		[InlineData(eArea.UNDERWATER, MainCharacter.PlayerState.Turtle, Stats.GRABBED_TURTLES)]
 		[InlineData(eArea.BEACH, MainCharacter.PlayerState.Snake, Stats.GRABBED_SNAKES)]
 		public void PastItsDistanceTheAreasAnimalComesAndIsRidden(eArea area, MainCharacter.PlayerState ride, Stats grabbed)
 		{
@@ -232,9 +234,53 @@ namespace Game.Tests
 			game.Run("click onClickPlay", "wait 1");
 			GameLogic.Instance.switchArea(area);
 			GameStats.setValue(Stats.DISTANCE, 150);
-			WaitFor(game, () => Runner.isOnAnimal(), 5f);
+			WaitFor(game, () => Runner.isOnAnimal(), 8f);
 			Assert.Equal(ride, Runner.getPlayerState());
 			Assert.Equal(1, Stat(grabbed));
+			if (ride != MainCharacter.PlayerState.Toucan)
+				return;
+			// The toucan flies over chunks without floor, where the piranhas below bite.
+			WaitFor(game, () => Stat(Stats.COLLISION_WITH_PIRANA) == 1, 8f);
+			Assert.True(Stat(Stats.DISTANCE_TOUCAN) > 0);
+			Assert.Contains(SceneManager.Instance.activeSceneList, s => s.noPlatforms && s.transform.position.x < Runner.getPosition().x);
+		}
+
+		[Theory]
+		[InlineData(eArea.CAVE, MainCharacter.PlayerState.Hog)]
+		[InlineData(eArea.UNDERWATER, MainCharacter.PlayerState.Turtle)]
+		[InlineData(eArea.BEACH, MainCharacter.PlayerState.Hog)]
+		public void EachKindOfObstacleCountsItsOwnHits(eArea area, MainCharacter.PlayerState ride)
+		{
+			TestGame game = Running();
+			Runner.rideAnimal(ride, 60f);
+			GameStats.setValue(Stats.DISTANCE, 1500);
+			// Back into the area at once whenever its exit leads out (a rest chunk comes first).
+			for (int i = 0; i < 120; i++)
+			{
+				GameLogic.Instance.switchArea(area);
+				Runner.startCheeta(true);
+				game.Run("wait 0.25");
+			}
+			Stats[] kinds = System.Enum.GetValues<Stats>().Where(s => s.ToString().StartsWith("COLLISION_WITH_") && s != Stats.COLLISION_WITH_OBSTACLES && s != Stats.COLLISION_WITH_BALLOON).ToArray();
+			Assert.True(kinds.Count(k => Stat(k) > 0) >= 3);
+			Assert.Equal(Stat(Stats.COLLISION_WITH_OBSTACLES), kinds.Sum(Stat));
+			Assert.Equal(ride == MainCharacter.PlayerState.Turtle ? Stat(Stats.COLLISION_WITH_OBSTACLES) : 0, Stat(Stats.TURTLE_COLLISION_WITH_OBSTACLE));
+		}
+
+		[Fact]
+		public void EnteringTheBeachTwiceInARunWinsVisitTheBeachTwice()
+		{
+			TestGame game = MissionTests.Player(Missions.VisitBeach);
+			game.Run("click onClickPlay", "wait 2.5");
+			Runner.rideAnimal(MainCharacter.PlayerState.Hog, 60f);
+			string screen = "";
+			foreach (eArea area in new[] { eArea.BEACH, eArea.JUNGLE, eArea.BEACH })
+			{
+				GameLogic.Instance.switchArea(area);
+				screen += game.Run("wait 0.5");
+			}
+			Assert.Equal(2, Stat(Stats.VISIT_BEACH_TIMES));
+			Assert.Contains("label popupMissionText: " + Localization.Get(MissionTests.Find(Missions.VisitBeach)._titleTextKey), screen);
 		}
 
 		[Fact]
