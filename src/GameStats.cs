@@ -200,7 +200,7 @@ public class GameStats : MonoBehaviour
 		{
 			Parachute parachute = Singleton<ShopManager>.Instance._parachutes[i];
 			
-			// The NONE parachute entry is excluded from the count even if it reports being bought.
+			// The default parachute is excluded from the count even though it reports being bought.
 			achieved += (parachute.parachuteIndex != Parachutes.BasicParachute && parachute.isBought() ) ? 1 : 0;
 		}
 		return achieved;

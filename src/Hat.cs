@@ -7,37 +7,17 @@ public class Hat : Item, Equipable
 	public Hats hatIndex;
 	public string ingameAssetUrl;
 
-	public bool isEquipped()
-	{
-		return ProfileManager.getData(profileIndex) == (int)ItemStatus.EQUIPPED;
-	}
-
 	public bool equip()
 	{
-		foreach (Hat hat in ShopManager.Instance._hats)
-		{
-			if (hat != this && hat.isEquipped())
-			{
-				ProfileManager.setData(hat.profileIndex, (int)ItemStatus.BOUGHT);
-			}
-		}
-		ProfileManager.setData(profileIndex, (int)ItemStatus.EQUIPPED);
-		return wear(this);
+		wear(ShopManager.Instance._hats, true);
+		HatManager.Instance.setCurrentHat(this);
+		return true;
 	}
 
 	public bool unequip()
 	{
-		ProfileManager.setData(profileIndex, (int)ItemStatus.BOUGHT);
-		return wear(null);
-	}
-
-	private bool wear(Hat hat)
-	{
-		HatManager.Instance.setCurrentHat(hat);
-		if (ShopManager.Instance.currentList != null)
-		{
-			ShopManager.Instance.setShopItemsDirty();
-		}
+		wear(ShopManager.Instance._hats, false);
+		HatManager.Instance.setCurrentHat(null);
 		return true;
 	}
 

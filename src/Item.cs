@@ -76,4 +76,34 @@ public class Item : MonoBehaviour, Buyable
 	public BarItem getBarItem(){
 		return barItem;
 	}
+
+	public bool isEquipped() {
+		return ProfileManager.getData(profileIndex) == (int) ItemStatus.EQUIPPED;
+	}
+
+	/// <summary>
+	/// Puts this item of its list on (the one worn before goes back to BOUGHT) or takes it off,
+	/// and redraws the shop's rows while a list is shown.
+	/// </summary>
+	protected void wear(Item[] list, bool on) {
+		foreach (Item item in list) {
+			if (item != this && item.isEquipped()) {
+				ProfileManager.setData(item.profileIndex, (int) ItemStatus.BOUGHT);
+			}
+		}
+		ProfileManager.setData(profileIndex, (int) (on ? ItemStatus.EQUIPPED : ItemStatus.BOUGHT));
+		if (Singleton<ShopManager>.Instance.currentList != null) {
+			Singleton<ShopManager>.Instance.setShopItemsDirty();
+		}
+	}
+
+	/// <summary>
+	/// The row of an item owned to the top: a check in place of the button.
+	/// </summary>
+	protected void showOwned() {
+		barItem.shouldShowButton(false);
+		barItem.Button.gameObject.SetActive(false);
+		barItem.ButtonText.gameObject.SetActive(false);
+		barItem.Check.gameObject.SetActive(true);
+	}
 }

@@ -8,26 +8,10 @@ public class Parachute : Item, Equipable
 	public Parachutes parachuteIndex;
 	public string ingameAssetUrl;
 
-	public bool isEquipped()
-	{
-		return ProfileManager.getData(profileIndex) == (int)ItemStatus.EQUIPPED;
-	}
-
 	public bool equip()
 	{
-		foreach (Parachute parachute in ShopManager.Instance._parachutes)
-		{
-			if (parachute != this && parachute.isEquipped())
-			{
-				ProfileManager.setData(parachute.profileIndex, (int)ItemStatus.BOUGHT);
-			}
-		}
-		ProfileManager.setData(profileIndex, (int)ItemStatus.EQUIPPED);
+		wear(ShopManager.Instance._parachutes, true);
 		ParachuteManager.Instance.setCurrentParachute(this);
-		if (ShopManager.Instance.currentList != null)
-		{
-			ShopManager.Instance.setShopItemsDirty();
-		}
 		return true;
 	}
 
@@ -37,7 +21,7 @@ public class Parachute : Item, Equipable
 		{
 			return false;
 		}
-		ProfileManager.setData(profileIndex, (int)ItemStatus.BOUGHT);
+		wear(ShopManager.Instance._parachutes, false);
 		ShopManager.Instance.equipDefaultParachuteIfNoneEquipped();
 		return true;
 	}
@@ -51,10 +35,7 @@ public class Parachute : Item, Equipable
 	{
 		if (isEquipped() && isDefault())
 		{
-			barItem.shouldShowButton(false);
-			barItem.Button.gameObject.SetActive(false);
-			barItem.ButtonText.gameObject.SetActive(false);
-			barItem.Check.gameObject.SetActive(true);
+			showOwned();
 		}
 		else if (isEquipped())
 		{

@@ -51,9 +51,6 @@ public class PowerUp : Item
 			barItem.setButtonToBuy("ctBuyPowerUps", this);
 			return;
 		}
-		barItem.shouldShowButton(false);
-		barItem.Button.gameObject.SetActive(false);
-		barItem.ButtonText.gameObject.SetActive(false);
-		barItem.Check.gameObject.SetActive(true);
+		showOwned();
 	}
 }

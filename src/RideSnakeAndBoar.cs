@@ -1,33 +1,10 @@
 /// <summary>
 /// Ride a snake and a boar in the same run.
 /// </summary>
-public class RideSnakeAndBoar : Mission
+public class RideSnakeAndBoar : AllInOneRunMission
 {
 	public RideSnakeAndBoar(Missions indexToSave, string text, MissionManager.Group group, string image, int rewardValue, bool isHeart = false)
-		: base(indexToSave, text, group, image, 0, Stats.NONE, rewardValue, isHeart)
+		: base(indexToSave, text, group, image, rewardValue, isHeart, Stats.GRABBED_SNAKES, Stats.GRABBED_HOGS)
 	{
-	}
-
-	/// <summary>
-	/// Reads the run's own counts, so any of the events checks the whole set.
-	/// </summary>
-	private void valueChanged(Stats stat, int totalValue, int increaseOrSetValue)
-	{
-		if (GameStats.getValue(Stats.GRABBED_SNAKES) > 0 && GameStats.getValue(Stats.GRABBED_HOGS) > 0)
-		{
-			MissionManager.winMission(_missionIndex, true);
-		}
-	}
-
-	public override void registerEvents()
-	{
-		GameStats.registerEvent(Stats.GRABBED_SNAKES, valueChanged);
-		GameStats.registerEvent(Stats.GRABBED_HOGS, valueChanged);
-	}
-
-	public override void unregisterEvents()
-	{
-		GameStats.unregisterEvent(Stats.GRABBED_SNAKES, valueChanged);
-		GameStats.unregisterEvent(Stats.GRABBED_HOGS, valueChanged);
 	}
 }

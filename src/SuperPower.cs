@@ -16,9 +16,6 @@ public class SuperPower : IAP
 			base.updateContent();
 			return;
 		}
-		barItem.shouldShowButton(false);
-		barItem.Button.gameObject.SetActive(false);
-		barItem.ButtonText.gameObject.SetActive(false);
-		barItem.Check.gameObject.SetActive(true);
+		showOwned();
 	}
 }

@@ -38,9 +38,6 @@ public class Utility : Item
 			barItem.setButtonToBuy("ctBuyPowerUps", this);
 			return;
 		}
-		barItem.shouldShowButton(false);
-		barItem.Button.gameObject.SetActive(false);
-		barItem.ButtonText.gameObject.SetActive(false);
-		barItem.Check.gameObject.SetActive(true);
+		showOwned();
 	}
 }

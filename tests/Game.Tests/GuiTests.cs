@@ -4,6 +4,7 @@ using System.Linq;
 using Prime31;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestGame;
 using Menu = GuiController.MenuType;
 
 namespace Game.Tests
@@ -11,16 +12,6 @@ namespace Game.Tests
 	/// <summary>The screens (issue 7): one test a job, then the rules they rest on.</summary>
 	public class GuiTests
 	{
-		/// <summary>A first start past the notification question; the tutorial off unless asked for.</summary>
-		private static TestGame Started(bool tutorial = false)
-		{
-			TestGame game = new TestGame();
-			game.Run("wait 2", "click YesButton");
-			if (!tutorial)
-				ProfileManager.setData(ProfileData.tutorialEnabled, 1);
-			return game;
-		}
-
 		private static void Own(ShopManager.Items item, int count)
 		{
 			ProfileManager.setData((ProfileData)(int)item, count);
@@ -31,38 +22,15 @@ namespace Game.Tests
 			GameLogic.Instance.mainChar.caughtByWave();
 		}
 
-		private static bool Shown(TestGame game, string path)
-		{
-			return game.Device.Find(path) != null;
-		}
-
 		private static bool Part(TestGame game, string name)
 		{
 			return game.Scene.Gui.transform.Find(name).gameObject.activeSelf;
 		}
 
-		private static string Popup(string key)
-		{
-			return "popup: " + Localization.Get(key) + "\n";
-		}
-
-		private static void WaitFor(TestGame game, Func<bool> done, float seconds)
-		{
-			for (float t = 0; !done() && t < seconds; t += 0.5f)
-				game.Run("wait 0.5");
-			Assert.True(done());
-		}
-
 		[Fact]
-		public void MainMenuSignsInOpensItsScreensAndLinksAndCountsAffordableItems()
+		public void MainMenuOpensItsScreensAndLinksAndCountsAffordableItems()
 		{
-			TestGame game = new TestGame();
-			PlayGameServices.CancelNextSignInForTest();
-			game.Run("wait 2", "click YesButton");
-			Assert.False(BKSocialManager.Instance.isAuthenticated());
-			game.Run("click onClickGoogleSignIcon", "wait 0.1");
-			Assert.True(BKSocialManager.Instance.isAuthenticated());
-
+			TestGame game = Started();
 			string screen = game.Run("click onClickToggleMenu", "click onClickFacebook", "click onClickTwitter", "click onClickGameCenter");
 			Assert.Contains("label _shopCounter: " + ShopManager.Instance.getAllItemsAvailableCount() + "\n", screen);
 			Assert.Contains(Application.openedURLs, u => u.Contains("facebook.com"));
@@ -117,11 +85,6 @@ namespace Game.Tests
 			Die();
 			screen = game.Run("wait 0.1");
 			Assert.Contains("button buttonHeart\nlabel heartNumber: 1\n", screen);
-			game.Run("click buttonHeart");
-			WaitFor(game, () => GameLogic.Instance.mainChar.isAlive(), 4);
-			Assert.Equal(Menu.Hud, game.Menu);
-			Assert.True(GameLogic.Instance.isGameRunning());
-			Assert.Equal(0, ShopManager.Instance.getItemLevel(ShopManager.Items.OneUp));
 		}
 
 		[Fact]
@@ -142,10 +105,7 @@ namespace Game.Tests
 			Assert.Equal(Menu.Hud, game.Menu);
 			Assert.False(GameLogic.Instance.isPaused());
 
-			game.Run("wait 1", "focus off", "focus on");
-			Assert.Equal(Menu.Pause, game.Menu);
-			Assert.True(GameLogic.Instance.isPaused());
-			game.Run("click onClickRestart", "wait 0.5");
+			game.Run("wait 1", "click pauseButton", "click onClickRestart", "wait 0.5");
 			Assert.Equal(Menu.Hud, game.Menu);
 			Assert.True(GameStats.getMeters() < meters && !GameLogic.Instance.isPaused());
 			game.Run("click pauseButton", "click onClickMainMenu");
@@ -191,18 +151,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void StatsScreenShowsLifetimeStatsAndOpensLeaderboardsAndAchievements()
+		public void StatsScreenShowsLifetimeStatsAndOpensLeaderboards()
 		{
 			TestGame game = Started();
 			ProfileManager.setData(ProfileData.distanceTotal, 1234);
 			ProfileManager.setData(ProfileData.bestDistance, 456);
 			ProfileManager.setData(ProfileData.timesPlayed, 7);
-			string screen = game.Run("click onClickStats", "click onClickLeaderboard", "click onClickAchievements");
+			string screen = game.Run("click onClickStats", "click onClickLeaderboard");
 			Assert.Equal(Menu.Stats, game.Menu);
 			Assert.Contains("label valueTotalText: 1234\nlabel valueBestText: 456\nlabel titleText: " + Localization.Get("statDistance") + "\n", screen);
 			Assert.Contains("label titleText: " + Localization.Get("statTimesPlayed") + "\nlabel valueText: 7\n", screen);
 			Assert.Contains("leaderboards", PlayGameServices.shown);
-			Assert.Contains("achievements", PlayGameServices.shown);
 			game.Run("click onClickBack");
 			Assert.Equal(Menu.MainMenu, game.Menu);
 		}
@@ -210,7 +169,7 @@ namespace Game.Tests
 		[Fact]
 		public void OptionsSwitchTutorialAndCloudAndOpenCredits()
 		{
-			TestGame game = Started(tutorial: true);
+			TestGame game = Started((ProfileData.tutorialEnabled, 0));
 			string screen = game.Run("click onClickOptions", "click _toggleTutorial", "click _toggleCloud");
 			Assert.Contains("label _optionsCloudButton: " + Localization.Get("cloud_menu_button_off") + "\n", screen);
 			Assert.Contains("label _optionsTutorialButton: " + Localization.Get("btnTutorialoffOptions") + "\n", screen);

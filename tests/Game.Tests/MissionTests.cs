@@ -14,9 +14,7 @@ namespace Game.Tests
 		/// </summary>
 		internal static TestGame Player(params Missions[] shown)
 		{
-			TestGame game = new TestGame();
-			game.Run("wait 2", "click NoButton");
-			ProfileManager.setData(ProfileData.tutorialEnabled, 1);
+			TestGame game = TestGame.Started();
 			int last = shown.Length == 0 ? -1 : Array.ConvertAll(shown, m => MissionManager._missionList.IndexOf(Find(m))).Max();
 			for (int i = 0; i < last; i++)
 			{

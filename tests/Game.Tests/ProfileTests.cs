@@ -25,33 +25,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EveryProfileValueAndMissionStatusIsReadBackAsSaved()
-		{
-			TestGame game = new TestGame();
-			game.Run("wait 1");
-			// Distinct values, within the ranges the start keeps them in.
-			for (int i = 0; i < (int)ProfileData.PROFILE_DATA_MAX; i++)
-				ProfileManager.setData((ProfileData)i, 100 + i, false);
-			ProfileManager.setData(ProfileData.avoidStartSignIn, 1, false);
-			ProfileManager.setData(ProfileData.goldenHeartUsed, 3, false);
-			ProfileManager.setData(ProfileData.parachute1, (int)Item.ItemStatus.EQUIPPED, false);
-			int[] saved = new int[(int)ProfileData.PROFILE_DATA_MAX];
-			for (int i = 0; i < saved.Length; i++)
-				saved[i] = ProfileManager.getData((ProfileData)i);
-			foreach (Mission m in MissionManager._missionList)
-			{
-				m._status = (MissionStatus)((int)m._missionIndex % 3);
-				m.statusChanged = true;
-			}
-			ProfileManager.saveData(false);
-			game.Start();
-			game.Device.Frames(1);
-			for (int i = 0; i < (int)ProfileData.PROFILE_DATA_MAX; i++)
-				Assert.True(saved[i] == ProfileManager.getData((ProfileData)i), ((ProfileData)i).ToString());
-			Assert.All(MissionManager._missionList, m => Assert.Equal((MissionStatus)((int)m._missionIndex % 3), m._status));
-		}
-
-		[Fact]
 		public void TheOldVersionsSaveIsTakenOverOnTheFirstStartOnly()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));

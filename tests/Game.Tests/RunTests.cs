@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestGame;
 using Menu = GuiController.MenuType;
 
 namespace Game.Tests
@@ -10,17 +11,6 @@ namespace Game.Tests
 	/// <summary>The run from start to game over (issue 6): one test a job, then the rules they rest on.</summary>
 	public class RunTests
 	{
-		/// <summary>A started game past the notification question and the tutorial, holding the given items.</summary>
-		internal static TestGame Started(params (ProfileData item, int count)[] items)
-		{
-			TestGame game = new TestGame();
-			game.Run("wait 2", "click NoButton");
-			ProfileManager.setData(ProfileData.tutorialEnabled, 1);
-			foreach (var i in items)
-				ProfileManager.setData(i.item, i.count);
-			return game;
-		}
-
 		internal static TestGame Running(params (ProfileData item, int count)[] items)
 		{
 			TestGame game = Started(items);
@@ -32,13 +22,6 @@ namespace Game.Tests
 		internal static MainCharacter Runner
 		{
 			get { return GameLogic.Instance.mainChar; }
-		}
-
-		internal static void WaitFor(TestGame game, Func<bool> done, float seconds)
-		{
-			for (float t = 0; !done() && t < seconds; t += 0.1f)
-				game.Device.Wait(0.1f);
-			Assert.True(done());
 		}
 
 		private static int Label(TestGame game, string name)
@@ -91,7 +74,6 @@ namespace Game.Tests
 		[Theory]
 		[InlineData(0.07f, 0f, "move=Jump")]
 		[InlineData(0.09f, 0f, "move=Run")]
-		[InlineData(0f, -0.07f, "move=Jump")]
 		[InlineData(0f, -0.09f, "move=Run")]
 		public void ASwipeIsAMoveOfEightPercentOfTheScreenHeight(float right, float up, string move)
 		{

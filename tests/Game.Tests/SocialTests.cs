@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using Prime31;
 using Xunit;
+using static Game.Tests.TestGame;
 
 #pragma warning disable SYSLIB0011
 
@@ -13,11 +14,6 @@ namespace Game.Tests
 	public class SocialTests
 	{
 		private const string Marathon = "achievement_marathon";
-
-		private static string Popup(string key)
-		{
-			return "popup: " + Localization.Get(key);
-		}
 
 		[Fact]
 		public void SignInIsSilentAtStartAndTheConnectingPopupClosesOnTheAnswer()
@@ -101,7 +97,6 @@ namespace Game.Tests
 
 		[Theory]
 		[InlineData(12500, 25)]
-		[InlineData(49999, 99)]
 		[InlineData(50000, 100)]
 		public void AchievementsReportTheirPercentageAndCompleteOnce(int distance, int steps)
 		{

@@ -54,6 +54,37 @@ namespace Game.Tests
 		}
 
 		/// <summary>
+		/// A first start past the notification question, with the tutorial off and the given profile values
+		/// (a tutorialEnabled of 0 leaves it on, as a first start has it).
+		/// </summary>
+		public static TestGame Started(params (ProfileData item, int count)[] items)
+		{
+			TestGame game = new TestGame();
+			game.Run("wait 2", "click NoButton");
+			ProfileManager.setData(ProfileData.tutorialEnabled, 1);
+			foreach (var i in items)
+				ProfileManager.setData(i.item, i.count);
+			return game;
+		}
+
+		public static void WaitFor(TestGame game, Func<bool> done, float seconds)
+		{
+			for (float t = 0; !done() && t < seconds; t += 0.1f)
+				game.Device.Wait(0.1f);
+			Assert.True(done());
+		}
+
+		public static bool Shown(TestGame game, string path)
+		{
+			return game.Device.Find(path) != null;
+		}
+
+		public static string Popup(string key)
+		{
+			return "popup: " + Localization.Get(key) + "\n";
+		}
+
+		/// <summary>
 		/// What a new process starts without: the missions, achievements and stat listeners, the handlers left on
 		/// static events (game and plug-ins), and the run's switches; and a fixed seed for the shuffles.
 		/// </summary>

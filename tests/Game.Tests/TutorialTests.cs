@@ -1,6 +1,7 @@
 using System.Linq;
 using Xunit;
 using static Game.Tests.RunTests;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -11,14 +12,9 @@ namespace Game.Tests
 
 		private static TestGame FirstRun()
 		{
-			TestGame game = new TestGame();
-			game.Run("wait 2", "click NoButton", "click onClickPlay");
+			TestGame game = Started((ProfileData.tutorialEnabled, 0));
+			game.Run("click onClickPlay");
 			return game;
-		}
-
-		private static bool Shown(TestGame game, string name)
-		{
-			return game.Device.Find(name) != null;
 		}
 
 		/// <summary>Waits for the prompt, checks it is the only one shown, then makes the gestures.</summary>
@@ -83,7 +79,7 @@ namespace Game.Tests
 		[Fact]
 		public void TurningTheTutorialBackOnInOptionsGivesItAgain()
 		{
-			TestGame game = RunTests.Started();
+			TestGame game = Started();
 			Assert.Contains("label _optionsTutorialButton: " + Localization.Get("btnTutorialonOptions"), game.Run("click onClickOptions", "click _toggleTutorial"));
 			game.Run("click onClickBack", "click onClickPlay");
 			WaitFor(game, () => Shown(game, "guiJump1"), 6f);

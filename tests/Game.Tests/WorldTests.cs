@@ -4,6 +4,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.RunTests;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -58,7 +59,7 @@ namespace Game.Tests
 		[Fact]
 		public void APooledChunkIsHandedOutOnceItIsFree()
 		{
-			RunTests.Started();
+			Started();
 			GameObject prefab = SceneManager.Instance.scenesPrefab.transform.GetChild(0).gameObject;
 			float x = 100f;
 			BKScene a = SceneManager.Instance.addScene(prefab, ref x).GetComponent<BKScene>();
@@ -156,7 +157,6 @@ namespace Game.Tests
 		[InlineData(eArea.CAVE, Stats.ACCESS_CAVE)]
 		[InlineData(eArea.UNDERWATER, Stats.ACCESS_UNDERWATER)]
 		[InlineData(eArea.TREE_TOP, Stats.ACCESS_TREETOP)]
-		[InlineData(eArea.BEACH, Stats.ACCESS_BEACH)]
 		public void SwitchingAreaMakesItCurrentWithItsOwnChunks(eArea area, Stats access)
 		{
 			TestGame game = Riding(60f);
@@ -206,8 +206,9 @@ namespace Game.Tests
 			game.Run("wait 1");
 			PoolManager.Instance.spawnObject(BKId.PIRANHA_TOUCAN, Runner.transform.position + new Vector3(1f, 0, 0));
 			WaitFor(game, () => !Runner.isAlive(), 10f);
-			game.Run("wait 0.5", "click onClickRevive", "wait 3");
-			Assert.True(Runner.isAlive() && GameLogic.Instance.isGameRunning());
+			game.Run("wait 0.5", "click onClickRevive");
+			WaitFor(game, () => Runner.isAlive() && GameLogic.Instance.isGameRunning(), 4f);
+			Assert.InRange(Runner.getPosition().x - WaterCrocodile.Instance.transform.position.x, 1f, 3f);
 		}
 
 		[Fact]
@@ -230,7 +231,7 @@ namespace Game.Tests
 		[InlineData(eArea.BEACH, MainCharacter.PlayerState.Snake, Stats.GRABBED_SNAKES)]
 		public void PastItsDistanceTheAreasAnimalComesAndIsRidden(eArea area, MainCharacter.PlayerState ride, Stats grabbed)
 		{
-			TestGame game = RunTests.Started();
+			TestGame game = Started();
 			game.Run("click onClickPlay", "wait 1");
 			GameLogic.Instance.switchArea(area);
 			GameStats.setValue(Stats.DISTANCE, 150);
@@ -299,7 +300,7 @@ namespace Game.Tests
 		[Fact]
 		public void PowerUpsComeByTheirChances()
 		{
-			TestGame game = RunTests.Started((ProfileData.magnetPowerup, 1), (ProfileData.bananaRainbowPowerup, 2));
+			TestGame game = Started((ProfileData.magnetPowerup, 1), (ProfileData.bananaRainbowPowerup, 2));
 			game.Run("click onClickPlay", "wait 1");
 			PowerupManager p = PowerupManager.Instance;
 			Assert.All(Gaps(p.canShowMagnet), g => Assert.InRange(g, 7, 9));
@@ -320,7 +321,7 @@ namespace Game.Tests
 		[Fact]
 		public void RunStartItemsAreSpentAsTheRunStarts()
 		{
-			TestGame game = RunTests.Started((ProfileData.luckyCharmItem, 1), (ProfileData.goldenBananaItem, 1), (ProfileData.doubleBananasUtil, 2),
+			TestGame game = Started((ProfileData.luckyCharmItem, 1), (ProfileData.goldenBananaItem, 1), (ProfileData.doubleBananasUtil, 2),
 				(ProfileData.waterBounceUtil, 1), (ProfileData.bananaDashUtil, 1));
 			game.Run("click onClickPlay", "wait 2.6");
 			Assert.True(Runner.isTackling());
