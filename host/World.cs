@@ -56,9 +56,11 @@ namespace Host
 			bool pit = category != BKSceneCategory.TUTORIAL && (difficulty == 2 || difficulty == 4);
 			s.noPlatforms = category == Toucan;
 			if (!s.noPlatforms)
+			{
 				Platform(s.transform, 0, pit ? 4f : ChunkWidth, area);
-			if (pit && !s.noPlatforms)
-				Platform(s.transform, 6f, 4f, area);
+				if (pit)
+					Platform(s.transform, 6f, 4f, area);
+			}
 			if (pit && area == eArea.CAVE)
 			{
 				Obstacle lava = Place<Obstacle>("lavaPit", s.transform, BKId.PLATFORM_BREAKABLE, 5f, -1f);
@@ -167,6 +169,16 @@ namespace Host
 			return o;
 		}
 
+		/// <summary>A ridable animal's pooled prefab: touching it rides it and counts its grab.</summary>
+		private T Rider<T>(PoolManager pools, string path, BKId id, MainCharacter.PlayerState ride, Stats grab) where T : Animal
+		{
+			T animal = Prefab<T>(pools, path, id);
+			animal.rideState = ride;
+			animal.grabStat = grab;
+			animal.radius = 0.5f;
+			return animal;
+		}
+
 		private static void Register(PoolManager pools, string path, BKObject o)
 		{
 			Resources.Register(path, o.gameObject);
@@ -211,10 +223,11 @@ namespace Host
 				area.yOffset = Floor;
 				area.cameraOffset = 1.6f;
 				area.restScene = area.switchRestScene = Plain(rest.transform, "rest" + a, a, 0, BKSceneCategory.TERCIARY, 4).gameObject;
-				if (Riders.ContainsKey(a))
+				(BKId animal, int category) rider;
+				if (Riders.TryGetValue(a, out rider))
 				{
-					area.animal = Riders[a].animal;
-					area.animalCategory = Riders[a].category;
+					area.animal = rider.animal;
+					area.animalCategory = rider.category;
 				}
 				area.animalAppearDistance = a != eArea.TREE_TOP ? 150f : 1e9f;
 				area.animalHeight = 0.5f;
@@ -273,23 +286,10 @@ namespace Host
 			Prefab<BKObject>(pools, "Pools/CanopyPole", BKId.CANOPY_POLE_VISUAL);
 			Prefab<Obstacle>(pools, "Pools/PiranhaToucan", BKId.PIRANHA_TOUCAN).hitStat = Stats.COLLISION_WITH_PIRANA;
 			Register(pools, "Pools/Rocket", RocketObject(_prefabs.transform, 0f));
-			Animal hog = Prefab<Animal>(pools, "Pools/Hog", BKId.HOG);
-			hog.rideState = MainCharacter.PlayerState.Hog;
-			hog.grabStat = Stats.GRABBED_HOGS;
-			hog.rideTime = 3f;
-			hog.radius = 0.5f;
-			Animal toucan = Prefab<Animal>(pools, "Pools/Toucan", BKId.TOUCAN);
-			toucan.rideState = MainCharacter.PlayerState.Toucan;
-			toucan.grabStat = Stats.GRABBED_BIRDS;
-			toucan.radius = 0.5f;
-			Animal turtle = Prefab<Animal>(pools, "Pools/Turtle", BKId.TURTLE);
-			turtle.rideState = MainCharacter.PlayerState.Turtle;
-			turtle.grabStat = Stats.GRABBED_TURTLES;
-			turtle.radius = 0.5f;
-			Snake snake = Prefab<Snake>(pools, "Pools/Snake", BKId.SNAKE);
-			snake.rideState = MainCharacter.PlayerState.Snake;
-			snake.grabStat = Stats.GRABBED_SNAKES;
-			snake.radius = 0.5f;
+			Rider<Animal>(pools, "Pools/Hog", BKId.HOG, MainCharacter.PlayerState.Hog, Stats.GRABBED_HOGS).rideTime = 3f;
+			Rider<Animal>(pools, "Pools/Toucan", BKId.TOUCAN, MainCharacter.PlayerState.Toucan, Stats.GRABBED_BIRDS);
+			Rider<Animal>(pools, "Pools/Turtle", BKId.TURTLE, MainCharacter.PlayerState.Turtle, Stats.GRABBED_TURTLES);
+			Rider<Snake>(pools, "Pools/Snake", BKId.SNAKE, MainCharacter.PlayerState.Snake, Stats.GRABBED_SNAKES);
 			foreach (BKId id in System.Enum.GetValues(typeof(BKId)))
 			{
 				if (id != BKId.BK_ID_SIZE)
