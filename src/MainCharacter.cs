@@ -305,7 +305,7 @@ public class MainCharacter : MonoBehaviour
 		{
 			GameStats.addValue(Stats.TACKLED_OBSTACLES, 1);
 		}
-		else if (!isOnCheeta())
+		else if (!isOnCheeta() && !isOnTurtle())
 		{
 			if (isOnAnimal())
 			{

@@ -255,13 +255,16 @@ namespace Game.Tests
 			TestGame game = Running();
 			Runner.rideAnimal(ride, 60f);
 			GameStats.setValue(Stats.DISTANCE, 1500);
-			// Back into the area at once whenever its exit leads out (a rest chunk comes first).
-			for (int i = 0; i < 120; i++)
+			// Back into the area at once whenever its exit leads out (a rest chunk comes first); the boar rides on under a cheetah boost.
+			for (int i = 0; i < 200; i++)
 			{
 				GameLogic.Instance.switchArea(area);
-				Runner.startCheeta(true);
+				if (ride != MainCharacter.PlayerState.Turtle)
+					Runner.startCheeta(true);
 				game.Run("wait 0.25");
 			}
+			// The turtle knocks obstacles over and its ride goes on.
+			Assert.Equal(ride == MainCharacter.PlayerState.Turtle, Runner.isOnTurtle());
 			Stats[] kinds = System.Enum.GetValues<Stats>().Where(s => s.ToString().StartsWith("COLLISION_WITH_") && s != Stats.COLLISION_WITH_OBSTACLES && s != Stats.COLLISION_WITH_BALLOON).ToArray();
 			Assert.True(kinds.Count(k => Stat(k) > 0) >= 3);
 			Assert.Equal(Stat(Stats.COLLISION_WITH_OBSTACLES), kinds.Sum(Stat));
