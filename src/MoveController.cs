@@ -137,7 +137,8 @@ public class MoveController : MonoBehaviour
 		if (_tackleTimer > 0)
 			endTackle();
 		endGlide();
-		_velocity = Vector2.zero;
+		// A revive runs on at the speed the run had reached.
+		_velocity = fullreset ? Vector2.zero : new Vector2(_desiredVelocity, 0f);
 		_onGround = true;
 		_onRope = _fastFalling = _holding = false;
 		_safeTimer = 0f;

@@ -204,11 +204,16 @@ namespace Game.Tests
 			TestGame game = Running((ProfileData.luckyCharmItem, 1));
 			GameLogic.Instance.switchArea(eArea.UNDERWATER);
 			game.Run("wait 1");
+			Runner.getMoveController().setDesiredVelocity(10f);
 			PoolManager.Instance.spawnObject(BKId.PIRANHA_TOUCAN, Runner.transform.position + new Vector3(1f, 0, 0));
 			WaitFor(game, () => !Runner.isAlive(), 10f);
 			game.Run("wait 0.5", "click onClickRevive");
 			WaitFor(game, () => Runner.isAlive() && GameLogic.Instance.isGameRunning(), 4f);
 			Assert.InRange(Runner.getPosition().x - WaterCrocodile.Instance.transform.position.x, 1f, 3f);
+			// Late in a run he runs on at his speed, so the crocodile does not catch him again.
+			game.Run("wait 2");
+			Assert.True(Runner.isAlive());
+			Assert.True(Runner.getPosition().x > WaterCrocodile.Instance.transform.position.x);
 		}
 
 		[Fact]
