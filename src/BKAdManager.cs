@@ -11,10 +11,10 @@ public class BKAdManager : Singleton<BKAdManager>
 
 
     /// <summary>
-    /// Starts true, so waitForAd can show before any "available" callback; nothing shown here sets
-    /// it back to false.
+    /// Set by the first "available" callback, so waitForAd waits for a fetched ad; nothing shown
+    /// here sets it back to false.
     /// </summary>
-    Boolean adFetched = true;
+    Boolean adFetched = false;
 
     public enum PromoType
     {
@@ -470,7 +470,7 @@ public class BKAdManager : Singleton<BKAdManager>
                          setPromoActive(false);
                          nextPromoIndex();
                          Singleton<FlurryUtil>.Instance.logEvent(FlurryUtil.Event.id512_Perform_Action_Promo);
-                            AnalyticsManager.instance.RegisterEvent("Transaction", "Perform Promo Action", Singleton<BKAdManager>.Instance.getPromoType().ToString());
+                            AnalyticsManager.instance.RegisterEvent("Transaction", "Perform Promo Action", PromoType.REMOVE_ADS.ToString());
                  });
                 break;
         }
@@ -523,13 +523,12 @@ public class BKAdManager : Singleton<BKAdManager>
     }
 
     /// <summary>
-    /// The fetch uses the bananas tag but the show uses the skip-mission tag; the given event runs
-    /// on completion.
+    /// Fetches and shows under the skip-mission tag; the given event runs on completion.
     /// </summary>
     public void showVideoAd(AdCompleteEvent completeEvent)
     {
         selectCompleteEvent(completeEvent);
-        HZIncentivizedAd.fetch(Constants.HZ_BANANAS_TAG);
+        HZIncentivizedAd.fetch(Constants.HZ_SKIP_MISSION_TAG);
         Singleton<PopupManager>.Instance.avoidNextPopupClose();
         Singleton<GuiController>.Instance.showBlackScreen(true);
         

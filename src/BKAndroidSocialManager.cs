@@ -47,13 +47,14 @@ public class BKAndroidSocialManager : BKSocialInterface {
 
   public void onDisable()
   {
-      // Must mirror the subscriptions in init; the handlers touch this instance's state after it
-      // is disabled otherwise.
+      // Must mirror the subscriptions in init and a score listener still waiting; the handlers
+      // touch this instance's state after it is disabled otherwise.
       GPGManager.reloadDataForKeySucceededEvent -= reloadDataSucceed;
       GPGManager.reloadDataForKeyFailedEvent -= reloadDataFailed;
       GPGManager.authenticationSucceededEvent -= loginSucceedEvent;
       GPGManager.authenticationFailedEvent -= loginFailedEvent;
       GPGManager.userSignedOutEvent -= logoutEvent;
+      GPGManager.loadScoresSucceededEvent -= loadScoresSucceededEvent;
   }
 
   /*
@@ -305,6 +306,7 @@ public class BKAndroidSocialManager : BKSocialInterface {
         // no score?
         if(leaderboardData == null)
         {
+          GPGManager.loadScoresSucceededEvent -= loadScoresSucceededEvent;
           GPGManager.loadScoresSucceededEvent += loadScoresSucceededEvent;
           String realLeaderboardName = Constants.getRealServiceID("leaderboard_bananakong_distance");
           PlayGameServices.loadScoresForLeaderboard(realLeaderboardName, GPGLeaderboardTimeScope.AllTime, true, true);
@@ -400,6 +402,7 @@ public class BKAndroidSocialManager : BKSocialInterface {
         AnalyticsManager.instance.RegisterEvent("Flow", "Finish Connecting", "110_Finish_Connecting_GameServices");
         AnalyticsManager.instance.forceSendData();
       }
+      _firstLoading = false;
     }
 
     ProfileManager.saveData(false);

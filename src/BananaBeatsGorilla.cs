@@ -12,17 +12,17 @@ public class BananaBeatsGorilla : BKAchievement
 	{
 		switch(type)
 		{
-			case Stats.DEATH_TYPE:
+			case Stats.DISTANCE:
 				// cheesy way to reset every time the user starts a new game.
 				if(total == 1)
 				{
 					deathByAnotherType = false;
 				}
 				break;
-			// Only DISTANCE events reach here, since only DEATH_TYPE and DISTANCE are registered.
+			// Only DEATH_TYPE events reach here, since only DEATH_TYPE and DISTANCE are registered.
 			default:
-				// A value of 1 completes unless the flag is set; any other value sets it until the
-				// next reset.
+				// A death by the banana ball (1) completes unless the flag is set; any other death
+				// type sets it until the next reset.
 				if(increaseOrSetValue == 1)
 				{
 					if(deathByAnotherType == false)

@@ -145,9 +145,8 @@ public class CloudManager : Singleton<CloudManager>
         {
             foreach(ProfileData profileData in ProfileManager._profileData.Keys)
             {
-                // Add throws on an existing key, so this branch expects the dictionary to be empty
-                // when it starts.
-                _profileDataCloud.Add((int)profileData, ProfileManager._profileData[profileData]);
+                // Keys an earlier load or merge left in the dictionary are overwritten.
+                _profileDataCloud[(int)profileData] = ProfileManager._profileData[profileData];
             }
 
             int missionCount = MissionManager.getMissionsCount();
@@ -157,7 +156,7 @@ public class CloudManager : Singleton<CloudManager>
                 // Mission statuses share the dictionary with ProfileData values. The key is the
                 // mission index plus MISSIONS_START_NUMBER, so mission 7 is stored under 1007. The
                 // two ranges stay apart only while every ProfileData value is below that offset.
-                _profileDataCloud.Add((int)currentMission._missionIndex + MISSIONS_START_NUMBER, (int)currentMission._status);
+                _profileDataCloud[(int)currentMission._missionIndex + MISSIONS_START_NUMBER] = (int)currentMission._status;
             }
 
             saveSnapshotData();

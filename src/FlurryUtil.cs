@@ -37,6 +37,7 @@ public class FlurryUtil : Singleton<FlurryUtil>
 		id433_Purchase_GoldenHeart_in_ReviveShop,
 		id512_Perform_Action_Promo,
 		FreeGoldenHeartPopUp,
+		Use_First_5_GoldenHearts,
 		Missions,
 		Missions_Resolution
 	}

@@ -540,7 +540,7 @@ public class ShopManager : Singleton<ShopManager>
 			
 			//Log Event First 5 Golden Heart used
 			if(heartUsed < 5 && heartUsed+amount >= 5){
-				Singleton<FlurryUtil>.Instance.logEvent(FlurryUtil.Event.id309_Buy_Hat_With_Bananas);
+				Singleton<FlurryUtil>.Instance.logEvent(FlurryUtil.Event.Use_First_5_GoldenHearts);
 				
 				// Unity Analytics
 				int runs = ProfileManager.getData(ProfileData.timesPlayed);

@@ -1,12 +1,13 @@
-// Stand-in for the Heyzap ads plug-in: one ad kind; a fetched ad is available; a shown one reports "show" on the next frame and its further states a few frames apart.
+// Stand-in for the Heyzap ads plug-in: one ad kind; an ad fetched for a tag is available for that tag; a shown one reports "show" on the next frame and its further states a few frames apart.
 using System;
+using System.Collections.Generic;
 using StandIns;
 
 namespace Heyzap
 {
 	internal class AdUnit
 	{
-		bool _available;
+		readonly HashSet<string> _available = new HashSet<string>();
 		public bool showing;
 		public bool skipNext;
 		public Action<string, string> listener;
@@ -15,18 +16,17 @@ namespace Heyzap
 
 		public void fetch(string tag)
 		{
-			_available = true;
+			_available.Add(tag);
 			report(new[] { "available" }, 0, tag);
 		}
 
 		public void show(string tag, bool rewarded)
 		{
-			if (!_available)
+			if (!_available.Remove(tag))
 			{
 				report(new[] { "failed" }, 0, tag);
 				return;
 			}
-			_available = false;
 			showing = true;
 			UnityEngine.Debug.Log("Heyzap shows " + (rewarded ? "a video" : "an ad") + " for " + tag);
 			string result = skipNext ? "incentivized_result_incomplete" : "incentivized_result_complete";

@@ -96,6 +96,21 @@ namespace Game.Tests
 		}
 
 		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void BananaBeatsGorillaOnlyWhenTheWaveEndsTheRun(bool wave)
+		{
+			TestGame game = Play.Returning();
+			game.Run("wait 1", "click onClickPlay", "wait 3");
+			if (wave)
+				GameLogic.Instance.mainChar.caughtByWave();
+			else
+				GameLogic.Instance.mainChar.bittenByCrocodile();
+			game.Run("wait 0.5");
+			Assert.Equal(wave, PlayGameServices.reported.Contains("unlock achievement_banana_beats_gorilla"));
+		}
+
+		[Theory]
 		[InlineData(12500, 25)]
 		[InlineData(50000, 100)]
 		public void AchievementsReportTheirPercentageAndCompleteOnce(int distance, int steps)
@@ -115,6 +130,9 @@ namespace Game.Tests
 		{
 			TestGame first = Play.Returning("cloudEnabled", 1, "bananaTotal", 900, "bananaCurrent", 700, "bestDistance", 321);
 			first.Run("wait 1", "click onClickOptions", "wait 0.5", "click _toggleCloud", "wait 0.5");
+			Assert.Equal(700, CloudSave(first)[(int)ProfileData.bananaCurrent]);
+			CloudManager.Instance.resetCloudData();
+			first.Run("click _toggleCloud", "click _toggleCloud", "wait 0.5");
 			Assert.Equal(700, CloudSave(first)[(int)ProfileData.bananaCurrent]);
 
 			TestGame second = Play.Returning("bananaTotal", 100, "bananaCurrent", 50, "timesPlayed", 40);
