@@ -314,11 +314,10 @@ public class GameLogic : Singleton<GameLogic>
 		// start the main bgm
 		MusicManager.Instance.playMainLoop();
 
-        if (introBananaParticles != null)
+        if (introBananaParticles != null && introBananaParticles.activeSelf)
         {
             // Subscribed here and removed in StopIntroBananaParticle. Removal only happens while
-            // the particles are active, so the handler stays attached if they were turned off by
-            // other means.
+            // the particles are active, so the handler is added only while they are.
             onGameUpdate += WaitForIntroBananaUpdate;
         }
 

@@ -42,8 +42,8 @@ public class GameObjectThrower : MonoBehaviour {
 			particle.resetPosition();
 
 			// System.Random.Next's upper bound is exclusive, so the tilt ranges from -15 to 15
-			// degrees.
-			particle.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, new System.Random().Next(-15, 16)));
+			// degrees; one shared generator gives each throw its own tilt.
+			particle.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, ThreadSafeRandom.ThisThreadsRandom.Next(-15, 16)));
 			activeObjects.Add(particle);
 		} else {
 			Debug.Log("BananaThrower: NOT ENOUGH BANANAS IN POOL");
@@ -54,9 +54,8 @@ public class GameObjectThrower : MonoBehaviour {
 		// This loops backwards so that removing a finished particle does not skip the next one.
 		for(int c = activeObjects.Count - 1; c >= 0; c--) {
 			FlyingGameObject particle = activeObjects[c];
-			// These are one-sided checks: a particle that overshoots past the target still counts
-			// as arrived.
-			if(particle.endPos.x - particle.getCurrentPosition().x <= 0.02f && particle.endPos.y - particle.getCurrentPosition().y <= 0.02f) {
+			// Arrived once within 0.02 of the target on both axes, from whichever side it comes.
+			if(Mathf.Abs(particle.endPos.x - particle.getCurrentPosition().x) <= 0.02f && Mathf.Abs(particle.endPos.y - particle.getCurrentPosition().y) <= 0.02f) {
 				if(particle.waitForDeath < 0) {
 					particle.setActive(false);
 					particle.used = false;

@@ -32,6 +32,7 @@ public class ParachuteManager : Singleton<ParachuteManager>
 		}else{
 			gorilaNormal.sprite = null;
 			gorilaCanopy.sprite = null;
+			currentParachute = null;
 		}
 	}
 

@@ -41,10 +41,9 @@ public class Rocket : Pickup
         {
             switch (Singleton<GameLogic>.Instance.activeArea.type)
             {
-                // Each area case activates the other area's object; the names are swapped relative
-                // to the case labels.
-                case eArea.BEACH: jungleRocket.SetActive(true); break;
-                case eArea.JUNGLE: beachRocket.SetActive(true); break;
+                // Each area shows its own rocket.
+                case eArea.BEACH: beachRocket.SetActive(true); break;
+                case eArea.JUNGLE: jungleRocket.SetActive(true); break;
             }
         }
         else

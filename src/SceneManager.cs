@@ -556,7 +556,7 @@ public class SceneManager : Singleton<SceneManager>
 			float minX = scene.minX;
 			float maxX = scene.maxX;
 			float initX = x - minX;
-			float lastX = x + maxX;
+			float lastX = initX + maxX;
 
 			if (lastX < cameraRight)
 			{

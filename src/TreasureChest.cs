@@ -59,7 +59,7 @@ public class TreasureChest : Pickup
                 bananaCount = 5;
 				break;
 			case 4:
-				totalBananas = 300;
+				totalBananas = 400;
                 bananaCount = 5;
 	            break;
 		}

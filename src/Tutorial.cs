@@ -91,6 +91,13 @@ public class Tutorial : Singleton<Tutorial>
 		GameLogic.onGameUpdate -= updateCollectBananas2;
 		GameLogic.onGameUpdate -= finishTutorial;
 		GameLogic.onGameUpdate -= updateDash;
+		GameLogic.onGameUpdate -= updateDashForRock;
+		MoveController.onStartJump -= countJumps;
+		MoveController.onStartFastFall -= triggeredFastFall;
+		MoveController.onEndGlide -= resetGlideInfo;
+		MoveController.onEndTackle -= onDashFinished;
+		MoveController.onStartDash -= unpause;
+		MoveController.onEndTackle -= onDestroyRock;
 		GameStats.updateStats = true;
 	}
 	

@@ -77,6 +77,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARestartDuringTheJumpStepCountsEachJumpOnce()
+		{
+			TestGame game = FirstRun();
+			Step(game, "guiJump1", "wait 0.5", "tap", "wait 0.8", "click pauseButton", "click onClickRestart");
+			Step(game, "guiJump1", "wait 0.5", "tap", "wait 0.8");
+			Assert.True(Shown(game, "guiJumpTick0") && !Shown(game, "guiJumpTick1"));
+		}
+
+		[Fact]
 		public void TurningTheTutorialBackOnInOptionsGivesItAgain()
 		{
 			TestGame game = Started();

@@ -112,6 +112,8 @@ namespace Game.Tests
 		{
 			TestGame game = Running();
 			PowerupManager.Instance.forceSpawnRocket(Runner.transform.position + new Vector3(2f, 0.3f, 0));
+			Rocket rocket = (Rocket)Object.FindObjectOfType(typeof(Rocket));
+			Assert.True(rocket.jungleRocket.activeSelf && !rocket.beachRocket.activeSelf);
 			WaitFor(game, () => Runner.getPlayerState() == MainCharacter.PlayerState.Rocket, 1f);
 			Assert.Equal(1, Stat(Stats.GRABBED_ROCKETS));
 			Assert.False(Runner.normalGorilla.activeSelf);
@@ -125,7 +127,7 @@ namespace Game.Tests
 		[Theory]
 		[InlineData(1, 100)]
 		[InlineData(2, 200)]
-		[InlineData(4, 300)]
+		[InlineData(4, 400)]
 		public void ATreasureChestPaysByItsLevel(int level, int bananas)
 		{
 			TestGame game = Running((ProfileData.treasurePowerup, level));
