@@ -4,8 +4,8 @@ public class BKUtils {
 	
 	public static void shuffleArray<T> (T[] array) 
 	{
-		// Seed comes from frame time in ms, so frames with equal deltaTime give the same order.
-		System.Random rng = new System.Random((int)(Time.deltaTime * 1000));
+		// The game's shared generator, so each call draws a new order.
+		System.Random rng = ThreadSafeRandom.ThisThreadsRandom;
 		int n = array.Length;
 	    for (int i = 0; i < n; i++)
 	    {
@@ -78,8 +78,8 @@ public class BKUtils {
 		switch(direction) {
 		case FillDirection.BOTTOM:
 			// Sizes and offsets are centered: full height 100 at 40% yields height 40 offset by
-			// 30.
-			panel.SetRect(0, (height - newHeight) / 2, width, newHeight);
+			// -30, y pointing up.
+			panel.SetRect(0, (-height + newHeight) / 2, width, newHeight);
 			break;
 		case FillDirection.LEFT:
 			panel.SetRect((-width + newWidth) / 2, 0, newWidth, height);
@@ -88,7 +88,7 @@ public class BKUtils {
 			panel.SetRect((width - newWidth) / 2, 0, newWidth, height);
 			break;
 		case FillDirection.TOP:
-			panel.SetRect(0, (-height + newHeight) / 2, width, newHeight);
+			panel.SetRect(0, (height - newHeight) / 2, width, newHeight);
 			break;
 		}
 	}

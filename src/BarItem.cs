@@ -113,9 +113,7 @@ public class BarItem : MonoBehaviour {
 			}
 
 			Vector3 changePos = BackGroundOpenB.transform.localPosition;
-			// The z value takes changePos.y, not changePos.z, so the z of this transform changes
-			// on every open and close.
-			BackGroundOpenB.transform.localPosition = new Vector3(changePos.x, -openBarPosition - 1f, changePos.y);
+			BackGroundOpenB.transform.localPosition = new Vector3(changePos.x, -openBarPosition - 1f, changePos.z);
 			BackGroundOpenA.gameObject.SetActive(true);
 			BackGroundOpenB.gameObject.SetActive(true);
 			Description.gameObject.SetActive(true);
@@ -132,7 +130,7 @@ public class BarItem : MonoBehaviour {
 			_rotationTween.PlayForward();
 		} else {
 			Vector3 changePos = BackGroundOpenB.transform.localPosition;
-			BackGroundOpenB.transform.localPosition = new Vector3(changePos.x, -closedBarPosition  - 1f, changePos.y);
+			BackGroundOpenB.transform.localPosition = new Vector3(changePos.x, -closedBarPosition  - 1f, changePos.z);
 			BackGroundOpenA.gameObject.SetActive(false);
 			BackGroundOpenB.gameObject.SetActive(false);
 			Description.gameObject.SetActive(false);

@@ -103,6 +103,7 @@ public class GuiBase : MonoBehaviour {
 		animBlockTimer = tweensCacheDuration[type];
 		animTweenType = type;
 		if(animBlockTimer <= 0) {
+			animBlockTimer = -1f;
 			if(onAnimFinish != null) {
 				onAnimFinish();
 			}

@@ -298,9 +298,9 @@ public class GuiMissions : GuiMenuBase {
 		if (IsComingFromGameplayMenu()) {
 						initMissionCompletedFlow ();
 				} else {
-						tempMissionValue1 = MissionManager.getCurrentMissions (true) [0].getLeftValue ();
-						tempMissionValue2 = MissionManager.getCurrentMissions (true) [1].getLeftValue ();
-						tempMissionValue3 = MissionManager.getCurrentMissions (true) [2].getLeftValue ();
+						tempMissionValue1 = MissionManager.getCurrentMissions (true) [0]?.getLeftValue () ?? 0;
+						tempMissionValue2 = MissionManager.getCurrentMissions (true) [1]?.getLeftValue () ?? 0;
+						tempMissionValue3 = MissionManager.getCurrentMissions (true) [2]?.getLeftValue () ?? 0;
 				}
 
 		// Each cumulative slot's tab label is preset to its pending increase. totalCumulativeTabs
@@ -427,7 +427,7 @@ public class GuiMissions : GuiMenuBase {
 						_missionTmpState [i] = false;
 				}
 
-				_startAnimationTime = TIME_START_ANIM;
+				_startAnimationTime = timeToTabIn;
 				_currentAnimationIndex = 0;
 
 				_missionsResolved = false;
@@ -568,7 +568,9 @@ public class GuiMissions : GuiMenuBase {
 				}
 			}
 			else {
-				this.currentCumulativeTabs++;
+				// A slot that is not cumulative is stepped over without counting as a tab.
+				if (cumulativeMission != null)
+					this.currentCumulativeTabs++;
 				this._startAnimationTime = this.timeBetweenTabs;
 				_currentAnimationIndex++;
 				

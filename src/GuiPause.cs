@@ -127,7 +127,7 @@ public class GuiPause : GuiMenuBase
 
 			}
 
-		}else if(_currentAnimationIndex == MissionManager.getCurrentMissions(false).Length - 1){
+		}else if(_currentAnimationIndex >= MissionManager.getCurrentMissions(false).Length - 1){
 				
 			_tabsOpened = true;
 

@@ -441,14 +441,14 @@ public class MissionManager
 
 	public static void resetCumulativeMissions()
 	{
-		// This method reads GetType() on every slot, so it runs only after all three slots are
-		// filled, as getCurrentMissions does just before calling it. num is the number of slots
-		// holding a cumulative mission.
+		// This method reads GetType() on every filled slot, so it runs after all three slots are
+		// picked, as getCurrentMissions does just before calling it; a slot nothing was found for
+		// stays null. num is the number of slots holding a cumulative mission.
 		int num = 0;
 		for (int i = 0; i < _currentMissions.Length; i++)
 		{
 			Mission mission = _currentMissions[i];
-			if (mission.GetType() == typeof(CumulativeMission))
+			if (mission != null && mission.GetType() == typeof(CumulativeMission))
 			{
 				num++;
 			}

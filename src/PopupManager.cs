@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class PopupManager : Singleton<PopupManager>
 {
-	private Queue<PopupConfig > popupQueue;
+	private Queue<PopupConfig > popupQueue = new Queue<PopupConfig>();
 	private PopupConfig currentPopup;
 	private bool popupActive;
 
@@ -32,11 +32,6 @@ public class PopupManager : Singleton<PopupManager>
 		public PopupManager.PopupDelegate failEvent;
 		public bool conditionsActive;
 		public bool avoidClose;
-	}
-
-	public void Start () {
-		// The queue is created in Start, so any popup request made before Start runs throws.
-		popupQueue = new Queue<PopupConfig>();
 	}
 
 	public void showTextButtonPopup(string title, string yesButtonText, string noButtonText, EventDelegate.Callback yesCallback = null, EventDelegate.Callback noCallback = null, EventDelegate.Callback continueCallback = null, bool forcePopup = false){

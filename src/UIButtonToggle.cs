@@ -20,10 +20,10 @@ public class UIButtonToggle : UIButton
 	private Sprite mNormalSprite2D;
 
 	/// <summary>
-	/// Setting the flag before SetState matters: SetState reads mToggle to pick which sprite means
-	/// "pressed" for this toggle state.
+	/// The state is set with the flag off, as OnClick does before it flips it: Pressed then shows
+	/// pressedSprite and Normal the normal one.
 	/// </summary>
-	public bool toggle { get{return mToggle;} set{mToggle = value; if (mToggle) SetState (State.Pressed, true); else SetState  (State.Normal, true);} }
+	public bool toggle { get{return mToggle;} set{mToggle = false; if (value) SetState (State.Pressed, true); else SetState  (State.Normal, true); mToggle = value;} }
 
 	protected override void OnInit ()
 	{

@@ -226,6 +226,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AMenuWithoutTweensCallsItsFinishOnceAndAtOnce()
+		{
+			TestGame game = Started();
+			GuiBase menu = game.Scene.Gui.transform.Find("MainMenu").GetComponent<GuiBase>();
+			int calls = 0;
+			menu.playTweens(UITweener.MenuTweenType.Begin, () => calls++);
+			Assert.False(menu.isAnimating());
+			game.Device.Frames(2);
+			Assert.Equal(1, calls);
+		}
+
+		[Fact]
 		public void PopupQueueShowsOneAtATimeInOrderAndAForcedOneJumpsIn()
 		{
 			TestGame game = Started();

@@ -127,6 +127,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ACumulativeSlotAfterAOneRunSlotCountsDownToo()
+		{
+			TestGame game = Player(Missions.AccessCaveA);
+			MissionManager._missionList.FindAll(m => !(m is CumulativeMission) && m != Find(Missions.AccessCaveA)).ForEach(m => m._status = MissionStatus.Finnished);
+			game.Run("click onClickPlay", "wait 4");
+			GameStats.addValue(Stats.GRABBED_BANANAS, 5);
+			Assert.True(Slot(2) is CumulativeMission);
+			Die(game);
+			game.Run("wait 10");
+			GuiMissions missions = game.Scene.Gui.transform.Find("Missions").GetComponent<GuiMissions>();
+			Assert.Equal(Slot(2).getLeftValue() + " " + Localization.Get("txtLeft"), missions.missionCumulativeText3.text);
+		}
+
+		[Fact]
+		public void WithEveryMissionDoneTheScreenOffersTheCumulativeOnesAgain()
+		{
+			TestGame game = Player();
+			MissionManager._missionList.ForEach(m => m._status = MissionStatus.Finnished);
+			game.Run("click onClickMissions");
+			GuiMissions missions = game.Scene.Gui.transform.Find("Missions").GetComponent<GuiMissions>();
+			Assert.True(Slot(0) is CumulativeMission && missions.missionBar1.gameObject.activeSelf);
+		}
+
+		[Fact]
 		public void EveryThirdMissionGrantsTheNextRewardAndItsHatCanBeEquippedAtOnce()
 		{
 			TestGame game = Player();
