@@ -192,8 +192,11 @@ namespace Game.Tests
 			Assert.Equal(new[] { 86400, 172800, 345600 }, reminders.OrderBy(n => n.id).Select(n => n.secondsFromNow));
 			Assert.Equal(new[] { "push_note_1", "push_note_2", "push_note_3" }.Select(Localization.Get).OrderBy(t => t), reminders.Select(n => n.text).OrderBy(t => t));
 			HashSet<string> firsts = new HashSet<string>();
-			for (int i = 0; i < 6; i++, BKNotificationManager.initManager())
+			for (int i = 0; i < 6; i++)
+			{
 				firsts.Add(reminders.Single(n => n.id == 1).text);
+				BKNotificationManager.initManager();
+			}
 			Assert.True(firsts.Count > 1);
 		}
 	}
