@@ -349,12 +349,12 @@ public class MissionManager
 	{
 		for (int i = 0; i < _currentMissions.Length; i++)
 		{
-			Mission mission2 = _currentMissions[i];
+			Mission slotMission = _currentMissions[i];
 			// A mission counts as taken if it is the same object as a slot's mission. A mission
 			// whose group is not NONE also counts as taken when isGroup matches the group of any
 			// occupied slot, so two missions of one group never show together. Missions in
 			// Group.NONE are blocked only by identity.
-			if (mission2 != null && (mission == mission2 || (!mission.isGroup(Group.NONE) && mission.isGroup(mission2._group))))
+			if (slotMission != null && (mission == slotMission || (!mission.isGroup(Group.NONE) && mission.isGroup(slotMission._group))))
 			{
 				return true;
 			}
@@ -384,36 +384,36 @@ public class MissionManager
 		// The scan starts at the saved rotation pointer and wraps with the modulo. Each cumulative
 		// mission is tried once. Example with 31 missions and pointer 30: it checks 30, then 0, 1,
 		// and so on up to 29.
-		int num = getCumulativeMissionPointer();
+		int pointer = getCumulativeMissionPointer();
 		for (int i = 0; i < _cumulativeMissions.Count; i++)
 		{
-			CumulativeMission cumulativeMission = getCumulativeMission(num % _cumulativeMissions.Count);
+			CumulativeMission cumulativeMission = getCumulativeMission(pointer % _cumulativeMissions.Count);
 			if (cumulativeMission.isAvailable() && !isMissionCurrentlySelected(cumulativeMission))
 			{
 				return cumulativeMission;
 			}
-			num++;
+			pointer++;
 		}
 		return null;
 	}
 
 	public static void setNextCurrentMissionForIndex(int currentMissionIndex)
 	{
-		bool result;
+		bool isCumulativeSlot;
 		// Slot 0 is reserved for a cumulative mission. Slots 1 and 2 prefer a normal mission and
 		// fall back to a cumulative one only when no normal mission is available.
 		switch (currentMissionIndex)
 		{
 		case 0:
-			result = true;
+			isCumulativeSlot = true;
 			break;
 		default:
-			result = false;
+			isCumulativeSlot = false;
 			break;
 		}
 		Mission mission = null;
 		CumulativeMission cumulativeMission = null;
-		if (!result)
+		if (!isCumulativeSlot)
 		{
 			mission = getNextAvailableMission();
 			if (mission == null)
@@ -443,44 +443,44 @@ public class MissionManager
 	{
 		// This method reads GetType() on every filled slot, so it runs after all three slots are
 		// picked, as getCurrentMissions does just before calling it; a slot nothing was found for
-		// stays null. num is the number of slots holding a cumulative mission.
-		int num = 0;
+		// stays null. cumulativeSlots is the number of slots holding a cumulative mission.
+		int cumulativeSlots = 0;
 		for (int i = 0; i < _currentMissions.Length; i++)
 		{
 			Mission mission = _currentMissions[i];
 			if (mission != null && mission.GetType() == typeof(CumulativeMission))
 			{
-				num++;
+				cumulativeSlots++;
 			}
 		}
-		int num2 = getCumulativeMissionPointer();
-		int num3 = 0;
+		int pointer = getCumulativeMissionPointer();
+		int selectedSeen = 0;
 		// This loop walks the whole cumulative list once, starting at the saved pointer and
 		// wrapping. The first selected mission it meets becomes the new pointer. Unselected
-		// missions met before that one, or after all selected ones have been seen (num3 == num),
+		// missions met before that one, or after all selected ones have been seen,
 		// are set back to NotActive. Unselected missions lying between two selected ones keep
 		// their status. Example with 31 missions, pointer 5, and cumulative missions 5 and 7 in
-		// slots (num = 2): the pointer stays 5; 6 is left untouched; 8 to 30 and then 0 to 4 are
+		// slots: the pointer stays 5; 6 is left untouched; 8 to 30 and then 0 to 4 are
 		// reset.
 		for (int j = 0; j < _cumulativeMissions.Count; j++)
 		{
-			CumulativeMission cumulativeMission = getCumulativeMission(num2 % _cumulativeMissions.Count);
+			CumulativeMission cumulativeMission = getCumulativeMission(pointer % _cumulativeMissions.Count);
 			if (isMissionCurrentlySelected(cumulativeMission))
 			{
-				num3++;
-				if (num3 == 1)
+				selectedSeen++;
+				if (selectedSeen == 1)
 				{
 					// The pointer is saved already wrapped into range. Later calls therefore start
 					// the rotation from the earliest cumulative mission still on screen.
-					ProfileManager.setData(ProfileData.cumulativeMissionPointer, num2 % _cumulativeMissions.Count, true);
+					ProfileManager.setData(ProfileData.cumulativeMissionPointer, pointer % _cumulativeMissions.Count, true);
 				}
 			}
-			else if (num3 == 0 || num3 == num)
+			else if (selectedSeen == 0 || selectedSeen == cumulativeSlots)
 			{
 				cumulativeMission._status = MissionStatus.NotActive;
 				cumulativeMission.statusChanged = true;
 			}
-			num2++;
+			pointer++;
 		}
 	}
 
