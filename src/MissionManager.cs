@@ -338,8 +338,7 @@ public class MissionManager
 	{
 		// This refreshes the selection first, then resets each chosen mission. Every slot must
 		// have been filled, or the loop would meet a null.
-		Mission[] currentMissions = getCurrentMissions();
-		foreach (Mission mission in currentMissions)
+		foreach (Mission mission in getCurrentMissions())
 		{
 			mission.reset();
 		}
@@ -371,7 +370,7 @@ public class MissionManager
 			// that is available and not blocked wins, so moving a line in initMissions changes
 			// which mission a player is offered next. The check uses the exact type, so cumulative
 			// missions are never offered here.
-			if (!(mission.GetType() == typeof(CumulativeMission)) && mission.isAvailable() && !isMissionCurrentlySelected(mission))
+			if (mission.GetType() != typeof(CumulativeMission) && mission.isAvailable() && !isMissionCurrentlySelected(mission))
 			{
 				return mission;
 			}
@@ -517,8 +516,7 @@ public class MissionManager
 	{
 		for (int i = 0; i < 3; i++)
 		{
-			CumulativeMission cumulativeMission;
-			if ((cumulativeMission = _currentMissions[i] as CumulativeMission) != null)
+			if (_currentMissions[i] is CumulativeMission cumulativeMission)
 			{
 				if (cumulativeMission.isNotResolved())
 				{
@@ -539,8 +537,7 @@ public class MissionManager
 	{
 		for (int i = 0; i < 3; i++)
 		{
-			CumulativeMission cumulativeMission;
-			if ((cumulativeMission = _currentMissions[i] as CumulativeMission) != null)
+			if (_currentMissions[i] is CumulativeMission cumulativeMission)
 			{
 				cumulativeMission.commitTempValue();
 			}
