@@ -2,8 +2,8 @@ public class DestroyBoarBlocksInRow : Mission
 {
     private int count;
 
-    public DestroyBoarBlocksInRow(Missions indexToSave, string text, MissionManager.Group group, string image, int ropes, int rewardValue, bool isHeart = false)
-        : base(indexToSave, text, group, image, ropes, Stats.NONE, rewardValue, isHeart)
+    public DestroyBoarBlocksInRow(Missions indexToSave, string text, MissionManager.Group group, string image, int blocks, int rewardValue, bool isHeart = false)
+        : base(indexToSave, text, group, image, blocks, Stats.NONE, rewardValue, isHeart)
     {
         reset();
     }

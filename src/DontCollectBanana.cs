@@ -3,8 +3,8 @@ public class DontCollectBanana : Mission
     private int lastPosition;
     private int maxDistance;
 
-    public DontCollectBanana(Missions indexToSave, string text, MissionManager.Group group, string image, int bananaAmmount, int rewardValue, bool isHeart = false)
-        : base(indexToSave, text, group, image, bananaAmmount, Stats.NONE, rewardValue, isHeart)
+    public DontCollectBanana(Missions indexToSave, string text, MissionManager.Group group, string image, int meters, int rewardValue, bool isHeart = false)
+        : base(indexToSave, text, group, image, meters, Stats.NONE, rewardValue, isHeart)
     {
         reset();
     }
