@@ -1,6 +1,6 @@
 public class Electrocuted3Times : Mission
 {
-    private int status;
+    private int eelHitsInARow;
 
     public Electrocuted3Times(Missions indexToSave, string text, MissionManager.Group group, string image, int rewardValue, bool isHeart = false)
         : base(indexToSave, text, group, image, 0, Stats.NONE, rewardValue, isHeart)
@@ -14,7 +14,7 @@ public class Electrocuted3Times : Mission
         {
             case Stats.COLLISION_WITH_EEL:
                 // Each eel hit adds exactly one, whatever increaseOrSetValue carries.
-                status++;
+                eelHitsInARow++;
                 break;
             case Stats.COLLISION_WITH_PIRANA:
             case Stats.COLLISION_WITH_BLOWFISH:
@@ -22,7 +22,7 @@ public class Electrocuted3Times : Mission
             case Stats.COLLISION_WITH_JELLYFISH:
                 // Any other sea-creature hit breaks the chain, so the three eel hits must come in
                 // a row.
-                status = 0;
+                eelHitsInARow = 0;
                 break;
             default:
                 break;
@@ -31,7 +31,7 @@ public class Electrocuted3Times : Mission
         // Exact equality: the win fires when the count reaches 3, and a fourth eel makes 4, which
         // no longer matches until a reset to 0. Example: eel, eel, jellyfish, eel, eel, eel wins
         // on the last eel.
-        if (status == 3)
+        if (eelHitsInARow == 3)
         {
             MissionManager.winMission(_missionIndex, true);
         }
@@ -39,7 +39,7 @@ public class Electrocuted3Times : Mission
 
     public override void reset()
     {
-        status = 0;
+        eelHitsInARow = 0;
     }
 
     public override void registerEvents()
