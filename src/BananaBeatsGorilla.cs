@@ -21,9 +21,9 @@ public class BananaBeatsGorilla : BKAchievement
 				break;
 			// Only DEATH_TYPE events reach here, since only DEATH_TYPE and DISTANCE are registered.
 			default:
-				// A death by the banana ball (1) completes unless the flag is set; any other death
+				// A death by the banana ball completes unless the flag is set; any other death
 				// type sets it until the next reset.
-				if(increaseOrSetValue == 1)
+				if(increaseOrSetValue == (int)MainCharacter.DeathType.BananaBall)
 				{
 					if(deathByAnotherType == false)
 					{

@@ -7,8 +7,8 @@ public class LoseGround : BKAchievement
 
 	private void checkAchievement(Stats stat, int totalValue, int increaseOrSetValue)
 	{
-		// Both the death type value 2 and the TripDeath player state must hold at the same event.
-		if(totalValue == 2 && GameLogic.Instance.mainChar.getPlayerState() == MainCharacter.PlayerState.TripDeath){
+		// Both the Crash death type and the TripDeath player state must hold at the same event.
+		if(totalValue == (int)MainCharacter.DeathType.Crash && GameLogic.Instance.mainChar.getPlayerState() == MainCharacter.PlayerState.TripDeath){
 			completeAchievement();
 		}
 	}
