@@ -6,28 +6,28 @@ public class ScrollPanelTouchHandler : MonoBehaviour
 	{
 		GameObject scrollContainer = Singleton<GuiController>.Instance.getScrollContainer();
 		// World y is scaled by 320 to match the widgets' localSize units.
-		float num = UICamera.lastWorldPosition.y * 320f;
+		float tapY = UICamera.lastWorldPosition.y * 320f;
 		for (int i = 0; i < scrollContainer.transform.childCount; i++)
 		{
-			BarItem component = scrollContainer.transform.GetChild(i).gameObject.GetComponent<BarItem>();
+			BarItem barItem = scrollContainer.transform.GetChild(i).gameObject.GetComponent<BarItem>();
 			// Top edge of the item's closed background.
-			float num2 = component.BackGround.transform.position.y * 320f + component.BackGround.localSize.y / 2f;
-			float num3;
+			float itemTop = barItem.BackGround.transform.position.y * 320f + barItem.BackGround.localSize.y / 2f;
+			float itemBottom;
 			// An open item's bottom edge comes from its expanded background, so its taller area is
 			// hit-tested.
-			if (component.isOpen())
+			if (barItem.isOpen())
 			{
-				num3 = component.BackGroundOpenB.transform.position.y * 320f - component.BackGroundOpenB.localSize.y / 2f;
+				itemBottom = barItem.BackGroundOpenB.transform.position.y * 320f - barItem.BackGroundOpenB.localSize.y / 2f;
 			}
 			else
 			{
-				num3 = component.BackGround.transform.position.y * 320f - component.BackGround.localSize.y / 2f;
+				itemBottom = barItem.BackGround.transform.position.y * 320f - barItem.BackGround.localSize.y / 2f;
 			}
-			if (num3 < num && num2 > num)
+			if (itemBottom < tapY && itemTop > tapY)
 			{
-				if (component.item.canOpen())
+				if (barItem.item.canOpen())
 				{
-					component.open(!component.isOpen(), true);
+					barItem.open(!barItem.isOpen(), true);
 				}
 				// Only the first item under the tap is handled, even if it cannot open.
 				break;
