@@ -24,7 +24,7 @@ public class GuiSkipPopup : GuiMenuPartBase
 		else
 		{
 			// Seconds times 10^7 gives DateTime ticks, so 3725 s formats as "1:02:05".
-			DateTime dateTime = new DateTime((long)((this.endSeconds - this.currentSeconds) * 1000L * 10000L));
+			DateTime dateTime = new DateTime((this.endSeconds - this.currentSeconds) * 1000L * 10000L);
 			this.skipTime.text = dateTime.ToString("H:mm:ss");
 		}
 	}
@@ -48,7 +48,7 @@ public class GuiSkipPopup : GuiMenuPartBase
 			}
 			else
 			{
-				DateTime dateTime = new DateTime((long)((this.endSeconds - secondsSince) * 1000L * 10000L));
+				DateTime dateTime = new DateTime((this.endSeconds - secondsSince) * 1000L * 10000L);
 				this.skipTime.text = dateTime.ToString("H:mm:ss");
 			}
 		}
@@ -59,8 +59,8 @@ public class GuiSkipPopup : GuiMenuPartBase
 		// close() clears GuiMissions.animating, so the paid branch sets it again before the
 		// animation starts.
 		this.close();
-		int num = Singleton<ShopManager>.Instance.currentBananas();
-		if (num >= this.bananasNeededToSkip)
+		int bananas = Singleton<ShopManager>.Instance.currentBananas();
+		if (bananas >= this.bananasNeededToSkip)
 		{
 			GuiMissions.animating = true;
 			// Bananas are spent before the "start" trigger fires on the animator passed to open().
