@@ -14,7 +14,7 @@ public class ResizeTextWhenIsNeeded : MonoBehaviour
 	{
 		// Shrinks by one point per frame while the label is taller than _limitSize. The >= check
 		// means the size can reach one below _fontMinSize.
-		if (this.label != null && this.label.localSize.y > (float)this._limitSize && this._fontSize >= this._fontMinSize)
+		if (this.label != null && this.label.localSize.y > this._limitSize && this._fontSize >= this._fontMinSize)
 		{
 			this._fontSize--;
 			this.label.fontSize = this._fontSize;
