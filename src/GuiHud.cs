@@ -57,7 +57,7 @@ public class GuiHud : GuiMenuBase
 
     private bool _redTackleBarActive = false;
 
-    private int _score;
+    private int _lastBananas;
     private int _lastMeters;
     private int _lastScore;
     private float _lastTackleValue;
@@ -438,10 +438,10 @@ public class GuiHud : GuiMenuBase
         }
 
         int currentBananas = GameStats.getBananas();
-        if (currentBananas != _score)
+        if (currentBananas != _lastBananas)
         {
             this.bananaCounter.text = currentBananas.ToString();
-            _score = currentBananas;
+            _lastBananas = currentBananas;
             _newBananaScaleTimer = TIME_UPDATING_LABEL_SIZE;
         }
 
