@@ -498,48 +498,48 @@ public class GuiHud : GuiMenuBase
     /// </summary>
     public void setHudVisible(bool visible)
     {
-        bool isPose = visible;
-        if (pauseButton.gameObject.activeInHierarchy != isPose)       pauseButton.gameObject.SetActive(isPose);
+        bool show = visible;
+        if (pauseButton.gameObject.activeInHierarchy != show)       pauseButton.gameObject.SetActive(show);
 
-        isPose = visible;
-        if (powerDashAllElements.gameObject.activeInHierarchy != isPose)       powerDashAllElements.gameObject.SetActive(isPose);
+        show = visible;
+        if (powerDashAllElements.gameObject.activeInHierarchy != show)       powerDashAllElements.gameObject.SetActive(show);
 
         if (!_showingPowerbarOnly)
         {
-            isPose = visible && _canShowBars;
-            if (hudLeftElements.gameObject.activeInHierarchy != isPose)       hudLeftElements.gameObject.SetActive(isPose);
+            show = visible && _canShowBars;
+            if (hudLeftElements.gameObject.activeInHierarchy != show)       hudLeftElements.gameObject.SetActive(show);
 
-            isPose = visible && _canShowBars && Singleton<PowerupManager>.Instance.hasBananaDash();
-            if (bananaDashIcon.gameObject.activeInHierarchy != isPose)        bananaDashIcon.gameObject.SetActive(isPose);
+            show = visible && _canShowBars && Singleton<PowerupManager>.Instance.hasBananaDash();
+            if (bananaDashIcon.gameObject.activeInHierarchy != show)        bananaDashIcon.gameObject.SetActive(show);
 
-            isPose = visible  && _canShowBars && Singleton<PowerupManager>.Instance.hasWaterBounce();
-            if (waterBounceIcon.gameObject.activeInHierarchy != isPose)       waterBounceIcon.gameObject.SetActive(isPose);
+            show = visible  && _canShowBars && Singleton<PowerupManager>.Instance.hasWaterBounce();
+            if (waterBounceIcon.gameObject.activeInHierarchy != show)       waterBounceIcon.gameObject.SetActive(show);
 
-            isPose = visible && _canShowBars && _magnetIconShow;
-            if (magnetIcon.gameObject.activeInHierarchy != isPose)            magnetIcon.gameObject.SetActive(isPose);
+            show = visible && _canShowBars && _magnetIconShow;
+            if (magnetIcon.gameObject.activeInHierarchy != show)            magnetIcon.gameObject.SetActive(show);
 
-            isPose = visible  && _canShowBars  && _resuscitateRemaining > 0.0f;
-            if (buttonHeart.gameObject.activeInHierarchy != isPose)           buttonHeart.gameObject.SetActive(isPose);
+            show = visible  && _canShowBars  && _resuscitateRemaining > 0.0f;
+            if (buttonHeart.gameObject.activeInHierarchy != show)           buttonHeart.gameObject.SetActive(show);
 
 
             int simpleBoostLevel = Singleton<ShopManager>.Instance.getItemLevel(ShopManager.Items.SimpleBoost);
-            isPose = visible && _canShowBars && simpleBoostLevel > 0 && !_simpleBoostUsed && !_doubleBoostUsed;
-            if (buttonCheetah1.gameObject.activeInHierarchy != isPose)
+            show = visible && _canShowBars && simpleBoostLevel > 0 && !_simpleBoostUsed && !_doubleBoostUsed;
+            if (buttonCheetah1.gameObject.activeInHierarchy != show)
             {
-                buttonCheetah1.gameObject.SetActive(isPose);
+                buttonCheetah1.gameObject.SetActive(show);
                 cheetah1Number.text = simpleBoostLevel.ToString();
                 // _showingBoostIcon follows whichever button changed last, and is what enables the
                 // distance check in onUpdate.
-                _showingBoostIcon = isPose;
+                _showingBoostIcon = show;
             }
 
             int doubleBoostLevel = Singleton<ShopManager>.Instance.getItemLevel(ShopManager.Items.DoubleBoost);
-            isPose = visible && _canShowBars && doubleBoostLevel > 0 && !_doubleBoostUsed && !_simpleBoostUsed;
-            if (buttonCheetah2.gameObject.activeInHierarchy != isPose)
+            show = visible && _canShowBars && doubleBoostLevel > 0 && !_doubleBoostUsed && !_simpleBoostUsed;
+            if (buttonCheetah2.gameObject.activeInHierarchy != show)
             {
-                buttonCheetah2.gameObject.SetActive(isPose);
+                buttonCheetah2.gameObject.SetActive(show);
                 cheetah2Number.text = doubleBoostLevel.ToString();
-                _showingBoostIcon = isPose;
+                _showingBoostIcon = show;
             }
 
             //full power dash
@@ -547,9 +547,9 @@ public class GuiHud : GuiMenuBase
             // This is applied, not just shown. The first time the HUD becomes fully visible in a
             // run while a FullPowerBar item is owned, one item is consumed and the dash is filled.
             // _fullPowerDashUsed stops it happening twice per run.
-            isPose = visible && _canShowBars && fullPowerBarLevel > 0 && !_fullPowerDashUsed;
+            show = visible && _canShowBars && fullPowerBarLevel > 0 && !_fullPowerDashUsed;
 
-            if (isPose)
+            if (show)
             {
                 GameStats.setValue(Stats.USED_FULL_POWER_BAR, 1);
                 _fullPowerDashUsed = true;
