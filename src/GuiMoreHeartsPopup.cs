@@ -260,8 +260,7 @@ public class GuiMoreHeartsPopup : GuiMenuBase {
 		//invalid touch while animating
 		if (isAnimating()) return;
 		// Backing out abandons the revive and returns to the missions menu.
-		GuiController.MenuType menuType = GuiController.MenuType.Missions;		
-		playTweens(UITweener.MenuTweenType.End, goToNextMenu, menuType);
+		playTweens(UITweener.MenuTweenType.End, goToNextMenu, GuiController.MenuType.Missions);
 	}
 
 
