@@ -14,11 +14,11 @@ public class GuiMenuBase : GuiBase
 
     protected GuiController.MenuType _nextMenuType;
 
-    protected void SetTitle(string titleLocName)
+    protected void SetTitle(string title)
     {
         if (this.MenuTitle != null)
         {
-            this.MenuTitle.text = titleLocName;
+            this.MenuTitle.text = title;
         }
     }
 
