@@ -175,17 +175,17 @@ public class GuiMainMenu : GuiMenuBase
 
         setMainMenuOpen(!_menuOpen);
 
-        int availableCharacters = Singleton<ShopManager>.Instance.getAllItemsAvailableCount();
+        int availableItems = Singleton<ShopManager>.Instance.getAllItemsAvailableCount();
         
-        if (availableCharacters > 0)
+        if (availableItems > 0)
         {
             mainMenuRedIndicator.SetActive(true);
-            _shopCounter.text = availableCharacters.ToString();
+            _shopCounter.text = availableItems.ToString();
         }
         else
         {
             mainMenuRedIndicator.SetActive(false);
-            _shopCounter.text = availableCharacters.ToString();
+            _shopCounter.text = availableItems.ToString();
         }
     }
 
