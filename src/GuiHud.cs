@@ -13,7 +13,7 @@ public class GuiHud : GuiMenuBase
     private const float RESUCITATE_TIME = 4.0f;
 
     /// <summary>
-    /// Only declared here; no shown code in this class reads it.
+    /// Not read anywhere.
     /// </summary>
     private const float REQUIRED_BANANAS = 11;
 

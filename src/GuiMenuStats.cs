@@ -37,7 +37,7 @@ public class GuiMenuStats : GuiMenuBase
     }
 
 	/// <summary>
-	/// Not called by any shown code. It orders rows by title and places them 52 units apart,
+	/// Not called anywhere. It orders rows by title and places them 52 units apart,
 	/// starting at y 158 (158, 106, 54, and so on).
 	/// </summary>
 	private void sortStats()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /**
- * Info Bar Part. Shows Banana counter, Hearts counter and control the access to the Shop (on toggle pressed) through the InfoBarSpriteToggle.
+ * Info Bar Part. Shows Banana counter, Hearts counter and control the access to the Shop through the banana and heart buttons.
  */
 public class GuiPartInfoBar : GuiMenuPartBase 
 {

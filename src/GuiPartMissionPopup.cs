@@ -16,7 +16,7 @@ public class GuiPartMissionPopup : GuiMenuPartBase
     public UILabel popupMissionText;
     
     /**
-     * Audio for Mission completion as clip name.
+     * Audio clip for Mission completion.
      */
     public AudioClip winMission;
     
