@@ -55,13 +55,13 @@ public class PowerupManager : Singleton<PowerupManager>
 
   private void onGameUpdate()
   {
-    float num = Globals.customDt;
-    _magnetTime -= num;
+    float dt = Globals.customDt;
+    _magnetTime -= dt;
     if (_tackleProgressBarValue <= 0.0 || _tackleProgressBarValue >= 1.0)
       return;
     // Drains in proportion to the current fill, so decay slows as the bar empties; at 0.5 and dt 1
     // it loses 0.5/11*0.06, about 0.0027. A full bar (1) or an empty one (0) does not decay.
-    _tackleProgressBarValue -= _tackleProgressBarValue / 11f * 0.06f * num;
+    _tackleProgressBarValue -= _tackleProgressBarValue / 11f * 0.06f * dt;
   }
 
   private void onGameReset(bool fullreset)
@@ -108,25 +108,25 @@ public class PowerupManager : Singleton<PowerupManager>
     _powerUpBananaMultiplier = 1;
     if (ProfileManager.getData(ProfileData.goldenBananaItem) != 0)
       _powerUpBananaMultiplier *= 2;
-    int data1 = ProfileManager.getData(ProfileData.doubleBananasUtil);
-    if (data1 > 0)
+    int doubleBananas = ProfileManager.getData(ProfileData.doubleBananasUtil);
+    if (doubleBananas > 0)
     {
-      ProfileManager.setData(ProfileData.doubleBananasUtil, data1 - 1, true);
+      ProfileManager.setData(ProfileData.doubleBananasUtil, doubleBananas - 1, true);
       _powerUpBananaMultiplier *= 2;
       GameStats.addValue(Stats.USED_DOUBLE_BANANA, 1);
     }
     _waterBounce = false;
-    int data2 = ProfileManager.getData(ProfileData.waterBounceUtil);
-    if (data2 > 0)
+    int waterBounces = ProfileManager.getData(ProfileData.waterBounceUtil);
+    if (waterBounces > 0)
     {
-      ProfileManager.setData(ProfileData.waterBounceUtil, data2 - 1, true);
+      ProfileManager.setData(ProfileData.waterBounceUtil, waterBounces - 1, true);
       _waterBounce = true;
     }
     _bananaDash = false;
-    int data3 = ProfileManager.getData(ProfileData.bananaDashUtil);
-    if (data3 <= 0)
+    int bananaDashes = ProfileManager.getData(ProfileData.bananaDashUtil);
+    if (bananaDashes <= 0)
       return;
-    ProfileManager.setData(ProfileData.bananaDashUtil, data3 - 1, true);
+    ProfileManager.setData(ProfileData.bananaDashUtil, bananaDashes - 1, true);
     _bananaDash = true;
   }
 
@@ -178,13 +178,13 @@ public class PowerupManager : Singleton<PowerupManager>
   {
     if (GameStats.getMeters() > 1000 && Singleton<ShopManager>.Instance.getItemLevel(ShopManager.Items.Treasure) > 0)
     {
-      float num = UnityEngine.Random.Range(0f, 100f);
+      float chance = UnityEngine.Random.Range(0f, 100f);
       if (Singleton<ShopManager>.Instance.getItemLevel(ShopManager.Items.Treasure) == 4)
       {
-        if (num <= 60.0)
+        if (chance <= 60.0)
           return true;
       }
-      else if (num <= 25.0)
+      else if (chance <= 25.0)
         return true;
     }
     return false;
