@@ -57,7 +57,7 @@ public class PowerupManager : Singleton<PowerupManager>
   {
     float dt = Globals.customDt;
     _magnetTime -= dt;
-    if (_tackleProgressBarValue <= 0.0 || _tackleProgressBarValue >= 1.0)
+    if (_tackleProgressBarValue <= 0f || _tackleProgressBarValue >= 1f)
       return;
     // Drains in proportion to the current fill, so decay slows as the bar empties; at 0.5 and dt 1
     // it loses 0.5/11*0.06, about 0.0027. A full bar (1) or an empty one (0) does not decay.
@@ -181,10 +181,10 @@ public class PowerupManager : Singleton<PowerupManager>
       float chance = UnityEngine.Random.Range(0f, 100f);
       if (Singleton<ShopManager>.Instance.getItemLevel(ShopManager.Items.Treasure) == 4)
       {
-        if (chance <= 60.0)
+        if (chance <= 60f)
           return true;
       }
-      else if (chance <= 25.0)
+      else if (chance <= 25f)
         return true;
     }
     return false;
@@ -220,7 +220,7 @@ public class PowerupManager : Singleton<PowerupManager>
 
   public bool isMagnetActive()
   {
-    return (double) _magnetTime > 0.0;
+    return _magnetTime > 0f;
   }
 
   public float magnetTimeRemaining()
@@ -239,19 +239,19 @@ public class PowerupManager : Singleton<PowerupManager>
   {
     // No progress while tackling or once full, so the bar stays at exactly 1 until something
     // resets it.
-    if ((Singleton<GameLogic>.Instance.mainChar.isTackling() || (double) _tackleProgressBarValue >= 1.0))
+    if (Singleton<GameLogic>.Instance.mainChar.isTackling() || _tackleProgressBarValue >= 1f)
       return;
     // Each unit of qty adds 1/11 of the bar, so 11 bananas fill it from empty; the result is
     // clamped to 1 below.
     _tackleProgressBarValue += qty / 11f;
-    if ((double) _tackleProgressBarValue < 1.0)
+    if (_tackleProgressBarValue < 1f)
       return;
     _tackleProgressBarValue = 1f;
   }
 
   public bool isPowerDashReady()
   {
-    return  _tackleProgressBarValue >= 1.0;
+    return _tackleProgressBarValue >= 1f;
   }
 
   public float getPowerDashValue()
