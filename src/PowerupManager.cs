@@ -202,7 +202,7 @@ public class PowerupManager : Singleton<PowerupManager>
     _forceRocket = false;
     // Spawns at most one rocket per 400 meters since the last one; after a reset the baseline is
     // 0, so the first comes at 400 m.
-    if (GameStats.getMeters() - _nextRocketRemaining >= 400f)
+    if (GameStats.getMeters() - _nextRocketRemaining >= NEXT_ROCKET)
     {
       _nextRocketRemaining = GameStats.getMeters();
       return true;
@@ -231,7 +231,7 @@ public class PowerupManager : Singleton<PowerupManager>
   public void activateMagnet()
   {
     // Level 0 lasts 10 s and each level adds 10 s, e.g. level 3 gives 40 s.
-    _magnetTime = 10f * (1 + Singleton<ShopManager>.Instance.getItemLevel(ShopManager.Items.Magnet));
+    _magnetTime = MAGNET_DURATION * (1 + Singleton<ShopManager>.Instance.getItemLevel(ShopManager.Items.Magnet));
     Singleton<GuiController>.Instance.hudShowMagnet();
   }
 
@@ -243,7 +243,7 @@ public class PowerupManager : Singleton<PowerupManager>
       return;
     // Each unit of qty adds 1/11 of the bar, so 11 bananas fill it from empty; the result is
     // clamped to 1 below.
-    _tackleProgressBarValue += qty / 11f;
+    _tackleProgressBarValue += qty / POWER_DASH_REQUIRED_BANANAS;
     if (_tackleProgressBarValue < 1f)
       return;
     _tackleProgressBarValue = 1f;
