@@ -14,7 +14,7 @@ public class PowerupManager : Singleton<PowerupManager>
   private int _nextMagnetRemaining;
   [SerializeField]
   private int _nextRainbowBananaRemaining;
-  private int _nextRocketRemaining;
+  private int _lastRocketMeters;
   [SerializeField]
   private float _magnetTime;
   private float _tackleProgressBarValue;
@@ -68,7 +68,7 @@ public class PowerupManager : Singleton<PowerupManager>
   {
     _nextMagnetRemaining = nextMagnet();
     _nextRainbowBananaRemaining = nextRainbow();
-    _nextRocketRemaining = 0;
+    _lastRocketMeters = 0;
     _magnetTime = 0f;
     if (!fullreset)
       return;
@@ -85,7 +85,7 @@ public class PowerupManager : Singleton<PowerupManager>
   {
     _nextMagnetRemaining = nextMagnet();
     _nextRainbowBananaRemaining = nextRainbow();
-    _nextRocketRemaining = 0;
+    _lastRocketMeters = 0;
     _magnetTime = 0f;
   }
 
@@ -202,9 +202,9 @@ public class PowerupManager : Singleton<PowerupManager>
     _forceRocket = false;
     // Spawns at most one rocket per 400 meters since the last one; after a reset the baseline is
     // 0, so the first comes at 400 m.
-    if (GameStats.getMeters() - _nextRocketRemaining >= NEXT_ROCKET)
+    if (GameStats.getMeters() - _lastRocketMeters >= NEXT_ROCKET)
     {
-      _nextRocketRemaining = GameStats.getMeters();
+      _lastRocketMeters = GameStats.getMeters();
       return true;
     }
     return false;
@@ -213,7 +213,7 @@ public class PowerupManager : Singleton<PowerupManager>
   public void forceSpawnRocket(Vector3 pos)
   {
     // A baseline of -1000 makes the next canShowRocket check pass at any distance.
-    _nextRocketRemaining = -1000;
+    _lastRocketMeters = -1000;
     _forceRocket = true;
     PoolManager.Instance.spawnObject(BKId.BEACH_ROCKET, pos, true);
   }
