@@ -32,9 +32,9 @@ public class CameraSpring {
 		float x = m_position - target;
 
 		// Hooke force plus velocity damping, with unit mass.
-		float iga = x * -m_springK - m_velocity * m_dampingK;
+		float acceleration = x * -m_springK - m_velocity * m_dampingK;
 
-		m_velocity += iga * time;
+		m_velocity += acceleration * time;
 		// NaN or positive infinity resets velocity to zero; negative infinity is not checked.
 		if (float.IsNaN(m_velocity) || m_velocity == float.PositiveInfinity)
 		{
