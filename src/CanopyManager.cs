@@ -126,7 +126,7 @@ public class CanopyManager : Singleton<CanopyManager>
             }
         }
 
-		BKObject pole = PoolManager.Instance.spawnObject(BKId.CANOPY_POLE_VISUAL, position) as BKObject;
+		BKObject pole = PoolManager.Instance.spawnObject(BKId.CANOPY_POLE_VISUAL, position);
 		pole.transform.parent = transform;
 		_poles.Add(pole);
 
@@ -140,8 +140,7 @@ public class CanopyManager : Singleton<CanopyManager>
         // that.
         if (end.x < start.x)
         {
-            Vector2 temp = new Vector2();
-            temp = start;
+            Vector2 temp = start;
             start = end;
             end = temp;
         }
@@ -479,7 +478,7 @@ public class CanopyManager : Singleton<CanopyManager>
         _activeBalloons.Remove(balloon);
     }
 
-    private void onSwitchArea(eArea Area)
+    private void onSwitchArea(eArea area)
     {
         reset();
     }
