@@ -510,7 +510,7 @@ public class SceneManager : Singleton<SceneManager>
 	public void onAnimalGrabbed()
 	{
 		//siwtchear a la categoria de el mapeo que le corresponde a la medida.
-		_currentCategory = (int)Singleton<GameLogic>.Instance.activeArea.animalCategory;
+		_currentCategory = Singleton<GameLogic>.Instance.activeArea.animalCategory;
 		clearOffscreenScenes();
 		// Index 1 skips slot 0 of the pattern.
 		_currentTerciarySectionIndex = 1;
@@ -518,7 +518,7 @@ public class SceneManager : Singleton<SceneManager>
 
 	public void onSnakeGrabbed()
 	{
-		_currentCategory = (int)Singleton<GameLogic>.Instance.activeArea.animalCategory;
+		_currentCategory = Singleton<GameLogic>.Instance.activeArea.animalCategory;
 		_currentTerciarySectionIndex = 0;
 	}
 
