@@ -336,7 +336,7 @@ public class WaterCrocodile : Singleton<WaterCrocodile>
         // Later in the run a hit slows the crocodile less: it keeps 50%, 70% or 90% of its speed.
         if (distanceInMeters >= 2000)
         {
-            factor = CROCODILE_OFFSCREEN_ACCELERATION;
+            factor = 0.9f;
         }
         else if (distanceInMeters >= 1000)
         {
