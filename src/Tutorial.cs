@@ -24,7 +24,7 @@ public class Tutorial : Singleton<Tutorial>
 	private Dictionary<int, GameObject> _tutorialScenes = new Dictionary<int, GameObject>();
 	private MoveController		_moveController;
 	private int _currentTutorialLevel = 0;
-	private int _tutorialAux = 0;
+	private int _tickCount = 0;
 	private float _scenePos = 0;
 	private GameObject _currentTutorialScene;
 	private float _timerGliding = 0f;
@@ -59,7 +59,7 @@ public class Tutorial : Singleton<Tutorial>
 
 	private void resetTutorial(bool reset = true){
 		_currentTutorialLevel = 0;
-		_tutorialAux = 0;
+		_tickCount = 0;
 		_currentTutorialScene = _tutorialScenes[_currentTutorialLevel];
 		_moveToNextTutorial = 0;
 		_addControlNextSeconds = 0;
@@ -167,7 +167,7 @@ public class Tutorial : Singleton<Tutorial>
 	/* ---------------------------------------------- COUNT JUMPS -------------------------------------------------- */
 	
 	private void advanceTutorial(){
-		_tutorialAux = 0;
+		_tickCount = 0;
 		_moveToNextTutorial = 0;
 		_addControlNextSeconds =0;
 		// The level goes up twice: the odd entry is placed once, right after the last scene, and
@@ -241,10 +241,10 @@ public class Tutorial : Singleton<Tutorial>
 	{
 		// At most three ticks: the handler unsubscribes itself on the third jump, so the index
 		// never reaches 3.
-		guiJumpTick[_tutorialAux].SetActive(true);
-		_tutorialAux++;
+		guiJumpTick[_tickCount].SetActive(true);
+		_tickCount++;
 		Singleton<SoundManager>.Instance.playSound(_checkSound);
-		if(_tutorialAux>=3){
+		if(_tickCount>=3){
 			MoveController.onStartJump -= countJumps;
 			_moveToNextTutorial = 0.3f;
 		}
@@ -342,10 +342,10 @@ public class Tutorial : Singleton<Tutorial>
 				// three ticks.
 				if(_timerGliding >= 0.4f){
 					resetGlideInfo ();
-					guiGlideTick[_tutorialAux].SetActive(true);
-					_tutorialAux++;
+					guiGlideTick[_tickCount].SetActive(true);
+					_tickCount++;
 					Singleton<SoundManager>.Instance.playSound(_checkSound);
-					if(_tutorialAux>=3){
+					if(_tickCount>=3){
 						MoveController.onEndGlide -= resetGlideInfo;
 						_moveToNextTutorial = 0.3f;
 					}
