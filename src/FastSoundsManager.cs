@@ -123,11 +123,11 @@ public class FastSoundsManager : Singleton<FastSoundsManager> {
 		// Pool of 8 streams caps how many effects overlap.
 		AndroidNativeAudio.makePool(8); 
 		
-		foreach(var o in sounds)
+		foreach(var sound in sounds)
 		{
 			// Load handles are stored per enum value; playing a value not in this table throws a
 			// missing-key exception.
-			_soundIds.Add(o.Key, AndroidNativeAudio.load("FastSounds/" + o.Value + ".wav"));  
+			_soundIds.Add(sound.Key, AndroidNativeAudio.load("FastSounds/" + sound.Value + ".wav"));  
 		}
 	}
 	
