@@ -561,14 +561,14 @@ public class CloudManager : Singleton<CloudManager>
 		int heartsAcquiredFromCloud = 0, heartsUsedFromCloud = 0;
 
 
-		if( _profileDataCloud.ContainsKey( 177 ) )
+		if( _profileDataCloud.ContainsKey( (int)ProfileData.goldenHeartAcquired ) )
 		{	
-			heartsAcquiredFromCloud= _profileDataCloud[177];
+			heartsAcquiredFromCloud= _profileDataCloud[(int)ProfileData.goldenHeartAcquired];
 		}
 		
-		if( _profileDataCloud.ContainsKey( 178 ) )
+		if( _profileDataCloud.ContainsKey( (int)ProfileData.goldenHeartUsed ) )
 		{	
-			heartsUsedFromCloud= _profileDataCloud[178];
+			heartsUsedFromCloud= _profileDataCloud[(int)ProfileData.goldenHeartUsed];
 		}
 
 		bool useCloud = true;
@@ -598,8 +598,8 @@ public class CloudManager : Singleton<CloudManager>
 
 		if( useCloud )
 		{
-			_profileDataCloud[177] = heartsAcquired;
-			_profileDataCloud[178] = heartsUsed;
+			_profileDataCloud[(int)ProfileData.goldenHeartAcquired] = heartsAcquired;
+			_profileDataCloud[(int)ProfileData.goldenHeartUsed] = heartsUsed;
 		}else{
 			
 			ProfileManager.setData( ProfileData.goldenHeartAcquired, heartsAcquiredFromCloud, false );
