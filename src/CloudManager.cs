@@ -571,7 +571,7 @@ public class CloudManager : Singleton<CloudManager>
 			heartsUsedFromCloud= _profileDataCloud[(int)ProfileData.goldenHeartUsed];
 		}
 
-		bool useCloud = true;
+		bool useLocalValues = true;
 
 		// Local counts are written to the cloud when local acquired is higher, or when acquired
 		// ties and local used is greater than or equal to cloud used. Otherwise the cloud counts
@@ -579,24 +579,24 @@ public class CloudManager : Singleton<CloudManager>
 		// counts, and each defaults to 0 when absent.
 		if( heartsAcquired > heartsAcquiredFromCloud )
 		{
-			useCloud = true;
+			useLocalValues = true;
 		}
 		else if( heartsAcquired == heartsAcquiredFromCloud )
 		{
 			if( heartsUsed >= heartsUsedFromCloud )
 			{
-				useCloud = true;
+				useLocalValues = true;
 			}
 			else
 			{
-				useCloud = false;
+				useLocalValues = false;
 			}
 		}
 		else{
-			useCloud = false;
+			useLocalValues = false;
 		}
 
-		if( useCloud )
+		if( useLocalValues )
 		{
 			_profileDataCloud[(int)ProfileData.goldenHeartAcquired] = heartsAcquired;
 			_profileDataCloud[(int)ProfileData.goldenHeartUsed] = heartsUsed;
