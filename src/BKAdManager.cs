@@ -296,7 +296,7 @@ public class BKAdManager : Singleton<BKAdManager>
 
         bool isActive = true;
         int promoLockedHour = getPromoLockedHour();
-        int lockedHour = BKUtils.getHoursSince1601();
+        int currentHour = BKUtils.getHoursSince1601();
         int unlockRuns = getPromoUnlockRun();
         int totalRuns = ProfileManager.getData(ProfileData.timesPlayed);
 
@@ -307,7 +307,7 @@ public class BKAdManager : Singleton<BKAdManager>
             }
         }
 
-        if (lockedHour - promoLockedHour >= 24)
+        if (currentHour - promoLockedHour >= 24)
         {//if 24 hours later is true
             isActive = false;
             resetPromoCycle(0);
