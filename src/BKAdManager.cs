@@ -354,8 +354,7 @@ public class BKAdManager : Singleton<BKAdManager>
 
     public PromoType getPromoType()
     {
-        int promoIndex = ProfileManager.getData(ProfileData.currentPromoIndex);
-        return (PromoType)promoIndex;
+        return (PromoType)ProfileManager.getData(ProfileData.currentPromoIndex);
     }
 
     public void setPromoType(PromoType type)
@@ -392,8 +391,7 @@ public class BKAdManager : Singleton<BKAdManager>
 
     int getPromoLockedHour()
     {
-        int promoLockTime = ProfileManager.getData(ProfileData.promoLockedHour);
-		return promoLockTime;
+        return ProfileManager.getData(ProfileData.promoLockedHour);
     }
 
     //Resets the cycle hor showing a video ad
@@ -405,8 +403,7 @@ public class BKAdManager : Singleton<BKAdManager>
 
     int getPromoUnlockRun()
     {
-        int promoUnlockRun = ProfileManager.getData(ProfileData.promoUnlockRun);
-        return promoUnlockRun;
+        return ProfileManager.getData(ProfileData.promoUnlockRun);
     }
 
     void increasePromoUnlockRun(int amountOfRunsToIncrease)
