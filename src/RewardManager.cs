@@ -288,10 +288,10 @@ public class RewardManager : Singleton<RewardManager> {
     /// Returns true for any parachute that appears in the schedule, whether or not it is already
     /// owned.
     /// </summary>
-    public bool isParachuteLocked(Parachutes hat) {
+    public bool isParachuteLocked(Parachutes parachute) {
         for(int i = 0; i < this.rewardList.Length; i++) {
             RewardManager.Reward r = this.rewardList[i];
-            if(r.type == RewardType.ParachuteUnlock && ((Parachutes)(int)r.data) == hat) {
+            if(r.type == RewardType.ParachuteUnlock && ((Parachutes)(int)r.data) == parachute) {
                 return true;
             }
         }
