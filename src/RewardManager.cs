@@ -124,8 +124,7 @@ public class RewardManager : Singleton<RewardManager> {
     public int getCurrentRewardIndex() {
         // The stored index is clamped to 0..Length-1, so a stale or out-of-range profile value
         // still maps to a valid entry instead of throwing.
-        int value = Mathf.Min(Mathf.Max(ProfileManager.getData(ProfileData.currentRewardIndex), 0), this.rewardList.Length - 1);
-        return value;
+        return Mathf.Min(Mathf.Max(ProfileManager.getData(ProfileData.currentRewardIndex), 0), this.rewardList.Length - 1);
     }
 
     private void setCurrentRewardIndex(int value) {
@@ -133,8 +132,7 @@ public class RewardManager : Singleton<RewardManager> {
     }
 
     public RewardManager.Reward getCurrentReward() {
-        int currentRewardIndex = getCurrentRewardIndex();
-        return rewardList[currentRewardIndex];
+        return rewardList[getCurrentRewardIndex()];
     }
 
     public int getCompletedMissionsSinceReward() {
