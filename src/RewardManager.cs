@@ -185,10 +185,10 @@ public class RewardManager : Singleton<RewardManager> {
             case RewardType.HatUnlock:
                 // The (int) cast unboxes the enum stored in data. This works only while Hats,
                 // Parachutes and ShopManager.Items have int as their underlying type.
-                ProfileManager.setData(ShopManager.Instance.getHat((Hats)(int)reward.data).profileIndex, 1, false);
+                ProfileManager.setData(ShopManager.Instance.getHat((Hats)(int)reward.data).profileIndex, (int)Item.ItemStatus.BOUGHT, false);
                 break;
             case RewardType.ParachuteUnlock:
-                ProfileManager.setData(ShopManager.Instance.getParachute((Parachutes)(int)reward.data).profileIndex, 1, false);
+                ProfileManager.setData(ShopManager.Instance.getParachute((Parachutes)(int)reward.data).profileIndex, (int)Item.ItemStatus.BOUGHT, false);
                 break;
             case RewardType.Multiplier:
                 this.setBestMultiplier(reward.amount);
