@@ -247,7 +247,7 @@ public class ShopManager : Singleton<ShopManager>
 		{
 			// The parachute whose index is 0 is left out even when bought. It is the one equipped
 			// by default when none is.
-			if(_parachutes[i].isBought() && (int)_parachutes[i].parachuteIndex != 0 ){
+			if(_parachutes[i].isBought() && _parachutes[i].parachuteIndex != Parachutes.BasicParachute ){
 				count++;
 			}
 		}
