@@ -362,16 +362,16 @@ public class ShopManager : Singleton<ShopManager>
 	}
 	
 	public void equipDefaultParachuteIfNoneEquipped(){
-		bool para = false;
+		bool parachuteEquipped = false;
 		for(int i=0; i < _parachutes.Length; i++){
 			var parachute = _parachutes[i];
 			if(parachute.isEquipped()){
-				para = true;
+				parachuteEquipped = true;
 				Singleton<ParachuteManager>.Instance.setCurrentParachute( parachute );
 			}
 		}
 		
-		if(!para){
+		if(!parachuteEquipped){
 			// Falls back to the first parachute. After Initialize that is the cheapest one, and
 			// the list must not be empty.
 			Parachute parachute = _parachutes[0];			
