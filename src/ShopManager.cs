@@ -476,8 +476,7 @@ public class ShopManager : Singleton<ShopManager>
 	}
 	
 	public int currentBananas(){
-		int points = ProfileManager.getData(ProfileData.bananaCurrent);
-		return points;
+		return ProfileManager.getData(ProfileData.bananaCurrent);
 	}
 	
 	/// <summary>
