@@ -541,7 +541,7 @@ public class ShopManager : Singleton<ShopManager>
 			if(heartUsed < 5 && heartUsed+amount >= 5){
 				Singleton<FlurryUtil>.Instance.logEvent(FlurryUtil.Event.Use_First_5_GoldenHearts);
 				
-				// Unity Analytics
+				// Google Analytics
 				int runs = ProfileManager.getData(ProfileData.timesPlayed);
 				AnalyticsManager.instance.RegisterEvent("Engagement", "Use First 5 GoldenHearts",
 				                              "Number of runs when it happened", runs);
