@@ -103,7 +103,7 @@ public class BKSocialManager : Singleton<BKSocialManager> {
         {
           // Right edge of the view, scaled by 100 into the units the scores are compared in.
           float cameraPos = (Singleton<BKCamera>.Instance.cameraRight + Singleton<BKCamera>.Instance.cameraWidth) * 100;
-          BKLeaderboardData sObject = (BKLeaderboardData)currentScores[scoreTabCurrentIndex];
+          BKLeaderboardData sObject = currentScores[scoreTabCurrentIndex];
           // Scores become positions as score * 23 * 2, e.g. a score of 100 puts the marker at
           // 4600.
           float distanceAway = (float)sObject.score * 23 * 2;
