@@ -4,9 +4,9 @@ public class AnalyticsHelper {
 	
 	public static void ReportNumberOfRunsSinceLastBananaItem(string itemName) {
 		
-		int jungleRuns = ProfileManager.getData(ProfileData.timesPlayed);
+		int runsPlayed = ProfileManager.getData(ProfileData.timesPlayed);
         int runsBought = ProfileManager.getData(ProfileData.runsWhenBananaItemBought);
-        int runsSinceLastTime = jungleRuns - runsBought;
+        int runsSinceLastTime = runsPlayed - runsBought;
         // Skipped when no purchase run is recorded (0) or the stored run count exceeds the current
         // one.
         if(runsBought != 0 && runsSinceLastTime >= 0)
