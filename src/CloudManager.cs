@@ -287,23 +287,23 @@ public class CloudManager : Singleton<CloudManager>
 
     private void setCumulativeMissionData()
     {
-        int id1 = (int)ProfileData.receivedRewards;
-        int localV1 = ProfileManager.getData(ProfileData.receivedRewards);
+        int rewardsId = (int)ProfileData.receivedRewards;
+        int localRewards = ProfileManager.getData(ProfileData.receivedRewards);
         // A missing cloud entry is filled with the local value first, so a missing key compares
         // equal and the local side wins.
-        _profileDataCloud[id1] = _profileDataCloud.ContainsKey(id1) ? _profileDataCloud[id1] : localV1;
-        int cloudVal1 = _profileDataCloud[id1];
+        _profileDataCloud[rewardsId] = _profileDataCloud.ContainsKey(rewardsId) ? _profileDataCloud[rewardsId] : localRewards;
+        int cloudRewards = _profileDataCloud[rewardsId];
         
-        int id2 = (int)ProfileData.completedMissionsSinceReward;
-        int localV2 = ProfileManager.getData(ProfileData.completedMissionsSinceReward);
-        _profileDataCloud[id2] = _profileDataCloud.ContainsKey(id2) ? _profileDataCloud[id2] : localV2;
-        int cloudVal2 = _profileDataCloud[id2];
+        int missionsId = (int)ProfileData.completedMissionsSinceReward;
+        int localMissions = ProfileManager.getData(ProfileData.completedMissionsSinceReward);
+        _profileDataCloud[missionsId] = _profileDataCloud.ContainsKey(missionsId) ? _profileDataCloud[missionsId] : localMissions;
+        int cloudMissions = _profileDataCloud[missionsId];
 
         // Progress is weighted as three per received reward plus the missions done since the last
         // one. For example, local 2 rewards and 1 mission gives 7, while cloud 1 reward and 3
         // missions gives 6, so the local side is kept. A tie also keeps local.
-        int localVal = localV1*3+localV2;
-        int cloudVal = cloudVal1*3+cloudVal2;
+        int localVal = localRewards*3+localMissions;
+        int cloudVal = cloudRewards*3+cloudMissions;
 
         bool cloud = true;
         
