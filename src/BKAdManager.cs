@@ -117,7 +117,7 @@ public class BKAdManager : Singleton<BKAdManager>
 
 
 
-        HZIncentivizedAd.AdDisplayListener listener2 = delegate(string adState, string adTag)
+        HZIncentivizedAd.AdDisplayListener videoListener = delegate(string adState, string adTag)
         {
             if (adState.Equals("show")){ }
             if (adState.Equals("hide"))
@@ -152,7 +152,7 @@ public class BKAdManager : Singleton<BKAdManager>
                 videoAdNotCompleted();
             }
         };
-        HZIncentivizedAd.setDisplayListener(listener2);
+        HZIncentivizedAd.setDisplayListener(videoListener);
     }
 
     //END LIBRERIA HEYZAP UTIL
